@@ -1,0 +1,75 @@
+using System.Collections;
+using UnityEngine;
+
+public class MusicRandomList {
+	private int m_curSeq;
+	private int m_maxCount;
+	private bool m_bInit = false;
+
+	private ArrayList m_list = new ArrayList();
+
+	public MusicRandomList()
+	{
+		
+	}
+
+	/// <summary>
+	/// Steps through the shuffled list and wraps to the start after the last entry. The list is
+	/// built on the first call.
+	/// </summary>
+	public int GetNewRandomMusicID()
+	{
+		if(!m_bInit) MakeNewRandomList();
+
+		m_curSeq++;
+		m_curSeq = m_curSeq % m_maxCount;
+
+		return (int)m_list[m_curSeq];
+	}
+
+	public void MakeNewRandomList()
+	{
+		m_list.Clear();
+		PrepareRandom();
+
+		m_curSeq = -1;
+		m_bInit = true;
+	}
+
+	/// <summary>
+	/// The pool holds every free song plus every paid song found in g_myItemList.
+	/// </summary>
+	void PrepareRandom()
+	{
+		int totCnt = GameDefine.g_musicList.m_list.Count;
+		for(int i = 0; i < totCnt; i++)
+		{
+			MusicData obj = GameDefine.g_musicList.GetAt(i);
+			if(obj == null) continue;
+			if(obj.m_chargeType == GameDefine.CT_CHARGE)
+			{
+				if(GameDefine.g_myItemList.FindByID(obj.m_musicID) != null)
+				{
+					m_list.Add(obj.m_musicID);
+				}
+				continue;
+			}
+			m_list.Add(obj.m_musicID);
+		}
+
+		m_maxCount = m_list.Count;
+	
+		// Reseeds Unity's global random generator from the running time.
+		int ms = (int)(Time.time*10000);
+		Random.seed = ms;
+		
+		// Swaps each position with a random one in the range 0 to m_maxCount - 2.
+		for(int i = 0; i < m_maxCount; i++)
+		{
+			int rand = (int)(Random.value * (m_maxCount - 1));
+			int tmp = (int)m_list[i];
+			m_list[i] = m_list[rand];
+			m_list[rand] = tmp;
+		}
+	}
+}

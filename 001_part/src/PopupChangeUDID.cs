@@ -1,0 +1,146 @@
+using UnityEngine;
+
+/// <summary>
+/// Account switching dialog: enter an ID and password and log in again, ignoring the locally saved
+/// values.
+/// </summary>
+public class PopupChangeUDID : MonoBehaviour
+{
+	public UIStateToggleBtn m_txtID;
+	public UIStateToggleBtn m_txtPWD;
+
+	Keyboard m_keyBoard;
+	MyInfo m_myInfo;
+	IntroMgr m_IntroMgr;
+	/// <summary>
+	/// Values longer than this show only their last 21 characters, so the end of what is being
+	/// typed stays visible.
+	/// </summary>
+	private int MAX_SHOW_LENGTH = 21;		// 21글자 이상에서는 뒤에 꺼만 보여준다
+
+	void Start () {
+		m_IntroMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr;
+		m_myInfo = MyInfo.instance;
+		m_myInfo.Load();
+		m_keyBoard = Tools.GetKeyBoard();
+		Hide();
+	}
+	
+	public void Show()
+	{
+		m_myInfo.InitData();	// 로컬에 저장된 값들을 무시하고 진행한다.
+		m_txtPWD.SetToggleState(0);
+		m_txtID.SetToggleState(0);
+
+		// Visibility is driven by the x scale: 1 shows the dialog and Hide sets it to 0.
+		transform.localPosition = new Vector3(0,0,0);
+		transform.localScale= new Vector3(1,1,1);
+
+		string strVal = m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_ID];
+		int nLen = strVal.Length;
+		if (nLen > MAX_SHOW_LENGTH)
+		{
+			strVal = strVal.Substring(nLen - MAX_SHOW_LENGTH, MAX_SHOW_LENGTH);
+		}
+
+		m_txtID.Text = strVal;
+
+		strVal = m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_PW];
+		nLen = strVal.Length;
+		if (nLen > MAX_SHOW_LENGTH)
+		{
+			strVal = strVal.Substring(nLen - MAX_SHOW_LENGTH, MAX_SHOW_LENGTH);
+		}
+
+		// Length is read again because the trim above may have shortened it.
+		nLen = strVal.Length;
+
+		// Masks every character but the last, e.g. "abcdef" shows as "*****f".
+		if (nLen > 0)
+		{
+			string strPWD = string.Empty;
+			for (int i = 0; i < nLen - 1; ++i)
+			{
+				strPWD += "*";
+			}
+			strVal = strPWD + strVal.Substring(nLen-1, 1);
+		}
+
+		m_txtPWD.Text = strVal;
+	}
+	
+	public void Hide()
+	{
+		transform.localScale = new Vector3(0,1,1);
+	}
+	
+	public void OnInputID()
+	{
+		// The first tap only toggles the field's state; the keyboard opens on the next tap.
+		if (m_txtID.StateNum == 0)
+		{
+			m_txtID.ToggleState();
+			return;
+		}
+
+		// Raises the dialog so the fields stay above the on-screen keyboard.
+		transform.position = new Vector3(0, 0.88f, 0);
+		m_txtPWD.SetToggleState(0);
+		m_keyBoard.ShowKeyboard(transform, m_txtID, MyInfo.ARG_VALUE.AV_ID, 100, MAX_SHOW_LENGTH, 5, 1, m_myInfo.m_val[1]);
+	}
+	
+	public void OnInputPWD()	
+	{
+		if (m_txtPWD.StateNum == 0)
+		{
+			m_txtPWD.ToggleState();
+			return;
+		}
+
+		transform.position = new Vector3(0, 0.88f, 0);
+		m_txtID.SetToggleState(0);
+		m_keyBoard.ShowKeyboard(transform, m_txtPWD, MyInfo.ARG_VALUE.AV_PW, 16, MAX_SHOW_LENGTH, 6, 2, m_myInfo.m_val[2]);
+	}
+	
+	public void OnLogin() 	
+	{
+		m_keyBoard.Show(false);
+		
+		// A value shorter than 4 characters reopens its input instead of logging in.
+		if (m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_ID].Length < 4)
+		{
+			OnInputID();
+			return;
+		}
+
+		if (m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_PW].Length < 4)
+		{
+			OnInputPWD();
+			return;
+		}
+		
+		m_IntroMgr.DoLogin();		
+		Hide();
+	}
+	
+	public void OnCancel() {		// 취소
+
+		m_txtPWD.SetToggleState(0);
+		m_txtID.SetToggleState(0);
+		// Cleared values are saved too, so the old account is not reloaded the next time.
+		m_myInfo.InitData();
+		m_myInfo.Save();
+		m_keyBoard.Show(false);
+		Hide();
+		m_IntroMgr.SetState(IntroMgr.INTRO_STATE.IS_SELECT_STEP);
+	}
+	
+	public void OnFind()	// 비밀번호 찾기.
+	{
+		m_keyBoard.Show(false);
+		m_txtPWD.SetToggleState(0);
+		m_txtID.SetToggleState(0);
+		Hide();
+		m_IntroMgr.SetState(IntroMgr.INTRO_STATE.IS_FIND_PWD);
+	}
+}

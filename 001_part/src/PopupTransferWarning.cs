@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class PopupTransferWarning : MonoBehaviour
+{
+	public UIButton m_btnOK;
+	public UIButton m_btnCancel;
+	public IntroMgr.INTRO_STATE m_nextState;
+	
+	private void Init()
+	{
+        m_btnOK.scriptWithMethodToInvoke = this;
+        m_btnOK.methodToInvoke = "OnOK";
+        m_btnCancel.scriptWithMethodToInvoke = this;
+        m_btnCancel.methodToInvoke = "OnCancel";
+	}
+	/// <summary>
+	/// Stores the state to enter when OK is pressed. Cancel always returns to IS_SELECT_STEP.
+	/// </summary>
+	public void ShowDlg(IntroMgr.INTRO_STATE nextState)
+	{
+		Init();
+		m_nextState = nextState;
+		Tools.Activate(transform, true);
+	}
+	
+    private void Close()
+	{
+		Tools.Activate(transform, false);
+	}
+	
+	public void OnCancel()
+	{
+		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<IntroMgr>(); 
+		introMgr.SetState(IntroMgr.INTRO_STATE.IS_SELECT_STEP);
+		Close();
+	}
+	public void OnOK()
+	{
+		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<IntroMgr>(); 
+		introMgr.SetState(m_nextState);
+		Close();		
+	}	
+}
