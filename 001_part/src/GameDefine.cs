@@ -68,6 +68,8 @@ public class GameDefine {
 	public const int JUDGE_MISS = 0;
 	public const int JUDGE_JUDGE_0 = 1;
 	public const int JUDGE_JUDGE_1 = 2;
+	public enum MEMBER_TYPE { REGULAR_MEMBER = 0 };
+	public const float WAIT_TIME_CELL_0_01 = 0.01f;
 	
 	public static GameObject g_goPatcher;
 	public static GameObject g_goClientMgr;

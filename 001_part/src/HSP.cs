@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using HspPlugin;
+using static HspPlugin;
 
 public class HSP : MonoBehaviour
 {
@@ -92,8 +92,8 @@ public class HSP : MonoBehaviour
 
         switch (state) 
         {
-            case LaunchingState.LS_BAD_CLIENT_VERSION:
-            case LaunchingState.LS_UPGRADE_NOTIFICATION:
+            case LaunchingState.LAUNCHING_CLIENT_VERSION_FAIL:
+            case LaunchingState.LAUNCHING_CLIENT_LATEST_VERSION_EXIST:
                 {
                     strVal = m_hsp.GetLaunchingServerInfo("downloadUrl");
                     HSPIntroMgr mgr = GameObject.Find("Main Camera").GetComponent<HSPIntroMgr>();
@@ -101,9 +101,9 @@ public class HSP : MonoBehaviour
                 }
                 break;
 
-            case LaunchingState.LS_BAD_SERVER_CONDITION:
-            case LaunchingState.LS_SEVER_MAINTENANCE:
-            case LaunchingState.LS_MAINTENANCE_NOTIFICATION:
+            case LaunchingState.LAUNCHING_GAME_INFO_FAIL:
+            case LaunchingState.LAUNCHING_GAME_INSPECTION:
+            case LaunchingState.LAUNCHING_PLATFORM_INSPECTION:
                 {
                     strVal = m_hsp.GetLaunchingServerInfo("maintenanceInfoUrl");
                     Application.OpenURL(strVal);

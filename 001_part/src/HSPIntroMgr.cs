@@ -638,7 +638,7 @@ public class HSPIntroMgr : MonoBehaviour
 
     public void ShowUpdate(string strURL, HspPlugin.LaunchingState state)
     {
-        m_popupUpdate.ShowPopup(strURL, state);
+        m_popupUpdate.ShowPopup(strURL, (state == HspPlugin.LaunchingState.LAUNCHING_CLIENT_VERSION_FAIL) ? PopupUpdate.UPDATE_STATE_ENFORCE : PopupUpdate.UPDATE_STATE_RECOMMAND);
         Tools.Activate(m_goAlert.transform, false);
     }
 }

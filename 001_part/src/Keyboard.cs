@@ -63,6 +63,8 @@ public class Keyboard : MonoBehaviour
 	public const int INPUT_TYPE_NORMAL = 0;
 	public const int INPUT_TYPE_EMAIL = 1;	
 	public const int INPUT_TYPE_PWD = 2;
+	// Passed as the minimum length by the callers that name the field's kind.
+	public enum TYPE { ALL = 4, EMAIL_ADDR = 5, ALL_LOWERCASE = 6 };
 	
 	
 	void Awake() {
@@ -241,7 +243,7 @@ public class Keyboard : MonoBehaviour
 			m_btnNumber[i].SetLocalPosition(new Vector3((-2.096f)+((i-1)%5)*0.85f,0.46f-((i-1)/5)*0.54f,-0.1f));
 			
 			m_btnNumber[i].Set(this);
-			m_btnNumber[i].SetValue(strKey, strKey);
+			m_btnNumber[i].SetValue(strKey, strKey, -1);
 		}
 
 		m_btnNumber[0].SetLocalPosition(new Vector3(1.304f,-0.08f,-0.1f));
@@ -272,7 +274,7 @@ public class Keyboard : MonoBehaviour
 														 0.5389445f-v.y*0.35f,-0.1f));
 			
 			m_btnAlphnet[i].Set(this);
-			m_btnAlphnet[i].SetValue(strKey, strShiftedValue);
+			m_btnAlphnet[i].SetValue(strKey, strShiftedValue, -1);
 		}
 		
 		for(int i=0;i<MAX_VK;i++) {

@@ -32,7 +32,7 @@ public class LongNoteBodyObject:UnityEngine.MonoBehaviour {
 		m_gameMgr = gameMgr;
 		
 		// Normal notes get no body setup, so Update would divide by an unset original height.
-		if(obj.m_noteType == Define.NT_NORMAL) { return; }
+		if(obj.m_noteType == GameMgr.NOTE_TYPE_NORMAL) { return; }
 		
 		// Original sprite geometry is captured once per pooled object; later Sets reuse it.
 		if(!m_bInit){

@@ -136,7 +136,7 @@ public class MusicDetail : MonoBehaviour
 			}
 		case 1:
 			{
-				MyItemList list = GameDefine.g_myItemList;
+				MusicItemList list = GameDefine.g_myItemList;
 				
 				if(list.FindByID(data.m_musicID) == null)
 				{

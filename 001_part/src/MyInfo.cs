@@ -11,11 +11,13 @@ public class MyInfo
 
     public int m_cash;
     public int m_gem;
+    public string m_HSPMemberNo = string.Empty;
 
     public enum ARG_VALUE : int
     {
 		AV_UDID				= 0,
         AV_ID				= 1,
+        AV_NICK				= AV_ID,
         AV_PW				= 2,
         AV_EMAIL			= 3,
         AV_FACE_BOOK		= 4,

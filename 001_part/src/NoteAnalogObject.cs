@@ -57,7 +57,7 @@ public class NoteAnalogObject:UnityEngine.MonoBehaviour {
 		
 		m_fadeRate = 0.18f;
 		// Normal notes fade over 70% of the range, 0.18 × 0.7 = 0.126.
-		if(m_objNote.m_noteType == Define.NT_NORMAL){
+		if(m_objNote.m_noteType == GameMgr.NOTE_TYPE_NORMAL){
 			m_fadeRate = m_fadeRate * 0.7f;
 		}
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using HspPlugin;
+using static HspPlugin;
 
 public class O2JamResponseHander : IResponseHander
 {

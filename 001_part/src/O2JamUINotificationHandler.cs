@@ -1,4 +1,4 @@
-using HspPlugin;
+using static HspPlugin;
 
 public class O2JamUINotificationHandler : IUINotificationHandler
 {

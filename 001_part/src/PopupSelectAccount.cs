@@ -48,7 +48,7 @@ public class PopupSelectAccount : MonoBehaviour
         HSPIntroMgr mgr = GameObject.Find("Main Camera").GetComponent<HSPIntroMgr>();
         mgr.SetState(HSPIntroMgr.INTRO_STATE_NONE);
 
-        m_popupWarning.ShowDlg();
+        m_popupWarning.ShowDlg(IntroMgr.INTRO_STATE.IS_JOIN);
 
         Close();
     }

@@ -9,4 +9,5 @@ public class SimpleMusicData {
 	public int m_difficulty;
 	public string m_musicName;
 	public int m_originSeq;
+	public int m_favorite;
 }

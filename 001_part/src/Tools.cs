@@ -453,6 +453,11 @@ public class Tools
         return patcher;
     }
 
+    public static HSP GetHSP()
+    {
+        return g_goHSP.GetComponent<HSP>();
+    }
+
     public static ClientMgr GetClientMgr()
     {
         Activate(GameDefine.g_goClientMgr.transform, true);

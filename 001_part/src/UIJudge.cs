@@ -63,18 +63,18 @@ public class UIJudge : MonoBehaviour {
 	{
 		switch (judge) {
 		// A miss hides the combo digits and shows only the text.
-		case Judge.JUDGE_MISS:
+		case GameDefine.JUDGE_MISS:
 			ClearNum ();
 			break;
-		case Judge.JUDGE_PERFECT:
-		case Judge.JUDGE_GOOD:
+		case GameDefine.JUDGE_JUDGE_0:
+		case GameDefine.JUDGE_JUDGE_1:
 			break;
 		}
 
 		m_judgeTxtEffect.StartAni (judge, -1);
 		m_judgeTxtEffect.SetPos (new Vector3(0, 0.6f, UI_JUDGE_Z));
 
-		if(judge == Judge.JUDGE_MISS) {
+		if(judge == GameDefine.JUDGE_MISS) {
 			return;
 		}
 

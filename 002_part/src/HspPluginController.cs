@@ -983,7 +983,7 @@ public class HspPluginController : MonoBehaviour
         }
         
         Debug.Log("NomadRH_ReceivePacket : " + packet);
-        _hspPlugin.resHandler.ReceivePacket(user, type, packetSize, packet);
+        _hspPlugin.resHandler.ReceivePacket(user, _gameNo, type, packet);
     }
 
     public void NomadRH_RegisterDeviceTokenRes(string resString)

@@ -1,0 +1,33 @@
+// Stands in for the in-app billing plugin (IABAndroid and its event listener): a purchase answers cancelled, unpaid.
+using System;
+using UnityEngine;
+
+public static class IABAndroid
+{
+	// For tests only: when a test sets it, a purchase (here and on the store bridge) answers paid with this value.
+	// Null, the default, answers cancelled. Nothing in the game or the start sets it.
+	public static string TestPurchaseResult;
+
+	public static void init(string publicKey) { }
+
+	// Answers at once through the scene's object named IABAndroidEventListener, as the plugin's messages do.
+	public static void purchaseProduct(string productId)
+	{
+		GameObject go = GameObject.Find("IABAndroidEventListener");
+		IABAndroidEventListener listener = go == null ? null : go.GetComponent<IABAndroidEventListener>();
+		if (listener == null) return;
+		if (TestPurchaseResult != null) listener.Raise(listener.m_success, TestPurchaseResult);
+		else listener.Raise(listener.m_cancel, productId);
+	}
+}
+
+public class IABAndroidEventListener : MonoBehaviour
+{
+	internal Action<string> m_success, m_error, m_cancel;
+
+	public void setReceiver_success(Action<string> receiver) { m_success = receiver; }
+	public void setReceiver_error(Action<string> receiver) { m_error = receiver; }
+	public void setReceiver_cancel(Action<string> receiver) { m_cancel = receiver; }
+
+	internal void Raise(Action<string> receiver, string value) { if (receiver != null) receiver(value); }
+}

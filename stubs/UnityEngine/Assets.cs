@@ -1,0 +1,231 @@
+// Stands in for the engine's assets and plain components (renderer, material, texture, sound, text) and Resources.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
+		public Material() { }
+		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; }
+		public void SetTextureOffset(string property, Vector2 offset) { mainTextureOffset = offset; }
+		public void SetColor(string property, Color c) { color = c; }
+	}
+
+	public class Texture : Object
+	{
+		internal int m_width, m_height;
+		public int width { get { return m_width; } }
+		public int height { get { return m_height; } }
+	}
+
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { m_width = width; m_height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		// Reads the size from a PNG or JPEG header; nothing is decoded.
+		public bool LoadImage(byte[] data)
+		{
+			if (data == null || data.Length < 24) return false;
+			if (data[0] == 0x89 && data[1] == 'P')
+			{
+				m_width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+				m_height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+				return true;
+			}
+			for (int i = 2; data[0] == 0xFF && data[1] == 0xD8 && i + 9 < data.Length; )
+			{
+				if (data[i] != 0xFF) return false;
+				int m = data[i + 1], len = data[i + 2] << 8 | data[i + 3];
+				if (m >= 0xC0 && m <= 0xC3) { m_height = data[i + 5] << 8 | data[i + 6]; m_width = data[i + 7] << 8 | data[i + 8]; return true; }
+				i += 2 + len;
+			}
+			return false;
+		}
+		public void Apply() { }
+	}
+
+	public class TextAsset : Object
+	{
+		internal byte[] m_bytes = new byte[0];
+		public byte[] bytes { get { return m_bytes; } }
+		public string text { get { return Web.Decode(m_bytes); } }
+	}
+
+	public class AudioClip : Object
+	{
+		internal float m_length;
+		public float length { get { return m_length; } }
+		public bool isReadyToPlay { get { return true; } }
+		internal static AudioClip FromBytes(string name, byte[] b)
+		{
+			AudioClip c = new AudioClip();
+			c.name = name;
+			if (b != null) c.m_length = Mp3Length(b);
+			return c;
+		}
+		// Playing time of an MP3: the sum of its frames' durations.
+		static float Mp3Length(byte[] b)
+		{
+			int[] rates1 = { 0, 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320 }, rates2 = { 0, 8, 16, 24, 32, 40, 48, 56, 64, 80, 96, 112, 128, 144, 160 };
+			int[] freqs = { 44100, 48000, 32000 };
+			int i = 0;
+			if (b.Length > 10 && b[0] == 'I' && b[1] == 'D' && b[2] == '3') i = 10 + (b[6] << 21 | b[7] << 14 | b[8] << 7 | b[9]);
+			double seconds = 0;
+			while (i + 4 <= b.Length)
+			{
+				if (b[i] != 0xFF || (b[i + 1] & 0xE6) != 0xE2) { i++; continue; }
+				int ver = (b[i + 1] >> 3) & 3, bi = b[i + 2] >> 4, fi = (b[i + 2] >> 2) & 3, pad = (b[i + 2] >> 1) & 1;
+				if (ver == 1 || bi == 0 || bi == 15 || fi == 3) { i++; continue; }
+				int freq = freqs[fi] >> (ver == 3 ? 0 : ver == 2 ? 1 : 2), kbps = ver == 3 ? rates1[bi] : rates2[bi];
+				int samples = ver == 3 ? 1152 : 576;
+				seconds += (double)samples / freq;
+				i += samples / 8 * kbps * 1000 / freq + pad;
+			}
+			return (float)seconds;
+		}
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material m_material;
+		public Material material { get { return m_material ?? (m_material = new Material()); } set { m_material = value; } }
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class LineRenderer : Renderer
+	{
+		public void SetVertexCount(int count) { }
+		public void SetPosition(int index, Vector3 position) { }
+		public void SetWidth(float start, float end) { }
+	}
+
+	public class Camera : Behaviour { }
+
+	public class GUIText : Behaviour, IShownText
+	{
+		public string text = "";
+		public Material material;
+		string IShownText.Text { get { return text; } }
+	}
+
+	public class Animation : Behaviour
+	{
+		public bool isPlaying { get { return false; } }
+		public bool Play() { return true; }
+		public bool Play(string clip) { return true; }
+		public void Stop() { }
+		public void Stop(string clip) { }
+	}
+
+	// Nothing is heard: playback is a clock that runs while playing, from Time.time, and stops at the clip's end.
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1, pitch = 1, panLevel = 1;
+		public bool loop, mute, playOnAwake = true;
+		bool m_playing;
+		float m_offset, m_since;
+		public bool isPlaying { get { Tick(); return m_playing; } }
+		public float time
+		{
+			get { Tick(); return m_playing ? m_offset + (Time.time - m_since) * pitch : m_offset; }
+			set { Tick(); m_offset = value; m_since = Time.time; }
+		}
+		void Tick()
+		{
+			if (!m_playing) return;
+			float len = (object)clip == null ? 0 : clip.length;
+			float t = m_offset + (Time.time - m_since) * pitch;
+			if (t < len) return;
+			if (loop && len > 0) { m_offset = t % len; m_since = Time.time; return; }
+			m_playing = false;
+			m_offset = 0;
+		}
+		public void Play() { if (!m_playing) m_since = Time.time; m_playing = (object)clip != null; }
+		public void Play(ulong delay) { Play(); }
+		public void Pause() { if (m_playing) { m_offset = time; m_playing = false; } }
+		public void Stop() { m_playing = false; m_offset = 0; }
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float volume) { }
+	}
+
+	public static class Resources
+	{
+		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
+
+		public static Object Load(string path) { return Load(path, GuessType(path)); }
+		// An untyped load is cast by its callers by folder: textures, sounds and materials by name, prefabs otherwise.
+		static Type GuessType(string path)
+		{
+			if (path.Contains("Textures/")) return typeof(Texture2D);
+			if (path.StartsWith("Sound/") || path.Contains("/Audio/")) return typeof(AudioClip);
+			if (path.Contains("/Materials/")) return typeof(Material);
+			return typeof(GameObject);
+		}
+		public static Object Load(string path, Type type)
+		{
+			if (type == typeof(GameObject)) return Prefab(path);
+			string name = Path.GetFileName(path);
+			byte[] data = File(path);
+			if (type == typeof(TextAsset)) return new TextAsset { name = name, m_bytes = data ?? new byte[0] };
+			if (type == typeof(AudioClip)) return AudioClip.FromBytes(name, data);
+			if (type == typeof(Material)) return new Material { name = name, mainTexture = new Texture2D(0, 0) { name = name } };
+			if (typeof(Texture).IsAssignableFrom(type))
+			{
+				Texture2D t = new Texture2D(0, 0) { name = name };
+				if (data != null) t.LoadImage(data);
+				return t;
+			}
+			return null;
+		}
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+		public static void UnloadUnusedAssets() { }
+		public static void UnloadAsset(Object o) { }
+
+		// A file under env RESOURCES_PATH with the path and any extension, if there is one.
+		static byte[] File(string path)
+		{
+			string root = Environment.GetEnvironmentVariable("RESOURCES_PATH");
+			if (string.IsNullOrEmpty(root)) return null;
+			string dir = Path.GetDirectoryName(Path.Combine(root, path));
+			if (!Directory.Exists(dir)) return null;
+			string f = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(x => x).FirstOrDefault();
+			return f == null ? null : System.IO.File.ReadAllBytes(f);
+		}
+
+		// A placeholder prefab: a template outside the world holding nothing but the children listed in Player.Prefabs.
+		static GameObject Prefab(string path)
+		{
+			GameObject g;
+			if (s_prefabs.TryGetValue(path, out g) && !Object.IsNull(g)) return g;
+			World.s_asset = true;
+			try
+			{
+				g = new GameObject(Path.GetFileName(path)) { m_placeholder = true };
+				Dictionary<string, Type[]> children;
+				if (Player.Prefabs.TryGetValue(path, out children))
+					foreach (KeyValuePair<string, Type[]> kv in children)
+					{
+						GameObject c = kv.Key == "" ? g : World.MakePath(g.transform, kv.Key, false).gameObject;
+						foreach (Type t in kv.Value) World.Add(c, t, false);
+					}
+			}
+			finally { World.s_asset = false; }
+			return s_prefabs[path] = g;
+		}
+		internal static void Reset() { s_prefabs.Clear(); }
+	}
+}
