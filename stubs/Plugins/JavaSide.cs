@@ -26,7 +26,7 @@ public class JavaMessages : MonoBehaviour
 }
 
 // The sign-in service. Replies use the service's layout: each field ends in '$'; a string is "<length>$<text>$".
-// Settings: HSP_MEMBER_NO (default 1001), HSP_LAUNCHING_STATE (default 0, ok), GAME_SERVER_HOST (default 127.0.0.1:5080).
+// Settings: HSP_MEMBER_NO (default 1001), HSP_LAUNCHING_STATE (default 0, ok), GAME_SERVER_HOST (default the game's own server name, reached through http_proxy).
 [JavaClass("com.nhncorp.hspplugin.HspPluginActivity")]
 public static class HspPluginActivity
 {
@@ -34,7 +34,7 @@ public static class HspPluginActivity
 	static bool s_started, s_loggedIn;
 
 	static string Env(string name, string def) { string v = Environment.GetEnvironmentVariable(name); return string.IsNullOrEmpty(v) ? def : v; }
-	static string Host { get { return Env("GAME_SERVER_HOST", "127.0.0.1:5080"); } }
+	static string Host { get { return Env("GAME_SERVER_HOST", "game.rhythm.example"); } }
 	static string Str(string s) { return s.Length + "$" + s + "$"; }
 
 	public static void hspStartup(int gameNo, string gameId, string gameVersion, string launchingServerUrl, string marketInfo, string locale, int storeId, string cbGameObject)

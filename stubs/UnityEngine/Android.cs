@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal readonly Type m_type;
 		internal object m_instance;
 		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic;
+		static readonly System.Collections.Generic.Dictionary<string, Type> s_classes = new System.Collections.Generic.Dictionary<string, Type>();
 
 		public AndroidJavaObject(string className, params object[] args) : this(className)
 		{
@@ -26,7 +27,8 @@ namespace UnityEngine
 		}
 		internal AndroidJavaObject(string className)
 		{
-			m_type = World.AllTypes().FirstOrDefault(t => t.GetCustomAttributes(typeof(JavaClassAttribute), false).Cast<JavaClassAttribute>().Any(a => a.JavaName == className));
+			if (!s_classes.TryGetValue(className, out m_type))
+				s_classes[className] = m_type = World.AllTypes().FirstOrDefault(t => t.GetCustomAttributes(typeof(JavaClassAttribute), false).Cast<JavaClassAttribute>().Any(a => a.JavaName == className));
 			if (m_type == null) throw new Exception("java.lang.ClassNotFoundException: " + className);
 		}
 

@@ -154,7 +154,8 @@ namespace UnityEngine
 			m_playing = false;
 			m_offset = 0;
 		}
-		public void Play() { if (!m_playing) m_since = Time.time; m_playing = (object)clip != null; }
+		// a paused source goes on from where it was; a playing one starts over
+		public void Play() { Tick(); if (m_playing) m_offset = 0; m_since = Time.time; m_playing = (object)clip != null; }
 		public void Play(ulong delay) { Play(); }
 		public void Pause() { if (m_playing) { m_offset = time; m_playing = false; } }
 		public void Stop() { m_playing = false; m_offset = 0; }

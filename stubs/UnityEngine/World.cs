@@ -338,10 +338,12 @@ namespace UnityEngine
 		{
 			Assembly[] loaded = AppDomain.CurrentDomain.GetAssemblies();
 			if (s_types != null && loaded.Length == s_asmCount) return s_types;
-			foreach (Assembly a in loaded.ToList())
-				foreach (AssemblyName n in a.GetReferencedAssemblies())
-					if (!n.Name.StartsWith("System") && !n.Name.StartsWith("Microsoft") && !n.Name.StartsWith("netstandard") && !n.Name.StartsWith("mscorlib"))
-						try { Assembly.Load(n); } catch { }
+			Queue<Assembly> todo = new Queue<Assembly>(loaded);
+			HashSet<string> seen = new HashSet<string>(loaded.Select(a => a.GetName().Name));
+			while (todo.Count > 0)
+				foreach (AssemblyName n in todo.Dequeue().GetReferencedAssemblies())
+					if (seen.Add(n.Name) && !n.Name.StartsWith("System") && !n.Name.StartsWith("Microsoft") && n.Name != "netstandard" && n.Name != "mscorlib")
+						try { todo.Enqueue(Assembly.Load(n)); } catch { }
 			loaded = AppDomain.CurrentDomain.GetAssemblies();
 			s_asmCount = loaded.Length;
 			return s_types = loaded.Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); } }).ToArray();
@@ -350,7 +352,7 @@ namespace UnityEngine
 		internal static Type TypeByName(string name)
 		{
 			Type t;
-			if (s_byName.TryGetValue(name, out t) && t != null) return t;
+			if (s_byName.TryGetValue(name, out t)) return t;
 			t = AllTypes().Where(x => x.Name == name && typeof(Component).IsAssignableFrom(x)).OrderBy(x => x.Namespace != null).FirstOrDefault();
 			return s_byName[name] = t;
 		}

@@ -1,21 +1,34 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The program as the start joins it: the start's scene table, unpaced frames, saved files in a fresh folder.</summary>
+/// <summary>The program as the start joins it: the start's scene table, unpaced frames, saved files in a fresh
+/// folder, and the game server stand-in on a free loopback port reached through http_proxy.</summary>
 static class World
 {
-	public static void Begin(string scene)
+	static Process s_server;
+	static int s_member = 5000;
+
+	/// <summary>Begins at a scene as a new device: a member number of its own and no saved files.</summary>
+	public static long Begin(string scene)
 	{
+		StartServer();
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
+		Environment.SetEnvironmentVariable("HSP_MEMBER_NO", (++s_member).ToString());
+		Environment.SetEnvironmentVariable("HSP_LAUNCHING_STATE", null);
 		Program.Register();
 		Player.Paced = false;
+		Player.Errors.Clear();
 		Player.Begin(scene);
+		return s_member;
 	}
 
 	/// <summary>The scene's manager on "Main Camera", or null when another scene is loaded.</summary>
@@ -23,5 +36,28 @@ static class World
 	{
 		GameObject camera = GameObject.Find("Main Camera");
 		return camera == null ? null : camera.GetComponent<T>();
+	}
+
+	static void StartServer()
+	{
+		if (s_server != null)
+		{
+			return;
+		}
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		string dll = Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/GameServer/bin/Debug/net10.0/GameServer.dll");
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.GetFullPath(dll) + "\" --urls http://127.0.0.1:" + port);
+		info.RedirectStandardOutput = true;
+		info.UseShellExecute = false;
+		s_server = Process.Start(info);
+		while (!s_server.StandardOutput.ReadLine().Contains("listening"))
+		{
+		}
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => s_server.Kill();
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+		Environment.SetEnvironmentVariable("no_proxy", null);
 	}
 }
