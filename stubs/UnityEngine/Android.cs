@@ -12,7 +12,7 @@ namespace UnityEngine
 		public JavaClassAttribute(string javaName) { JavaName = javaName; }
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal readonly Type m_type;
 		internal object m_instance;
@@ -51,13 +51,10 @@ namespace UnityEngine
 		}
 		static T As<T>(object o) { return o == null ? default(T) : o is T ? (T)o : (T)Convert.ChangeType(o, typeof(T)); }
 
-		public void Call(string name, params object[] args) { Invoke(false, name, args); }
 		public T Call<T>(string name, params object[] args) { return As<T>(Invoke(false, name, args)); }
 		public void CallStatic(string name, params object[] args) { Invoke(true, name, args); }
 		public T CallStatic<T>(string name, params object[] args) { return As<T>(Invoke(true, name, args)); }
 		public T Get<T>(string name) { return As<T>(Read(false, name)); }
-		public T GetStatic<T>(string name) { return As<T>(Read(true, name)); }
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -65,7 +62,7 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) : base(className) { }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public static class iPhoneSettings
 	{
@@ -78,16 +75,7 @@ namespace UnityEngine
 		public static void Vibrate() { }
 	}
 
-	public static class Handheld
-	{
-		public static void Vibrate() { }
-	}
-
-	public class iPhoneKeyboard
-	{
-		public string text = "";
-		public bool active, done = true;
-	}
+	public class iPhoneKeyboard { }
 
 	public static class GUI
 	{

@@ -9,13 +9,11 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		public Color color = Color.white;
+		public Color color = new Color(1, 1, 1, 1);
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
+		public Vector2 mainTextureOffset;
 		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; }
 		public void SetTextureOffset(string property, Vector2 offset) { mainTextureOffset = offset; }
-		public void SetColor(string property, Color c) { color = c; }
 	}
 
 	public class Texture : Object
@@ -25,7 +23,7 @@ namespace UnityEngine
 		public int height { get { return m_height; } }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public class Texture2D : Texture
 	{
@@ -50,13 +48,11 @@ namespace UnityEngine
 			}
 			return false;
 		}
-		public void Apply() { }
 	}
 
 	public class TextAsset : Object
 	{
 		internal byte[] m_bytes = new byte[0];
-		public byte[] bytes { get { return m_bytes; } }
 		public string text { get { return Web.Decode(m_bytes); } }
 	}
 
@@ -64,7 +60,6 @@ namespace UnityEngine
 	{
 		internal float m_length;
 		public float length { get { return m_length; } }
-		public bool isReadyToPlay { get { return true; } }
 		internal static AudioClip FromBytes(string name, byte[] b)
 		{
 			AudioClip c = new AudioClip();
@@ -96,38 +91,25 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
-		Material m_material;
+		[SerializeField] Material m_material;
 		public Material material { get { return m_material ?? (m_material = new Material()); } set { m_material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	public class LineRenderer : Renderer
 	{
 		public void SetVertexCount(int count) { }
-		public void SetPosition(int index, Vector3 position) { }
-		public void SetWidth(float start, float end) { }
 	}
-
-	public class Camera : Behaviour { }
 
 	public class GUIText : Behaviour, IShownText
 	{
 		public string text = "";
-		public Material material;
 		string IShownText.Text { get { return text; } }
 	}
 
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get { return false; } }
-		public bool Play() { return true; }
 		public bool Play(string clip) { return true; }
 		public void Stop() { }
-		public void Stop(string clip) { }
 	}
 
 	// Nothing is heard: playback is a clock that runs while playing, from Time.time, and stops at the clip's end.
@@ -135,32 +117,23 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, panLevel = 1;
-		public bool loop, mute, playOnAwake = true;
 		bool m_playing;
 		float m_offset, m_since;
 		public bool isPlaying { get { Tick(); return m_playing; } }
-		public float time
-		{
-			get { Tick(); return m_playing ? m_offset + (Time.time - m_since) * pitch : m_offset; }
-			set { Tick(); m_offset = value; m_since = Time.time; }
-		}
+		public float time { get { Tick(); return m_playing ? m_offset + (Time.time - m_since) * pitch : m_offset; } }
 		void Tick()
 		{
 			if (!m_playing) return;
 			float len = (object)clip == null ? 0 : clip.length;
 			float t = m_offset + (Time.time - m_since) * pitch;
 			if (t < len) return;
-			if (loop && len > 0) { m_offset = t % len; m_since = Time.time; return; }
 			m_playing = false;
 			m_offset = 0;
 		}
 		// a paused source goes on from where it was; a playing one starts over
 		public void Play() { Tick(); if (m_playing) m_offset = 0; m_since = Time.time; m_playing = (object)clip != null; }
-		public void Play(ulong delay) { Play(); }
 		public void Pause() { if (m_playing) { m_offset = time; m_playing = false; } }
 		public void Stop() { m_playing = false; m_offset = 0; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volume) { }
 	}
 
 	public static class Resources
@@ -192,9 +165,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static void UnloadUnusedAssets() { }
-		public static void UnloadAsset(Object o) { }
 
 		// A file under env RESOURCES_PATH with the path and any extension, if there is one.
 		static byte[] File(string path)

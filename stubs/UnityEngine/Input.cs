@@ -4,25 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public float deltaTime;
-		public int tapCount;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
-	}
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Input
 	{
@@ -33,22 +23,13 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>(), s_nextKeys = new HashSet<KeyCode>();
 		static bool s_held, s_next, s_release;
 		static Vector2 s_pos, s_nextPos;
-		static int s_shakeFrames, s_shakeNext, s_frames;
+		static int s_shakeFrames, s_shakeNext;
 		static Touch[] s_touches = new Touch[0];
 
 		public static Vector3 acceleration { get { return s_shakeFrames > 0 ? REST * SHAKE_G : REST; } }
 		public static int touchCount { get { return s_touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
-		public static Touch GetTouch(int i) { return s_touches[i]; }
-		public static bool multiTouchEnabled { get; set; }
 		public static bool GetKeyDown(KeyCode k) { return s_keys.Contains(k); }
-		public static bool GetKey(KeyCode k) { return s_keys.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return false; }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Began; }
-		public static bool GetMouseButton(int b) { return b == 0 && s_touches.Length > 0 && s_touches[0].phase != TouchPhase.Ended; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Ended; }
-		public static Vector3 mousePosition { get { return s_pos; } }
-		public static bool anyKeyDown { get { return s_keys.Count > 0; } }
 
 		internal static void Touch(float x, float y) { s_next = true; s_release = false; s_nextPos = new Vector2(x, y); }
 		internal static void Release() { s_release = true; }
@@ -71,17 +52,15 @@ namespace UnityEngine
 		// Called at the start of each frame: what was typed since the last frame takes effect now.
 		internal static void NewFrame()
 		{
-			s_frames++;
 			s_keys.Clear();
 			s_keys.UnionWith(s_nextKeys);
 			s_nextKeys.Clear();
 			if (s_shakeNext > 0) { s_shakeFrames = s_shakeNext; s_shakeNext = 0; }
 			else if (s_shakeFrames > 0) s_shakeFrames--;
-			Touch t = new Touch { fingerId = 0, tapCount = 1, deltaTime = Time.deltaTime };
+			Touch t = new Touch();
 			if (s_next)
 			{
 				t.phase = !s_held ? TouchPhase.Began : s_nextPos == s_pos ? TouchPhase.Stationary : TouchPhase.Moved;
-				t.deltaPosition = s_held ? s_nextPos - s_pos : Vector2.zero;
 				s_pos = t.position = s_nextPos;
 				s_held = true;
 				s_next = false;

@@ -79,7 +79,7 @@ namespace UnityEngine
 					else Wait(x);
 					return;
 				case "show": Show(); return;
-				case "quit": Application.Quit(); return;
+				case "quit": World.s_quit = true; return;
 				default: Out.WriteLine("unknown command: " + line.Trim()); return;
 			}
 		}
@@ -87,7 +87,7 @@ namespace UnityEngine
 		// Each active object, indented by depth, with the texts its components show; an inactive object's subtree is left out.
 		static void Show()
 		{
-			Out.WriteLine("-- " + Application.loadedLevelName + " at " + World.s_time.ToString("F2", CultureInfo.InvariantCulture) + " s");
+			Out.WriteLine("-- " + World.s_levelName + " at " + World.s_time.ToString("F2", CultureInfo.InvariantCulture) + " s");
 			foreach (GameObject g in World.s_objects.Where(g => (object)g.m_tr.m_parent == null).ToList()) Show(g, 0);
 		}
 		static void Show(GameObject g, int depth)
@@ -140,31 +140,19 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get { return World.s_time; } }
-		public static float deltaTime { get { return World.DT; } }
-		public static float realtimeSinceStartup { get { return World.s_time; } }
-		public static int frameCount { get { return World.s_frame; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Player.Out.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Player.Out.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogError(object message) { Player.Out.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception e) { World.Report(e); }
 	}
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool runInBackground { get; set; }
-		public static string loadedLevelName { get { return World.s_levelName; } }
-		public static bool isPlaying { get { return true; } }
 		public static void LoadLevel(string name) { World.s_loadLevel = name; }
 		public static void OpenURL(string url) { Player.Out.WriteLine("OpenURL " + url); }
-		public static void Quit() { World.s_quit = true; }
 		public static string persistentDataPath
 		{
 			get

@@ -7,8 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	internal class Invocation { internal MonoBehaviour owner; internal string method; internal float time, rate; }
-
 	internal static class World
 	{
 		internal const float DT = 1f / 30f;
@@ -16,7 +14,6 @@ namespace UnityEngine
 		const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal static readonly List<GameObject> s_objects = new List<GameObject>();
 		internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-		internal static readonly List<Invocation> s_invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, float>> s_destroy = new List<KeyValuePair<Object, float>>();
 		static List<KeyValuePair<Component, bool>> s_batch = new List<KeyValuePair<Component, bool>>();
 		static int s_batchDepth;
@@ -28,7 +25,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			foreach (GameObject g in s_objects) { g.m_destroyed = true; foreach (Component c in g.m_comps) c.m_destroyed = true; }
-			s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroy.Clear(); s_batch.Clear();
+			s_objects.Clear(); s_coroutines.Clear(); s_destroy.Clear(); s_batch.Clear();
 			s_batchDepth = 0; s_asset = s_quit = false; s_frame = 0; s_time = 0; s_loadLevel = null; s_levelName = "";
 			Web.s_pending.Clear();
 			Resources.Reset();
@@ -36,6 +33,7 @@ namespace UnityEngine
 			Random.seed = 0;
 		}
 
+		internal static void Warn(string s) { Player.Out.WriteLine("Error: " + s); }
 		internal static bool Live(GameObject g) { return (object)g != null && !g.m_destroyed && g.m_inWorld && g.m_active; }
 
 		// ---- calls into game code: any visibility; an exception is printed and counted, and the loop goes on
@@ -84,14 +82,14 @@ namespace UnityEngine
 					else continue;
 					any = true;
 				}
-			if (!any && require) Debug.LogError("SendMessage " + name + " has no receiver! (" + g.name + ")");
+			if (!any && require) Warn("SendMessage " + name + " has no receiver! (" + g.name + ")");
 		}
 
 		// ---- components: created in batches; a batch's fields are wired (rule 1), then its components wake
 		internal static Component Add(GameObject g, Type t, bool wire)
 		{
 			if (t == typeof(Transform)) return g.m_tr;
-			if (!Creatable(t)) { Debug.LogError("Can't add component " + t.Name); return null; }
+			if (!Creatable(t)) { Warn("Can't add component " + t.Name); return null; }
 			s_batchDepth++;
 			Component c = null;
 			try
@@ -292,10 +290,9 @@ namespace UnityEngine
 		}
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
-			GameObject g = new GameObject(src.name, true) { m_active = src.m_active, m_placeholder = src.m_placeholder, tag = src.tag, layer = src.layer };
+			GameObject g = new GameObject(src.name, true) { m_active = src.m_active, m_placeholder = src.m_placeholder };
 			if (parent != null) g.m_tr.SetParent(parent);
 			g.m_tr.localPosition = src.m_tr.localPosition;
-			g.m_tr.localRotation = src.m_tr.localRotation;
 			g.m_tr.localScale = src.m_tr.localScale;
 			map[src] = g;
 			map[src.m_tr] = g.m_tr;
@@ -387,8 +384,8 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
-			if (!Live(owner.gameObject)) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
-			Coroutine co = new Coroutine { m_owner = owner, m_method = routine.GetType().Name };
+			if (!Live(owner.gameObject)) { Warn("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
+			Coroutine co = new Coroutine { m_owner = owner };
 			co.m_stack.Push(routine);
 			s_coroutines.Add(co);
 			Step(co);
@@ -414,19 +411,6 @@ namespace UnityEngine
 			}
 			co.m_done = true;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
-		{
-			foreach (Coroutine co in s_coroutines)
-				if (co.m_owner == owner && (method == null || co.m_method.Contains("<" + method + ">"))) co.m_done = true;
-		}
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float rate)
-		{
-			s_invokes.Add(new Invocation { owner = owner, method = method, time = s_time + time, rate = rate });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			s_invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
 
 		// ---- a frame
 		static IEnumerable<Component> LiveComponents()
@@ -434,7 +418,7 @@ namespace UnityEngine
 			foreach (GameObject g in s_objects.ToList())
 				if (Live(g))
 					foreach (Component c in g.m_comps.ToList())
-						if (!c.m_destroyed && Live(g) && (!(c is Behaviour) || ((Behaviour)c).enabled)) yield return c;
+						if (!c.m_destroyed && Live(g)) yield return c;
 		}
 		internal static void Frame()
 		{
@@ -452,12 +436,6 @@ namespace UnityEngine
 				else if (co.m_ready()) Step(co);
 			}
 			s_coroutines.RemoveAll(co => co.m_done);
-			foreach (Invocation i in s_invokes.ToList())
-			{
-				if (i.time > s_time + 0.0001f || !s_invokes.Contains(i)) continue;
-				if (i.rate < 0) s_invokes.Remove(i); else i.time += i.rate;
-				if (!i.owner.m_destroyed && Live(i.owner.gameObject)) Call(i.owner, i.method);
-			}
 			foreach (Component c in LiveComponents())
 				if (c.m_started) Call(c, "LateUpdate");
 			foreach (KeyValuePair<Object, float> kv in s_destroy.ToList())
@@ -474,7 +452,7 @@ namespace UnityEngine
 		internal static void LoadNow(string name)
 		{
 			Dictionary<string, Type[]> scene;
-			if (!Player.Scenes.TryGetValue(name, out scene)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it is not in the scene table"); return; }
+			if (!Player.Scenes.TryGetValue(name, out scene)) { Warn("Level '" + name + "' couldn't be loaded because it is not in the scene table"); return; }
 			foreach (GameObject g in s_objects.Where(g => (object)g.m_tr.m_parent == null && !g.m_keep).ToList()) DestroyNow(g);
 			s_destroy.RemoveAll(kv => Object.IsNull(kv.Key));
 			Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
