@@ -25,6 +25,19 @@ public static class Program
 		Scene("Splash", "Main Camera", typeof(SplashMgr));
 		Scene("Intro", "Main Camera", typeof(HSPIntroMgr));
 		Scene("Intro", "HSP", typeof(HSP));
+		// The intro's popups and panels; "!" marks those the scene holds inactive until the code shows them.
+		foreach (Type popup in new Type[] { typeof(PopupSelectAccount), typeof(PopupTransferWarning), typeof(PopupCreateCharacter),
+			typeof(PopupOldAccount), typeof(PopupFindPwd), typeof(PopupFindPwdResult), typeof(PopupHSPResult) })
+		{
+			Scene("Intro", "!" + popup.Name, popup);
+		}
+		Scene("Intro", "PopupUpdate", typeof(PopupUpdate));
+		Scene("Intro", "Main Camera/!m_objPatcher", typeof(Patcher));
+		foreach (string panel in new string[] { "m_goLoading", "m_goBGMember", "m_goBGUpdate" })
+		{
+			Scene("Intro", "Main Camera/!" + panel);
+		}
+		Prefab("Common/PrefTerms", "", typeof(TermMgr));
 		Scene("HSPIntro", "Main Camera", typeof(HSPIntro));
 		Scene("ImageLoader", "Main Camera", typeof(ImageLoaderMgr));
 
@@ -58,6 +71,7 @@ public static class Program
 		}
 
 		// The on-screen keyboard's keys, which Keyboard finds by name: digits, letters and the special keys.
+		Prefab("Common/PrefKeyboard", "", typeof(Keyboard));
 		for (int i = 0; i < 10; i++)
 		{
 			Prefab("Common/PrefKeyboard", "btnKey_" + i, typeof(UIButton), typeof(KeyboardKey));

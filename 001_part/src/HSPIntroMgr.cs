@@ -406,7 +406,7 @@ public class HSPIntroMgr : MonoBehaviour
 
         if (requestCode == (int)ClientMgr.LOGIN.LOGIN_SUCCESS)
         {
-            m_myInfo.m_val[2] = strVals[3];
+            m_myInfo.m_val[1] = strVals[3];
             int cashVal = Tools.GetIntVal(strVals[4]);
             int coinVal = Tools.GetIntVal(strVals[5]);
             m_myInfo.m_cash = cashVal + coinVal;
@@ -611,13 +611,29 @@ public class HSPIntroMgr : MonoBehaviour
     {
         SetState(INTRO_STATE_NONE);
         Tools.ClearMemory();
-        Application.LoadLevel("Lobby");
+        Application.LoadLevel("ImageLoader");
     }
 
     public void Retry()
     {
-        switch (m_lastState)
+        switch (m_state == INTRO_STATE_NONE ? m_lastState : m_state)
         {
+            case IS_CHECK_UPDATE:
+                m_objPatcher.StartPatch();
+                break;
+
+            case INTRO_STATE_WAIT_CHECK_DEVICE:
+                SetState(INTRO_STATE_CHECK_DEVICE);
+                break;
+
+            case INTRO_STATE_WAIT_UPDATE_MUSIC_ITEM:
+                m_client.DoUpdateMusicItemList();
+                break;
+
+            case INTRO_STATE_WAIT_UPDATE_MY_ITEM:
+                m_client.DoUpdateMyItemList(false);
+                break;
+
             case INTRO_STATE_WAIT_INPUT_TRANSFER_ACCOUNT:
                 SetState(INTRO_STATE_INPUT_TRANSFER_ACCOUNT);
                 break;

@@ -89,7 +89,7 @@ public class MyInfo
 	
 	public void ClearFile()
 	{						
-		Tools.RemoveFile( INFO_FILE );		
+		Tools.RemoveFile( INFO_FILE_MOMO );		
 	}
 	
 	public bool IsNeedTransfer()

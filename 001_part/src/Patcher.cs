@@ -166,7 +166,7 @@ public class Patcher : MonoBehaviour
 			m_bLoadCommonImage[4])
 		{
 			SetState( PATCH_STATE.PS_NONE );
-			IntroMgr		introMgr = (IntroMgr)GameObject.Find( "Main Camera" ).GetComponent("IntroMgr");
+			HSPIntroMgr		introMgr = (HSPIntroMgr)GameObject.Find( "Main Camera" ).GetComponent("HSPIntroMgr");
 			if (introMgr != null)
 				introMgr.EndPatch();
 			return;
@@ -287,7 +287,7 @@ public class Patcher : MonoBehaviour
 				if (!DoNextListImage())
 				{
 					SetState(PATCH_STATE.PS_NONE);
-					IntroMgr		introMgr = (IntroMgr)GameObject.Find( "Main Camera" ).GetComponent("IntroMgr");
+					HSPIntroMgr		introMgr = (HSPIntroMgr)GameObject.Find( "Main Camera" ).GetComponent("HSPIntroMgr");
 					if (introMgr != null)
 						introMgr.EndPatch();
 					m_updateRate = 1.0f;	
@@ -471,8 +471,8 @@ public class Patcher : MonoBehaviour
 			string			url = splits[4];
 			SetState( PATCH_STATE.PS_NONE );			
 
-			IntroMgr		introMgr = (IntroMgr)GameObject.Find( "Main Camera" ).GetComponent("IntroMgr");
-			introMgr.ShowAlertVersion(url);
+			HSPIntroMgr		introMgr = (HSPIntroMgr)GameObject.Find( "Main Camera" ).GetComponent("HSPIntroMgr");
+			introMgr.ShowUpdate(url, HspPlugin.LaunchingState.LAUNCHING_CLIENT_VERSION_FAIL);
 			
 			return;
 		}
@@ -590,8 +590,9 @@ public class Patcher : MonoBehaviour
 	
     private void ShowNWErrIntro()
     {
-		IntroMgr		introMgr = (IntroMgr)GameObject.Find( "Main Camera" ).GetComponent("IntroMgr");
-
+		HSPIntroMgr		introMgr = (HSPIntroMgr)GameObject.Find( "Main Camera" ).GetComponent("HSPIntroMgr");
+		if (introMgr != null)
+			introMgr.ShowError(3);
 		SetState( PATCH_STATE.PS_NONE );
     }	
 		

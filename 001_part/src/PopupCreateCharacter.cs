@@ -98,12 +98,14 @@ public class PopupCreateCharacter : MonoBehaviour
 	{
 		// Sends the join request using the ID stored in MyInfo.
 		m_client.DoJoin();
-		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr;		
+		HSPIntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr;		
+		introMgr.SetState(HSPIntroMgr.INTRO_STATE_WAIT_CREATE_NICK);
 		Close();
 	}
 	public void OnCancel()
 	{
-		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr;		
+		HSPIntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr;		
+		introMgr.SetState(HSPIntroMgr.INTRO_STATE_SELECT_ACCOUNT);
 		Close();
 	}
     public void OnInputNick()

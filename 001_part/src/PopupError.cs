@@ -9,7 +9,7 @@ public class PopupError : MonoBehaviour
 	public GameObject m_goErrMSG;
 	public GameObject m_goBtnOK;
 	public PackedSprite m_spriteIcon;
-	private IntroMgr m_IntroMgr;
+	private HSPIntroMgr m_IntroMgr;
 	private LobbyMgr m_lobbyMgr;
 	private LoadingMgr m_loadingMgr;
 	private ResultScript m_resultMgr;
@@ -36,7 +36,7 @@ public class PopupError : MonoBehaviour
 
 	private void InitControl()
 	{
-		m_IntroMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr;
+		m_IntroMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr;
 		m_lobbyMgr = GameObject.Find("Main Camera").GetComponent("LobbyMgr") as LobbyMgr;
 		m_loadingMgr = GameObject.Find("Main Camera").GetComponent("LoadingMgr") as LoadingMgr;
 		m_resultMgr = GameObject.Find("Main Camera").GetComponent("ResultScript") as ResultScript;

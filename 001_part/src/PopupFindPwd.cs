@@ -8,7 +8,7 @@ public class PopupFindPwd : MonoBehaviour
 	
 	private Keyboard m_keyBoard;
 	private MyInfo m_myInfo;
-	private IntroMgr m_IntroMgr;
+	private HSPIntroMgr m_IntroMgr;
 	
 	private ClientMgr m_client;
 	int MAX_SHOW_LENGTH = 21;
@@ -24,7 +24,7 @@ public class PopupFindPwd : MonoBehaviour
 	/// </summary>
 	void Start ()
 	{		
-		m_IntroMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr; 
+		m_IntroMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr; 
     	m_txtID.scriptWithMethodToInvoke = this;
         m_txtID.methodToInvoke = "OnInputID";
     	
@@ -72,7 +72,7 @@ public class PopupFindPwd : MonoBehaviour
     	}
     	
     	m_client.DoFindPwd();
-    	m_IntroMgr.SetState(IntroMgr.INTRO_STATE.IS_CHECK_FIND_PWD);    	
+    	m_IntroMgr.SetState(HSPIntroMgr.INTRO_STATE_WAIT_FIND_PWD);    	
     	Hide();
     }
 	
@@ -81,7 +81,7 @@ public class PopupFindPwd : MonoBehaviour
 		m_txtID.SetToggleState(0);
 		m_keyBoard.Show(false);
 		Hide();		
-		m_IntroMgr.SetState(IntroMgr.INTRO_STATE.IS_SELECT_STEP);					
+		m_IntroMgr.SetState(HSPIntroMgr.INTRO_STATE_INPUT_TRANSFER_ACCOUNT);					
 	}
 	
     public void OnInputID()

@@ -6,7 +6,7 @@ public class PopupFindPwdResult : MonoBehaviour
 	public UIButton m_btnOK;
 	
 	private MyInfo m_myInfo;
-	private IntroMgr m_IntroMgr;
+	private HSPIntroMgr m_IntroMgr;
 	
 	void Awake ()
 	{
@@ -27,8 +27,8 @@ public class PopupFindPwdResult : MonoBehaviour
 
     public void OnClose()
 	{
-		m_IntroMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr; 	
-		m_IntroMgr.SetState(IntroMgr.INTRO_STATE.IS_SELECT_STEP);
+		m_IntroMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr; 	
+		m_IntroMgr.SetState(HSPIntroMgr.INTRO_STATE_INPUT_TRANSFER_ACCOUNT);
 		Tools.Activate(transform, false);
 	}
 }

@@ -61,7 +61,8 @@ public class PopupHSPResult : MonoBehaviour
 	
 	public void OnOK()
 	{
-		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr; 		
+		HSPIntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr; 		
+		introMgr.SetState(HSPIntroMgr.INTRO_STATE_MEMBER_LOGIN);
 		Close();
 	}
 }

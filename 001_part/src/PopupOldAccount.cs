@@ -168,14 +168,16 @@ public class PopupOldAccount : MonoBehaviour
 		
 	public void OnMigrate()
 	{
-		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr; 
+		HSPIntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr; 
 		// The transfer uses the ID and password stored in MyInfo.
 		m_client.DoTransfer();
+		introMgr.SetState(HSPIntroMgr.INTRO_STATE_WAIT_INPUT_TRANSFER_ACCOUNT);
 		Close();	
 	}
 	public void OnCancel()
 	{
-		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr; 		
+		HSPIntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr; 		
+		introMgr.SetState(HSPIntroMgr.INTRO_STATE_SELECT_ACCOUNT);
 		Close();
 	}		
 }

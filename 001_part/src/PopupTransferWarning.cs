@@ -30,14 +30,14 @@ public class PopupTransferWarning : MonoBehaviour
 	
 	public void OnCancel()
 	{
-		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<IntroMgr>(); 
-		introMgr.SetState(IntroMgr.INTRO_STATE.IS_SELECT_STEP);
+		HSPIntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<HSPIntroMgr>(); 
+		introMgr.SetState(HSPIntroMgr.INTRO_STATE_SELECT_ACCOUNT);
 		Close();
 	}
 	public void OnOK()
 	{
-		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<IntroMgr>(); 
-		introMgr.SetState(m_nextState);
+		HSPIntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<HSPIntroMgr>(); 
+		introMgr.SetState(HSPIntroMgr.INTRO_STATE_CREATE_NICK);
 		Close();		
 	}	
 }

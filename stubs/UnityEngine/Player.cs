@@ -92,7 +92,7 @@ namespace UnityEngine
 		}
 		static void Show(GameObject g, int depth)
 		{
-			if (!World.Live(g)) return;
+			if (!World.Live(g) || g.m_tr.localScale.x == 0) return; // inactive or scaled to nothing: not seen
 			string texts = string.Join(" ", g.m_comps.OfType<IShownText>().Select(t => t.Text).Where(t => !string.IsNullOrEmpty(t)).Select(t => "\"" + t.Replace("\n", "\\n") + "\""));
 			Out.WriteLine(new string(' ', depth * 2) + g.name + (texts.Length > 0 ? "  " + texts : ""));
 			foreach (Transform c in g.m_tr.m_children.ToList()) Show(c.gameObject, depth + 1);

@@ -201,7 +201,7 @@ namespace UnityEngine
 		}
 		internal static GameObject Child(Transform parent, string name, bool placeholder)
 		{
-			GameObject g = new GameObject(name, parent.gameObject.m_inWorld) { m_placeholder = placeholder };
+			GameObject g = new GameObject(name, parent.gameObject.m_inWorld) { m_placeholder = placeholder, m_active = parent.gameObject.m_active };
 			g.m_tr.SetParent(parent);
 			return g;
 		}
@@ -484,7 +484,7 @@ namespace UnityEngine
 				GameObject g;
 				if (made.TryGetValue(path, out g)) return g;
 				int k = path.LastIndexOf('/');
-				g = new GameObject(path.Substring(k + 1), true);
+				g = new GameObject(path.Substring(k + 1).TrimStart('!'), true) { m_active = path[k + 1] != '!' }; // "!name": starts inactive
 				if (k >= 0) g.m_tr.SetParent(get(path.Substring(0, k)).m_tr);
 				return made[path] = g;
 			};

@@ -31,6 +31,38 @@ static class World
 		return s_member;
 	}
 
+	/// <summary>Begins at Splash as a new device, starts the intro, creates the nickname "nick" + member number on
+	/// the on-screen keyboard and logs in, up to the Lobby's load.</summary>
+	public static void ToLobby()
+	{
+		Begin("Splash");
+		Assert.True(Player.RunUntil(() => Manager<HSPIntroMgr>() != null && Manager<HSPIntroMgr>().m_bInit, 10));
+		Player.Command("send Main Camera StartIntro");
+		Assert.True(Player.RunUntil(() => GameObject.Find("PopupSelectAccount") != null, 20));
+		Player.Command("click PopupSelectAccount/m_btnNew");
+		Player.Command("click PopupTransferWarning/m_btnOK");
+		Assert.True(Player.RunUntil(() => GameObject.Find("PopupCreateCharacter") != null, 1));
+		Player.Frame();
+		Type("PopupCreateCharacter/m_tabInputNick", "nick" + s_member);
+		Player.Command("click PopupCreateCharacter/m_btnCreate");
+		Assert.True(Player.RunUntil(() => GameObject.Find("PopupHSPResult") != null, 5));
+		Player.Command("click PopupHSPResult/m_btnOK");
+		Assert.True(Player.RunUntil(() => Manager<LobbyMgr>() != null, 20));
+		Assert.Empty(Player.Errors);
+	}
+
+	/// <summary>Taps a text field, then the on-screen keyboard's keys (wired to KeyboardKey.OnClick by its prefab) and return.</summary>
+	public static void Type(string field, string text)
+	{
+		Player.Command("click " + field);
+		foreach (char c in text)
+		{
+			Player.Command("send KeyBoard/btnKey_" + c + " OnClick");
+		}
+		Player.Command("send KeyBoard/btnKey_VK_" + Keyboard.VK_RETURN + " OnClick");
+		Player.Frame();
+	}
+
 	/// <summary>The scene's manager on "Main Camera", or null when another scene is loaded.</summary>
 	public static T Manager<T>() where T : Component
 	{
