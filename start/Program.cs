@@ -30,8 +30,9 @@ public static class Program
 
 		Scene("Lobby", "Main Camera", typeof(LobbyMgr), typeof(LobbySoundManager));
 		Scene("Lobby", "CellContainer");
-		Scene("Lobby", "MusicList", typeof(MusicListMgr));
+		Scene("Lobby", "MusicList", typeof(MusicListMgr), typeof(UIScrollList));
 		Scene("Lobby", "MusicList/BtnRandom", typeof(UIButton));
+		Scene("Lobby", "PopupKeySelect", typeof(PopupKeySelect));
 		Scene("Lobby", "Welcome", typeof(WelcomeMgr));
 		Scene("Lobby", "AD", typeof(ADMgr));
 		Scene("Lobby", "Info", typeof(InfoMgr));

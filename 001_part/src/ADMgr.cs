@@ -21,12 +21,9 @@ public class ADMgr : MonoBehaviour {
 	void Start () {
 		m_config = Config.instance;
 		
-		m_goAD.renderer.material.mainTexture = GameDefine.g_textureBanner[m_curBannerSeq];
-		// The sprite's pixel rect spans the full texture width, but its height runs only from
-		// height-1 to height.
-		Vector2 top_left = new Vector2( 0, GameDefine.g_textureBanner[m_curBannerSeq].height-1 );
-		Vector2 bottom_right = new Vector2( GameDefine.g_textureBanner[m_curBannerSeq].width, GameDefine.g_textureBanner[m_curBannerSeq].height );
-		m_spriteAD.Setup(2.59f, 2.52f, top_left, bottom_right );
+		// The first banner loaded is shown (ChangeBanner steps from -1 past missing slots).
+		m_curBannerSeq = -1;
+		ChangeBanner();
 		// The slide-in runs only when Config.m_bFirst is set; otherwise the banner stays wherever
 		// it was placed.
 		if ( m_config.m_bFirst )
@@ -68,8 +65,8 @@ public class ADMgr : MonoBehaviour {
 	
 	
 	public void NextBanner() {
-		// The loop wraps at MAX_BANNER_COUNT and skips null slots, so if every slot is null it
-		// never ends.
+		// The loop wraps at MAX_BANNER_COUNT and skips null slots; with every slot null there is nothing to show.
+		if ( System.Array.TrueForAll( GameDefine.g_textureBanner, t => t == null ) ) return;
 		do {
 			m_curBannerSeq++;
 			if ( m_curBannerSeq == GameDefine.MAX_BANNER_COUNT )
@@ -84,8 +81,8 @@ public class ADMgr : MonoBehaviour {
 	}
 	
 	public void PrevBanner() {
-		// This walks backwards and wraps to the last slot; as with NextBanner, at least one
-		// non-null texture must exist.
+		// This walks backwards and wraps to the last slot, skipping null slots as NextBanner does.
+		if ( System.Array.TrueForAll( GameDefine.g_textureBanner, t => t == null ) ) return;
 		do {
 			m_curBannerSeq--;
 			if ( m_curBannerSeq < 0 )
@@ -100,6 +97,7 @@ public class ADMgr : MonoBehaviour {
 	}
 	
 	public void ChangeBanner() {
+		if ( System.Array.TrueForAll( GameDefine.g_textureBanner, t => t == null ) ) return;
 		do {
 			m_curBannerSeq++;
 			if ( m_curBannerSeq == GameDefine.MAX_BANNER_COUNT )

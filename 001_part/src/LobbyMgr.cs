@@ -124,18 +124,24 @@ public class LobbyMgr : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the song list in place of the Shop. A list already awake is refilled for the key just
-	/// chosen; one woken here fills itself when it starts.
+	/// Shows the song list in place of the Shop, refilled for the key just chosen.
 	/// </summary>
 	public void ShowSelectMusic()
 	{
-		bool bAwake = (GameDefine.g_musicListMgr == m_musicListMgr);
-
 		Tools.Activate(m_shopMgr.transform, false);
 		Tools.Activate(m_musicListMgr.transform, true);
 
-		if (bAwake)
-			m_musicListMgr.UpdateList();
+		StartCoroutine(UpdateMusicList());
+	}
+
+	/// <summary>
+	/// Waits a frame so the key popup that called has closed and given the focus back first.
+	/// </summary>
+	IEnumerator UpdateMusicList()
+	{
+		yield return null;
+
+		m_musicListMgr.UpdateList();
 	}
 
 	public void MoveToShop()

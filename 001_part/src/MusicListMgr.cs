@@ -107,12 +107,10 @@ public class MusicListMgr : MonoBehaviour
 	
 	public void Clear()
 	{
-		// Each pass removes index 0 while i counts up against a shrinking Count, so the loop can
-		// end early; ClearList below empties whatever is left.
-		for(int i = 0 ; i < m_list.Count ; i++)
+		for(int i = m_list.Count - 1 ; i >= 0 ; i--)
 		{
 			Tools.Activate(m_list.GetItem(i).gameObject.transform, false);
-			m_list.RemoveItem(0, false);
+			m_list.RemoveItem(i, false);
 		}
 		
 		m_list.ClearList(false);

@@ -15,11 +15,12 @@ public class MusicRandomList {
 
 	/// <summary>
 	/// Steps through the shuffled list and wraps to the start after the last entry. The list is
-	/// built on the first call.
+	/// built on the first call; with no playable song the ID is -1, which names no song.
 	/// </summary>
 	public int GetNewRandomMusicID()
 	{
 		if(!m_bInit) MakeNewRandomList();
+		if(m_maxCount == 0) return -1;
 
 		m_curSeq++;
 		m_curSeq = m_curSeq % m_maxCount;

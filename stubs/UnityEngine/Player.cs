@@ -54,8 +54,10 @@ namespace UnityEngine
 				case "send":
 					// a name may hold spaces ("Main Camera"): PATH is the rest of the line, or all but the last word for send
 					string path = string.Join(" ", w.Skip(1).Take(w.Length - (w[0] == "send" ? 2 : 1)));
-					GameObject g = GameObject.Find(path);
+					GameObject g = GameObject.Find(path) ?? (w[0] == "send" ? World.FindAny(path) : null);
 					if (g == null) { Out.WriteLine(w[0] + ": no active object '" + path + "'"); return; }
+					// the scene's wiring holds the object itself, so it reaches a hidden popup too
+					if (w[0] == "send" && !World.Live(g)) { foreach (Component c in g.m_comps.ToList()) World.Call(c, w[w.Length - 1]); return; }
 					if (w[0] == "send") { World.Send(g, w[w.Length - 1], null, false, true); return; }
 					ITapTarget[] targets = g.m_comps.OfType<ITapTarget>().ToArray();
 					if (targets.Length == 0) Out.WriteLine("click: nothing to tap on '" + path + "'");

@@ -126,7 +126,9 @@ namespace UnityEngine
 		{
 			if (c.m_awoken || c.m_destroyed || !Live(c.m_go)) return;
 			c.m_awoken = true;
+			s_waking.Add(c);
 			Call(c, "Awake");
+			s_waking.Remove(c);
 		}
 		internal static void AwakeObject(GameObject g)
 		{
@@ -140,6 +142,8 @@ namespace UnityEngine
 		internal static Component AddFor(GameObject g, Type t) { return Creatable(t) ? Add(g, t, true) : null; }
 
 		// ---- rule 1: null serialized fields of object or component type (and null elements of sized arrays) are wired
+		// components in their Awake: what they build (e.g. list cells) points back at them, not at a new placeholder
+		static readonly List<Component> s_waking = new List<Component>();
 		static bool Wirable(Type t) { return t == typeof(GameObject) || t == typeof(Transform) || Creatable(t); }
 		static void Wire(Component c, int depth, List<Component> chain)
 		{
@@ -157,7 +161,7 @@ namespace UnityEngine
 			if (t != typeof(GameObject) && t != typeof(Transform))
 			{
 				bool many;
-				Component c = chain.FirstOrDefault(x => t.IsInstanceOfType(x)) ?? Local(t, out many) ?? (many ? null : Unique(t));
+				Component c = chain.FirstOrDefault(x => t.IsInstanceOfType(x)) ?? s_waking.LastOrDefault(x => t.IsInstanceOfType(x)) ?? Local(t, out many) ?? (many ? null : Unique(t));
 				if (c != null) return c;
 			}
 			Transform named = owner.m_tr.m_children.FirstOrDefault(x => x.name == name && !x.m_destroyed);
@@ -320,6 +324,12 @@ namespace UnityEngine
 			}
 			return null;
 		}
+		// any object of the world, active or not, by name or full "/" path (what a scene's wiring reaches)
+		internal static GameObject FindAny(string name)
+		{
+			return s_objects.FirstOrDefault(g => !g.m_destroyed && (g.name == name || FullPath(g.m_tr) == name));
+		}
+		static string FullPath(Transform t) { return (object)t.m_parent == null ? t.name : FullPath(t.m_parent) + "/" + t.name; }
 		internal static IEnumerable<Object> FindAll(Type t)
 		{
 			return s_objects.Where(Live).SelectMany(g => g.m_comps).Where(c => !c.m_destroyed && t.IsInstanceOfType(c)).Cast<Object>();
