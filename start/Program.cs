@@ -43,6 +43,8 @@ public static class Program
 		Scene("Lobby", "Shop/GemList", typeof(GemListMgr));
 		Scene("Lobby", "Shop/CreditList", typeof(CreditListMgr));
 		Scene("Lobby", "IABAndroidEventListener", typeof(IABAndroidEventListener));
+		Scene("Lobby", "PopupBuyCashConfirm", typeof(PopupBuyCashConfirm));
+		Scene("Lobby", "PopupRechargeResult", typeof(PopupRechargeResult));
 
 		Scene("Loading", "Main Camera", typeof(LoadingMgr));
 

@@ -319,10 +319,17 @@ namespace UnityEngine
 			foreach (GameObject root in s_objects.Where(g => Live(g) && (object)g.m_tr.m_parent == null && g.name == parts[0]).ToList())
 			{
 				Transform t = root.m_tr;
-				for (int i = 1; t != null && i < parts.Length; i++) t = t.m_children.FirstOrDefault(x => x.name == parts[i] && Live(x.gameObject));
+				for (int i = 1; t != null && i < parts.Length; i++) t = Nth(t, parts[i]);
 				if (t != null) return t.gameObject;
 			}
 			return null;
+		}
+		// a path's part "Name#k" is the k-th (from 0) active child of that name, as list cells share one
+		static Transform Nth(Transform t, string part)
+		{
+			int k, h = part.LastIndexOf('#');
+			if (h < 0 || !int.TryParse(part.Substring(h + 1), out k)) { k = 0; h = part.Length; }
+			return t.m_children.Where(x => x.name == part.Substring(0, h) && Live(x.gameObject)).Skip(k).FirstOrDefault();
 		}
 		// any object of the world, active or not, by name or full "/" path (what a scene's wiring reaches)
 		internal static GameObject FindAny(string name)
