@@ -1,0 +1,98 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The Lobby's jobs, from the key popup that opens the song list.</summary>
+public class LobbyTests
+{
+	static void SongList()
+	{
+		Lobby.Open();
+		Player.Command("send PopupKeySelect Show");
+		Player.Command("send PopupKeySelect OnSelect4");
+		Player.Wait(1);
+	}
+
+	static string[] Titles()
+	{
+		return GameObject.Find("MusicList").GetComponentsInChildren<MusicListCell>().Select(c => c.m_txtTitle.Text).ToArray();
+	}
+
+	[Fact]
+	public void TabsAndGenresChangeTheCells()
+	{
+		SongList();
+		Assert.Equal(new[] { "Morning Walk", "Last Stage" }, Titles());
+		Player.Command("send MusicList SortByTitle");
+		Player.Wait(1);
+		Assert.Equal(new[] { "Last Stage", "Morning Walk" }, Titles());
+		Player.Command("send MusicList SortByTitle");
+		Player.Wait(1);
+		Assert.Equal(new[] { "Morning Walk", "Last Stage" }, Titles());
+
+		Player.Command("click MusicList/m_genreSelector/m_btnTab[1]");
+		Player.Command("click MusicList/m_genreSelector/m_popup/m_genreList/PrefGenreListCell(Clone)#2");
+		Player.Command("send MusicList/m_genreSelector/m_popup OnSelect");
+		Player.Wait(1);
+		Assert.Equal(new[] { "Night Drive" }, Titles());
+		Assert.Empty(GameObject.Find("CellContainer").GetComponentsInChildren<MusicListCell>());
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void TheDetailShowsTheServersRanking()
+	{
+		SongList();
+		ClientMgr client = Tools.GetClientMgr();
+		foreach (int id in new[] { 1001, 1002, 1003 })
+		{
+			client.DoRegistGameResult(id, 0, 1, 0, 4321, "g", 10, 10, 5, 10, "");
+			Player.Frame();
+		}
+		Player.Command("click MusicList/PrefMusicListCell(Clone)");
+		Player.Wait(1);
+		MusicDetail detail = GameObject.Find("MusicList/m_goMusicDetail").GetComponent<PopupMusicDetail>().m_musicDetail;
+		Assert.Equal(MyInfo.instance.m_val[1], detail.m_txtRankID[0].Text);
+		Assert.Equal("4,321", detail.m_txtRankPoint[0].Text);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void StartingPaysThenLoadsAndTooLittleShowsThePopup()
+	{
+		SongList();
+		MyInfo me = MyInfo.instance;
+		Player.Command("send Main Camera MoveToShop");
+		Player.Wait(0.5f);
+		Player.Command("send Shop SetmodeGem");
+		Player.Command("click Shop/GemList/m_goList/PrefGemItem(Clone)#1/m_btnBuy");
+		Player.Wait(1);
+		Assert.Equal(0, me.m_cash);
+
+		Config.instance.m_gameDiffidulty = GameDefine.GL_HARD;
+		Tools.StartGame(1002);
+		Player.Wait(1);
+		Assert.Equal(1, GameObject.Find("PopupNotEnoughMoney").transform.localScale.x);
+		Assert.NotNull(World.Manager<LobbyMgr>());
+
+		Config.instance.m_gameDiffidulty = GameDefine.GL_NORMAL;
+		Tools.StartGame(1002);
+		Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 2));
+		Assert.Equal(31000 - 100, me.m_gem);
+	}
+
+	[Fact]
+	public void BannersStepAndWrap()
+	{
+		Lobby.Open();
+		Material ad = GameObject.Find("AD").GetComponent<ADMgr>().m_goAD.renderer.material;
+		Assert.Same(GameDefine.g_textureBanner[0], ad.mainTexture);
+		Player.Command("send AD NextBanner");
+		Assert.Same(GameDefine.g_textureBanner[1], ad.mainTexture);
+		Player.Command("send AD NextBanner");
+		Assert.Same(GameDefine.g_textureBanner[0], ad.mainTexture);
+		Player.Command("send AD PrevBanner");
+		Assert.Same(GameDefine.g_textureBanner[1], ad.mainTexture);
+		Assert.Empty(Player.Errors);
+	}
+}
