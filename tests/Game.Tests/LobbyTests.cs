@@ -95,4 +95,39 @@ public class LobbyTests
 		Assert.Same(GameDefine.g_textureBanner[1], ad.mainTexture);
 		Assert.Empty(Player.Errors);
 	}
+
+	static string Notice(MyInfo me, string send, params string[] vals)
+	{
+		for (int i = 0; i + 1 < vals.Length; i += 2) me.m_val[int.Parse(vals[i])] = vals[i + 1];
+		Player.Command(send);
+		Player.Wait(0.5f);
+		string text = GameObject.Find("Main Camera/m_popupNotice").GetComponent<PopupNotice>().m_text.Text;
+		Player.Command("send Main Camera/m_popupNotice Close");
+		return text;
+	}
+
+	[Fact]
+	public void MyAccountJoinsChangesItsPasswordAndLogsOut()
+	{
+		Lobby.Open();
+		MyInfo me = MyInfo.instance;
+		Player.Command("send MyInfo Init");
+		Player.Command("send MyInfo/m_goUI[0] OnJoin");
+		string join = "send MyInfo/m_goUI[0]/m_popupJoin OnJoin";
+		Assert.Contains("닉네임", Notice(me, join, "3", "me@mail.example", "1", "veteran", "2", "secret1", "6", "secret1"));
+		Player.Command("send MyInfo/m_goUI[0] OnJoin");
+		Assert.Contains("정회원", Notice(me, join, "3", "me@mail.example", "1", "Newcomer", "2", "secret1", "6", "secret1"));
+
+		Player.Command("send MyInfo/m_goUI[0] OnChangePwd");
+		string change = "send MyInfo/m_goUI[0]/m_popupPwd OnChange";
+		Assert.EndsWith("wrong password", Notice(me, change, "7", "secret9", "2", "secret2", "6", "secret2"));
+		Player.Command("send MyInfo/m_goUI[0] OnChangePwd");
+		Assert.Contains("변경되었습니다", Notice(me, change, "7", "secret1", "2", "secret2", "6", "secret2"));
+		Player.Command("send MyInfo/m_goUI[0] OnChangePwd");
+		Assert.Contains("변경되었습니다", Notice(me, change, "7", "secret2", "2", "secret3", "6", "secret3"));
+
+		Player.Command("send Main Camera OnLogOut");
+		Player.Command("send Main Camera/m_popupLogout OnOK");
+		Assert.True(Player.RunUntil(() => World.Manager<HSPIntroMgr>() != null, 1));
+	}
 }
