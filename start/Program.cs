@@ -43,8 +43,9 @@ public static class Program
 
 		Scene("Lobby", "Main Camera", typeof(LobbyMgr), typeof(LobbySoundManager));
 		Scene("Lobby", "CellContainer");
-		Scene("Lobby", "MusicList", typeof(MusicListMgr));
+		Scene("Lobby", "MusicList", typeof(MusicListMgr), typeof(UIScrollList));
 		Scene("Lobby", "MusicList/BtnRandom", typeof(UIButton));
+		Scene("Lobby", "PopupKeySelect", typeof(PopupKeySelect));
 		Scene("Lobby", "Welcome", typeof(WelcomeMgr));
 		Scene("Lobby", "AD", typeof(ADMgr));
 		Scene("Lobby", "Info", typeof(InfoMgr));
@@ -55,6 +56,8 @@ public static class Program
 		Scene("Lobby", "Shop/GemList", typeof(GemListMgr));
 		Scene("Lobby", "Shop/CreditList", typeof(CreditListMgr));
 		Scene("Lobby", "IABAndroidEventListener", typeof(IABAndroidEventListener));
+		Scene("Lobby", "PopupBuyCashConfirm", typeof(PopupBuyCashConfirm));
+		Scene("Lobby", "PopupRechargeResult", typeof(PopupRechargeResult));
 
 		Scene("Loading", "Main Camera", typeof(LoadingMgr));
 
