@@ -15,7 +15,7 @@ public class LobbyTests
 
 	static string[] Titles()
 	{
-		return GameObject.Find("MusicList").GetComponentsInChildren<MusicListCell>().Select(c => c.m_txtTitle.Text).ToArray();
+		return GameObject.Find("MusicList").GetComponentsInChildren<MusicListCell>(false).Select(c => c.m_txtTitle.Text).ToArray();
 	}
 
 	[Fact]
@@ -35,7 +35,7 @@ public class LobbyTests
 		Player.Command("send MusicList/m_genreSelector/m_popup OnSelect");
 		Player.Wait(1);
 		Assert.Equal(new[] { "Night Drive" }, Titles());
-		Assert.Empty(GameObject.Find("CellContainer").GetComponentsInChildren<MusicListCell>());
+		Assert.Empty(GameObject.Find("CellContainer").GetComponentsInChildren<MusicListCell>(false));
 		Assert.Empty(Player.Errors);
 	}
 
