@@ -5,9 +5,15 @@ using Xunit;
 /// <summary>The Lobby's jobs, from the key popup that opens the song list.</summary>
 public class LobbyTests
 {
+	static void Open()
+	{
+		World.ToLobby();
+		Player.Wait(1);
+	}
+
 	static void SongList()
 	{
-		Lobby.Open();
+		Open();
 		Player.Command("send PopupKeySelect Show");
 		Player.Command("send PopupKeySelect OnSelect4");
 		Player.Wait(1);
@@ -84,7 +90,7 @@ public class LobbyTests
 	[Fact]
 	public void BannersStepAndWrap()
 	{
-		Lobby.Open();
+		Open();
 		Material ad = GameObject.Find("AD").GetComponent<ADMgr>().m_goAD.renderer.material;
 		Assert.Same(GameDefine.g_textureBanner[0], ad.mainTexture);
 		Player.Command("send AD NextBanner");
@@ -109,7 +115,7 @@ public class LobbyTests
 	[Fact]
 	public void MyAccountJoinsChangesItsPasswordAndLogsOut()
 	{
-		Lobby.Open();
+		Open();
 		MyInfo me = MyInfo.instance;
 		Player.Command("send MyInfo Init");
 		Player.Command("send MyInfo/m_goUI[0] OnJoin");

@@ -6,7 +6,7 @@ public class ShopTests
 {
 	static MyInfo Shop(string tab)
 	{
-		Lobby.Open();
+		World.ToLobby();
 		Player.Command("send Main Camera MoveToShop");
 		Player.Wait(0.5f);
 		Player.Command("send Shop " + tab);

@@ -27,6 +27,7 @@ static class World
 		Program.Register();
 		Player.Paced = false;
 		Player.Errors.Clear();
+		typeof(Config).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh program reads its settings again
 		Player.Begin(scene);
 		return s_member;
 	}
