@@ -50,7 +50,11 @@ public static class Program
 		Scene("Lobby", "AD", typeof(ADMgr));
 		Scene("Lobby", "Info", typeof(InfoMgr));
 		Scene("Lobby", "MyInfo", typeof(MyInfoMgr));
+		Scene("Lobby", "MyInfo/m_popupJoin", typeof(PopupChangeJoin));
+		Scene("Lobby", "MyInfo/m_popupPwd", typeof(PopupChangePwd));
 		Scene("Lobby", "Option", typeof(OptionMgr));
+		Scene("Lobby", "PopupGameOption", typeof(PopupGameOption));
+		Scene("Lobby", "GameOption", typeof(LobbyGameOption));
 		Scene("Lobby", "Shop", typeof(ShopMgr));
 		Scene("Lobby", "Shop/MusicItemtList", typeof(MusicItemListMgr), typeof(UIScrollList));
 		Scene("Lobby", "Shop/GemList", typeof(GemListMgr));

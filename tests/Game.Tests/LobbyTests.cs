@@ -102,6 +102,33 @@ public class LobbyTests
 		Assert.Empty(Player.Errors);
 	}
 
+	[Fact]
+	public void OptionsSurviveARestartAndDownloadAllFetchesTheMissingSongs()
+	{
+		Open();
+		foreach (string line in new[] { "send Option Prepare", "click Option/m_goOptionSound", "send Option OnSound", "click Option/m_goOptionShake",
+			"send Option OnShake", "send PopupGameOption ShowPopup", "send PopupGameOption SpeedUp", "send PopupGameOption SpeedUp", "send PopupGameOption SpeedDown" })
+		{
+			Player.Command(line);
+		}
+		Assert.False(Config.instance.m_speedMode);
+		for (int i = 0; i < 7; i++) Player.Command("send PopupGameOption SpeedUp");
+		Assert.True(Config.instance.m_speedMode);
+		Player.Command("send PopupGameOption ClosePopup");
+		Player.Command("send Option OnDownLoad");
+		Player.Wait(2);
+		Assert.Equal("3 / 3 (100%)", GameObject.Find("Option/m_goTextDownloadRate").GetComponent<SpriteText>().Text);
+		Assert.False(Tools.GetPatcher().NeedDownloadMusic(GameDefine.g_musicList.GetAt(2)));
+		Assert.Empty(Player.Errors);
+
+		// a restarted program reads its settings from the saved file
+		typeof(Config).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		Application.LoadLevel("Lobby");
+		Player.Wait(0.5f);
+		Assert.Equal(new[] { 0, 1, 0, GameDefine.MAX_SPEED_STEP - 1 }, new[] { "m_goOptionSound", "m_goOptionVib", "m_goOptionShake" }
+			.Select(n => GameObject.Find("Option/" + n).GetComponent<UIStateToggleBtn>().StateNum).Append(Config.instance.m_speed));
+	}
+
 	static string Notice(MyInfo me, string send, params string[] vals)
 	{
 		for (int i = 0; i + 1 < vals.Length; i += 2) me.m_val[int.Parse(vals[i])] = vals[i + 1];
@@ -119,13 +146,13 @@ public class LobbyTests
 		MyInfo me = MyInfo.instance;
 		Player.Command("send MyInfo Init");
 		Player.Command("send MyInfo/m_goUI[0] OnJoin");
-		string join = "send MyInfo/m_goUI[0]/m_popupJoin OnJoin";
+		string join = "send MyInfo/m_popupJoin OnJoin";
 		Assert.Contains("닉네임", Notice(me, join, "3", "me@mail.example", "1", "veteran", "2", "secret1", "6", "secret1"));
 		Player.Command("send MyInfo/m_goUI[0] OnJoin");
 		Assert.Contains("정회원", Notice(me, join, "3", "me@mail.example", "1", "Newcomer", "2", "secret1", "6", "secret1"));
 
 		Player.Command("send MyInfo/m_goUI[0] OnChangePwd");
-		string change = "send MyInfo/m_goUI[0]/m_popupPwd OnChange";
+		string change = "send MyInfo/m_popupPwd OnChange";
 		Assert.EndsWith("wrong password", Notice(me, change, "7", "secret9", "2", "secret2", "6", "secret2"));
 		Player.Command("send MyInfo/m_goUI[0] OnChangePwd");
 		Assert.Contains("변경되었습니다", Notice(me, change, "7", "secret1", "2", "secret2", "6", "secret2"));

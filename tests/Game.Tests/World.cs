@@ -27,7 +27,8 @@ static class World
 		Program.Register();
 		Player.Paced = false;
 		Player.Errors.Clear();
-		typeof(Config).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh program reads its settings again
+		Tools.InitTools();
+		typeof(Config).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh program: its own data path and settings
 		Player.Begin(scene);
 		return s_member;
 	}
