@@ -47,8 +47,8 @@ public class PopupUpdate : MonoBehaviour {
 	
 	public void OnCancel()
 	{
-		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("IntroMgr") as IntroMgr;
-		
+		HSPIntroMgr introMgr = GameObject.Find("Main Camera").GetComponent("HSPIntroMgr") as HSPIntroMgr;
+		Tools.Activate(introMgr.m_goAlert.transform, true);
 		Tools.Activate(transform, false);
 	}
 

@@ -72,6 +72,7 @@ namespace UnityEngine
 					if (w.Length < 2 || !Input.Key(w[1])) Out.WriteLine("key: no key " + (w.Length > 1 ? w[1] : ""));
 					return;
 				case "shake": Input.Shake(); return;
+				case "offline": case "online": Web.s_offline = w[0] == "offline"; return; // the device's network down or up
 				case "pause": case "resume": World.Broadcast("OnApplicationPause", true, w[0] == "pause"); return;
 				case "wait":
 					if (w.Length < 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)) Out.WriteLine("wait: SECONDS");

@@ -36,6 +36,7 @@ namespace UnityEngine
 				m_done = true;
 				return;
 			}
+			if (Web.s_offline) { m_error = "Network is unreachable"; m_done = true; return; }
 			m_task = Send(url, post, contentType);
 			Web.s_pending.Add(this);
 		}
@@ -130,6 +131,7 @@ namespace UnityEngine
 		static HttpClient s_http;
 		internal static HttpClient s_client { get { return s_http ?? (s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(60) }); } }
 		internal static readonly List<WWW> s_pending = new List<WWW>();
+		internal static bool s_offline;
 
 		internal static string Decode(byte[] b)
 		{

@@ -30,7 +30,7 @@ namespace UnityEngine
 			foreach (GameObject g in s_objects) { g.m_destroyed = true; foreach (Component c in g.m_comps) c.m_destroyed = true; }
 			s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroy.Clear(); s_batch.Clear();
 			s_batchDepth = 0; s_asset = s_quit = false; s_frame = 0; s_time = 0; s_loadLevel = null; s_levelName = "";
-			Web.s_pending.Clear();
+			Web.s_pending.Clear(); Web.s_offline = false;
 			Resources.Reset();
 			Input.Reset();
 			Random.seed = 0;

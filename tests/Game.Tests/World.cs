@@ -36,28 +36,41 @@ static class World
 	public static void ToLobby()
 	{
 		Begin("Splash");
-		Assert.True(Player.RunUntil(() => Manager<HSPIntroMgr>() != null && Manager<HSPIntroMgr>().m_bInit, 10));
-		Player.Command("send Main Camera StartIntro");
-		Assert.True(Player.RunUntil(() => GameObject.Find("PopupSelectAccount") != null, 20));
-		Player.Command("click PopupSelectAccount/m_btnNew");
-		Player.Command("click PopupTransferWarning/m_btnOK");
-		Assert.True(Player.RunUntil(() => GameObject.Find("PopupCreateCharacter") != null, 1));
-		Player.Frame();
-		Type("PopupCreateCharacter/m_tabInputNick", "nick" + s_member);
-		Player.Command("click PopupCreateCharacter/m_btnCreate");
+		ToSelectAccount();
+		CreateNick("nick" + s_member);
 		Assert.True(Player.RunUntil(() => GameObject.Find("PopupHSPResult") != null, 5));
 		Player.Command("click PopupHSPResult/m_btnOK");
 		Assert.True(Player.RunUntil(() => Manager<LobbyMgr>() != null, 20));
 		Assert.Empty(Player.Errors);
 	}
 
-	/// <summary>Taps a text field, then the on-screen keyboard's keys (wired to KeyboardKey.OnClick by its prefab) and return.</summary>
+	/// <summary>In the Intro: the start button, then the patch, up to the device check's account choice.</summary>
+	public static void ToSelectAccount()
+	{
+		Assert.True(Player.RunUntil(() => Manager<HSPIntroMgr>() != null && Manager<HSPIntroMgr>().m_bInit, 10));
+		Player.Command("send Main Camera StartIntro");
+		Assert.True(Player.RunUntil(() => GameObject.Find("PopupSelectAccount") != null, 20));
+	}
+
+	/// <summary>From the account choice: new, the warning's OK, the nickname typed, Create.</summary>
+	public static void CreateNick(string nick)
+	{
+		Player.Command("click PopupSelectAccount/m_btnNew");
+		Player.Command("click PopupTransferWarning/m_btnOK");
+		Assert.True(Player.RunUntil(() => GameObject.Find("PopupCreateCharacter") != null, 1));
+		Player.Frame();
+		Type("PopupCreateCharacter/m_tabInputNick", nick);
+		Player.Command("click PopupCreateCharacter/m_btnCreate");
+	}
+
+	/// <summary>Taps a text field, then the on-screen keyboard's keys (wired to KeyboardKey.OnClick by its prefab; @ . and \b
+	/// have their own keys) and return.</summary>
 	public static void Type(string field, string text)
 	{
 		Player.Command("click " + field);
 		foreach (char c in text)
 		{
-			Player.Command("send KeyBoard/btnKey_" + c + " OnClick");
+			Player.Command("send KeyBoard/btnKey_" + (c == '@' ? "VK_4" : c == '.' ? "VK_5" : c == '\b' ? "VK_7" : c.ToString()) + " OnClick");
 		}
 		Player.Command("send KeyBoard/btnKey_VK_" + Keyboard.VK_RETURN + " OnClick");
 		Player.Frame();
