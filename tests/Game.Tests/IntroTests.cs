@@ -17,12 +17,13 @@ public class IntroTests
 		Assert.True(Player.RunUntil(() => World.Manager<HSPIntroMgr>() != null && World.Manager<HSPIntroMgr>().m_bInit, 10));
 	}
 
-	/// <summary>PopupError shows message n; its OK is tapped.</summary>
-	static void ErrorThenOK(int n)
+	/// <summary>PopupError shows message n; then the command `first`, if any, and its OK is tapped.</summary>
+	static void ErrorThenOK(int n, string first = null)
 	{
 		Assert.True(Player.RunUntil(() => Shown("PopupError"), 5));
 		PopupError error = Tools.GetPopupError();
 		Assert.Equal(error.m_txtTitles[n], error.m_uiTitle.Text);
+		Player.Command(first);
 		Player.Command("click PopupError/m_goBtnOK");
 		Assert.False(Shown("PopupError"));
 	}
@@ -99,6 +100,58 @@ public class IntroTests
 		Player.Command("click PopupHSPResult/m_btnOK");
 		Assert.True(Player.RunUntil(() => World.Manager<LobbyMgr>() != null, 20));
 		Assert.Equal("Veteran", Nick);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void AForcedUpdateShowsTheUpdatePopupAndGoesNoFurther()
+	{
+		World.Begin("Splash");
+		Environment.SetEnvironmentVariable("HSP_LAUNCHING_STATE", ((int)HspPlugin.LaunchingState.LAUNCHING_CLIENT_VERSION_FAIL).ToString());
+		Assert.True(Player.RunUntil(() => GameObject.Find("PopupUpdate") != null, 10));
+		Assert.Null(GameObject.Find("PopupUpdate/m_btnCancel"));
+		Assert.Null(GameObject.Find("Main Camera/m_goAlert"));
+		Player.Wait(5);
+		Assert.Null(GameObject.Find("Main Camera/m_goBGUpdate"));
+		Assert.Null(GameObject.Find("PopupSelectAccount"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void AFailedRequestShowsTheErrorAndOKRetriesIt()
+	{
+		World.Begin("Intro");
+		IntroReady();
+		Player.Command("offline");
+		Player.Command("send Main Camera StartIntro");
+		ErrorThenOK(3, "online");
+		Assert.True(Player.RunUntil(() => GameObject.Find("Main Camera/m_goBGMember") != null, 10));
+		Player.Command("offline");
+		ErrorThenOK(3, "online");
+		Assert.True(Player.RunUntil(() => GameObject.Find("PopupSelectAccount") != null, 1));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void ThePatcherFetchesExactlyTheFilesWhoseCrcChanged()
+	{
+		World.Begin("Intro");
+		World.ToSelectAccount();
+		string dir = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+		string served = Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/GameServer/data/files");
+		string changed = dir + "/Song/1002/list.idoi", gone = dir + "/Banner/banner1.idoi", kept = dir + "/Song/1001/list.idoi";
+		Assert.Equal(File.ReadAllBytes(served + "/Song/1001/list.idoi"), File.ReadAllBytes(kept));
+		File.WriteAllText(changed, "old");
+		File.Delete(gone);
+		DateTime keptTime = File.GetLastWriteTimeUtc(kept);
+
+		// back from the background, the intro starts again and patches again
+		Player.Command("resume");
+		Assert.True(Player.RunUntil(() => World.Manager<HSPIntro>() != null, 1));
+		World.ToSelectAccount();
+		Assert.Equal(File.ReadAllBytes(served + "/Song/1002/list.idoi"), File.ReadAllBytes(changed));
+		Assert.True(File.Exists(gone));
+		Assert.Equal(keptTime, File.GetLastWriteTimeUtc(kept));
 		Assert.Empty(Player.Errors);
 	}
 }
