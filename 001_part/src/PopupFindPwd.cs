@@ -19,7 +19,7 @@ public class PopupFindPwd : MonoBehaviour
 	}
 		
 	/// <summary>
-	/// IntroMgr is found in Start, so the other objects exist by then. OnFind and OnCancel need it
+	/// HSPIntroMgr is found in Start, so the other objects exist by then. OnFind and OnCancel need it
 	/// before they can run.
 	/// </summary>
 	void Start ()

@@ -14,7 +14,7 @@ public class PopupTransferWarning : MonoBehaviour
         m_btnCancel.methodToInvoke = "OnCancel";
 	}
 	/// <summary>
-	/// Stores the state to enter when OK is pressed. Cancel always returns to IS_SELECT_STEP.
+	/// Stores the other intro's next state; here OK goes on to the nickname, Cancel back to the account choice.
 	/// </summary>
 	public void ShowDlg(IntroMgr.INTRO_STATE nextState)
 	{
