@@ -45,12 +45,12 @@ public static class Program
 
 		Scene("Loading", "Main Camera", typeof(LoadingMgr));
 
-		Scene("Game", "Main Camera", typeof(GameMgr), typeof(AudioManager));
+		Scene("Game", "Main Camera", typeof(GameMgr), typeof(AudioManager), typeof(LifeGaugeEffect), typeof(ComboGaugeEffect), typeof(UIJudge), typeof(UIMaxCombo));
 		Scene("Game", "EventHandler", typeof(EventHandler));
 		Scene("Game", "GroupEffect");
 		Scene("Game", "GameUIMaxComboNum");
 
-		Scene("Result", "Main Camera", typeof(ResultScript));
+		Scene("Result", "Main Camera", typeof(ResultScript), typeof(AudioManager));
 		foreach (string name in new string[] { "UINumScore", "UINumRanker", "UINumMaxCombo", "UINumJam_Miss",
 			"UINumJam_1", "UINumJam_0", "UINumGem", "UINumEventGem", "UINumBestScore" })
 		{
