@@ -49,6 +49,9 @@ public static class Program
 		Scene("Game", "EventHandler", typeof(EventHandler));
 		Scene("Game", "GroupEffect");
 		Scene("Game", "GameUIMaxComboNum");
+		Prefab("Game/Prefabs/UI/PrefPopupPause", "", typeof(PopupPause));
+		Prefab("Game/Prefabs/UI/PrefPopupGameOver", "", typeof(PopupGameOver));
+		Prefab("Game/Prefabs/UI/PrefPopupQuit", "", typeof(PopupQuit));
 
 		Scene("Result", "Main Camera", typeof(ResultScript), typeof(AudioManager));
 		foreach (string name in new string[] { "UINumScore", "UINumRanker", "UINumMaxCombo", "UINumJam_Miss",

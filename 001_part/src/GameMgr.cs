@@ -1042,8 +1042,8 @@ public class GameMgr : MonoBehaviour {
 		}
 		else
 		{
-			// On return, the pause popup is shown only if audio is still playing.
-			if (audio.isPlaying)
+			// On return, the pause popup is shown only if the suspend paused the game.
+			if (m_bPause)
 			{
 				PauseGame();
 			}

@@ -131,6 +131,7 @@ public class MusicInfo : MonoBehaviour {
 
 		// m_effectCount must not exceed MAX_EFFECT_COUNT (20), the length of m_effect.
 		for (int i = 0; i < m_effectCount; i++) {
+			m_effect[i] = (Effect)gameObject.AddComponent("Effect");
 			m_effect[i].Load(ref reader);
 		}
 

@@ -540,7 +540,7 @@ public class Patcher : MonoBehaviour
         {
 			ShowNWErrGameLoading();
 			
-			m_bDownloadMusic = true;
+			m_bDownloadMusic = false;
 			m_downLoader.m_wwwPatch[0].Dispose();
 			m_downLoader.m_wwwPatch[0] = null;
 					
