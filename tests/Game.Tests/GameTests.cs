@@ -13,6 +13,7 @@ public class GameTests
 	public static void Start(int musicID, int key, int level, string scene, bool join = true)
 	{
 		long member = World.Begin("HSPIntro");
+		Tools.InitTools();
 		MyInfo.instance.m_HSPMemberNo = member.ToString();
 		MyInfo.instance.m_val[(int)MyInfo.ARG_VALUE.AV_ID] = "P" + member;
 		GameDefine.g_musicList = new MusicDataList();
@@ -24,6 +25,7 @@ public class GameTests
 		Config.instance.g_curMusicData = GameDefine.g_musicList.FindByID(musicID);
 		Config.instance.m_gameKey = key;
 		Config.instance.m_gameDiffidulty = level;
+		Config.instance.m_speed = 0;
 		Application.LoadLevel(scene);
 		Player.Frame();
 	}
