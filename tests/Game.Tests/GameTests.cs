@@ -72,7 +72,7 @@ public class GameTests
 	{
 		Start(1002, 1, 1, "Loading");
 		MusicData song = Config.instance.g_curMusicData;
-		Assert.True(Player.RunUntil(() => Application.loadedLevelName == "Game", 3));
+		Assert.True(Player.RunUntil(() => World.Manager<GameMgr>() != null, 3));
 		Patcher patcher = Tools.GetPatcher();
 		Assert.Equal(song.m_verMusic, patcher.GetCRC(Tools.GetDefaultLocalPath() + song.m_musicFile));
 		Assert.Equal(song.m_verBG, patcher.GetCRC(Tools.GetDefaultLocalPath() + song.m_bgFile));
@@ -93,11 +93,11 @@ public class GameTests
 		Config.instance.g_curMusicData.m_musicFile = "/Song/1002/none.idom";
 		Assert.True(Player.RunUntil(() => GameObject.Find("m_goPopupError").transform.localScale.x == 1, 2));
 		Player.Wait(1);
-		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.NotNull(World.Manager<LoadingMgr>());
 
 		Player.Command("click m_goBtnOK");
 		Player.Frame();
-		Assert.Equal("ImageLoader", Application.loadedLevelName);
+		Assert.NotNull(World.Manager<ImageLoaderMgr>());
 	}
 
 	[Fact]
@@ -105,7 +105,7 @@ public class GameTests
 	{
 		Start(1001, 0, 0, "Loading");
 		Play(0);
-		Assert.True(Player.RunUntil(() => Application.loadedLevelName == "Result", 5));
+		Assert.True(Player.RunUntil(() => World.Manager<ResultScript>() != null, 5));
 		GameRecord r = GameRecord.instance;
 		// 12 notes x 100, the long note's head and 8 ticks x 51, then 3000 for rank 0.
 		Assert.Equal(1200 + 9 * 51 + 3000, r.m_score);
@@ -145,7 +145,7 @@ public class GameTests
 		Assert.Equal(9, r.m_MissCount);			// 8 notes passed, and the long note
 		Assert.Equal(50 + 72 * 5, r.m_score);	// head and 4 ticks x (51 + 21 jam combo)
 
-		Assert.True(Player.RunUntil(() => Application.loadedLevelName == "Result", 5));
+		Assert.True(Player.RunUntil(() => World.Manager<ResultScript>() != null, 5));
 		// life: 1000, 8 misses, a hit (+1000 / 3.9), the early release, 3 misses
 		Assert.Equal(1000 - 8 * 77 + 1000 / 3.9f - 4 * 77, r.m_life, 2);
 		Assert.Equal(12, r.m_MissCount);
@@ -163,14 +163,14 @@ public class GameTests
 		Assert.Equal(13, GameRecord.instance.m_MissCount);
 
 		Player.Command("send PrefPopupGameOver(Clone) RetryGame");
-		Assert.True(Player.RunUntil(() => Application.loadedLevelName == "Loading", 1));
+		Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 1));
 		game = Game();
 		Assert.Equal(0, GameRecord.instance.m_MissCount);
 		Assert.True(Player.RunUntil(() => GameObject.Find("PrefPopupGameOver(Clone)") != null, 10));
 		Assert.Empty(Player.Errors);
 		Player.Command("send PrefPopupGameOver(Clone) Retire");
 		Player.Frame();
-		Assert.Equal("ImageLoader", Application.loadedLevelName);
+		Assert.NotNull(World.Manager<ImageLoaderMgr>());
 	}
 
 	[Fact]

@@ -52,7 +52,7 @@ public class ResultTests
 		Assert.Empty(Player.Errors);
 
 		Player.Command("send Main Camera Retry");
-		Assert.True(Player.RunUntil(() => Application.loadedLevelName == "Loading", 1));
+		Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 1));
 	}
 
 	[Fact]
