@@ -188,6 +188,7 @@ public class GameTests
 		Assert.False(game.audio.isPlaying);
 		Player.Command("send PrefPopupPause(Clone) SpeedUp");
 		Assert.Equal(1, game.m_speedStep);
+		Assert.Equal(3.6f / 1.5f, game.m_objMusic.m_noteList.GetAt(12).m_fAniTime, 3);	// notes come 1.5 times as fast
 		Player.Command("send PrefPopupPause(Clone) Resume");
 		Player.Wait(1);
 		Assert.False(game.m_bPause);
