@@ -124,7 +124,9 @@ namespace UnityEngine
 		{
 			if (c.m_awoken || c.m_destroyed || !Live(c.m_go)) return;
 			c.m_awoken = true;
+			s_waking.Add(c);
 			Call(c, "Awake");
+			s_waking.Remove(c);
 		}
 		internal static void AwakeObject(GameObject g)
 		{
@@ -138,6 +140,8 @@ namespace UnityEngine
 		internal static Component AddFor(GameObject g, Type t) { return Creatable(t) ? Add(g, t, true) : null; }
 
 		// ---- rule 1: null serialized fields of object or component type (and null elements of sized arrays) are wired
+		// components in their Awake: what they build (e.g. list cells) points back at them, not at a new placeholder
+		static readonly List<Component> s_waking = new List<Component>();
 		static bool Wirable(Type t) { return t == typeof(GameObject) || t == typeof(Transform) || Creatable(t); }
 		static void Wire(Component c, int depth, List<Component> chain)
 		{
@@ -155,7 +159,7 @@ namespace UnityEngine
 			if (t != typeof(GameObject) && t != typeof(Transform))
 			{
 				bool many;
-				Component c = chain.FirstOrDefault(x => t.IsInstanceOfType(x)) ?? Local(t, out many) ?? (many ? null : Unique(t));
+				Component c = chain.FirstOrDefault(x => t.IsInstanceOfType(x)) ?? s_waking.LastOrDefault(x => t.IsInstanceOfType(x)) ?? Local(t, out many) ?? (many ? null : Unique(t));
 				if (c != null) return c;
 			}
 			Transform named = owner.m_tr.m_children.FirstOrDefault(x => x.name == name && !x.m_destroyed);
@@ -199,7 +203,7 @@ namespace UnityEngine
 		}
 		internal static GameObject Child(Transform parent, string name, bool placeholder)
 		{
-			GameObject g = new GameObject(name, parent.gameObject.m_inWorld) { m_placeholder = placeholder };
+			GameObject g = new GameObject(name, parent.gameObject.m_inWorld) { m_placeholder = placeholder, m_active = parent.gameObject.m_active };
 			g.m_tr.SetParent(parent);
 			return g;
 		}
@@ -312,11 +316,24 @@ namespace UnityEngine
 			foreach (GameObject root in s_objects.Where(g => Live(g) && (object)g.m_tr.m_parent == null && g.name == parts[0]).ToList())
 			{
 				Transform t = root.m_tr;
-				for (int i = 1; t != null && i < parts.Length; i++) t = t.m_children.FirstOrDefault(x => x.name == parts[i] && Live(x.gameObject));
+				for (int i = 1; t != null && i < parts.Length; i++) t = Nth(t, parts[i]);
 				if (t != null) return t.gameObject;
 			}
 			return null;
 		}
+		// a path's part "Name#k" is the k-th (from 0) active child of that name, as list cells share one
+		static Transform Nth(Transform t, string part)
+		{
+			int k, h = part.LastIndexOf('#');
+			if (h < 0 || !int.TryParse(part.Substring(h + 1), out k)) { k = 0; h = part.Length; }
+			return t.m_children.Where(x => x.name == part.Substring(0, h) && Live(x.gameObject)).Skip(k).FirstOrDefault();
+		}
+		// any object of the world, active or not, by name or full "/" path (what a scene's wiring reaches)
+		internal static GameObject FindAny(string name)
+		{
+			return s_objects.FirstOrDefault(g => !g.m_destroyed && (g.name == name || FullPath(g.m_tr) == name));
+		}
+		static string FullPath(Transform t) { return (object)t.m_parent == null ? t.name : FullPath(t.m_parent) + "/" + t.name; }
 		internal static IEnumerable<Object> FindAll(Type t)
 		{
 			return s_objects.Where(Live).SelectMany(g => g.m_comps).Where(c => !c.m_destroyed && t.IsInstanceOfType(c)).Cast<Object>();
@@ -462,7 +479,7 @@ namespace UnityEngine
 				GameObject g;
 				if (made.TryGetValue(path, out g)) return g;
 				int k = path.LastIndexOf('/');
-				g = new GameObject(path.Substring(k + 1), true);
+				g = new GameObject(path.Substring(k + 1).TrimStart('!'), true) { m_active = path[k + 1] != '!' }; // "!name": starts inactive
 				if (k >= 0) g.m_tr.SetParent(get(path.Substring(0, k)).m_tr);
 				return made[path] = g;
 			};
