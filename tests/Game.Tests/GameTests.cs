@@ -8,34 +8,23 @@ public class GameTests
 	// Lane centres on the 1024x600 screen for 2, 4 and 5 keys (GameMgr.m_rcNoteButtons); y 100 is inside every lane.
 	static readonly float[][] LANE_X = { new float[] { 263, 762 }, new float[] { 144, 393, 631, 882 }, new float[] { 119, 320, 512, 703, 904 } };
 
-	/// <summary>What the Lobby leaves: a signed-in account, the server's song list read by the Patcher, the
-	/// chosen song, keys and level. Then the scene (Loading, or Result with a record set by the test).</summary>
-	public static void Start(int musicID, int key, int level, string scene, bool join = true)
+	/// <summary>From the Lobby reached through the intro: the song, keys and level chosen, then either started as the
+	/// Lobby starts it (check-play, then Loading), or the Result scene with a record set by the test.</summary>
+	public static void Start(int musicID, int key, int level, string scene)
 	{
-		long member = World.Begin("HSPIntro");
-		Tools.InitTools();
-		MyInfo.instance.m_HSPMemberNo = member.ToString();
-		MyInfo.instance.m_val[(int)MyInfo.ARG_VALUE.AV_ID] = "P" + member;
-		GameDefine.g_musicList = new MusicDataList();
-		GameDefine.g_goClientMgr = Kept("Common/PrefClientMgr", "goClientMgr");
-		GameDefine.g_goPatcher = Kept("Common/PrefPatcher", "goPatcher");
-		if (join) Tools.GetClientMgr().DoJoin();
-		Tools.GetPatcher().StartPatch();
-		Assert.True(Player.RunUntil(() => GameDefine.g_musicList.m_list.Count > 0, 0.5f));
-		Config.instance.g_curMusicData = GameDefine.g_musicList.FindByID(musicID);
+		World.ToLobby();
 		Config.instance.m_gameKey = key;
 		Config.instance.m_gameDiffidulty = level;
 		Config.instance.m_speed = 0;
+		if (scene == "Loading")
+		{
+			Tools.StartGame(musicID);
+			Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 2));
+			return;
+		}
+		Config.instance.g_curMusicData = GameDefine.g_musicList.FindByID(musicID);
 		Application.LoadLevel(scene);
 		Player.Frame();
-	}
-
-	static GameObject Kept(string prefab, string name)
-	{
-		GameObject g = (GameObject)Object.Instantiate(Resources.Load(prefab, typeof(GameObject)));
-		g.name = name;
-		Object.DontDestroyOnLoad(g);
-		return g;
 	}
 
 	static GameMgr Game()
@@ -89,9 +78,10 @@ public class GameTests
 	[Fact]
 	public void AFailedDownloadShowsTheErrorAndOKGoesBack()
 	{
-		Start(1002, 1, 1, "Loading");
-		Config.instance.g_curMusicData.m_musicFile = "/Song/1002/none.idom";
-		Assert.True(Player.RunUntil(() => GameObject.Find("m_goPopupError").transform.localScale.x == 1, 2));
+		World.ToLobby();
+		GameDefine.g_musicList.FindByID(1002).m_musicFile = "/Song/1002/none.idom";
+		Tools.StartGame(1002);
+		Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null && GameObject.Find("m_goPopupError").transform.localScale.x == 1, 2));
 		Player.Wait(1);
 		Assert.NotNull(World.Manager<LoadingMgr>());
 

@@ -7,7 +7,14 @@ public class ResultTests
 {
 	static ResultScript Result(int score, bool join)
 	{
-		GameTests.Start(1002, 2, 2, "Result", join);
+		World.ToLobby();
+		if (!join) MyInfo.instance.m_HSPMemberNo = "9" + MyInfo.instance.m_HSPMemberNo;	// a member the server doesn't know
+		Config.instance.m_gameKey = 2;
+		Config.instance.m_gameDiffidulty = 2;
+		Config.instance.g_curMusicData = GameDefine.g_musicList.FindByID(1002);
+		Record(score);
+		Application.LoadLevel("Result");
+		Player.Frame();
 		return World.Manager<ResultScript>();
 	}
 
@@ -28,9 +35,8 @@ public class ResultTests
 	[Fact]
 	public void TheResultIsShownRegisteredAndRanked()
 	{
-		Record(987654);
-		int gems = MyInfo.instance.m_gem;
 		ResultScript result = Result(987654, true);
+		int gems = MyInfo.instance.m_gem - GameRecord.instance.m_gemMoney;
 		Player.Wait(3);
 		Assert.Equal(987654, Shown(result.m_numScore));
 		Assert.Equal(987654, Shown(result.m_numBestScore));
@@ -58,12 +64,12 @@ public class ResultTests
 	[Fact]
 	public void AFailedRegistrationIsSentAgainByOK()
 	{
-		Record(4321);
 		ResultScript result = Result(4321, false);		// the server knows no account: it refuses
 		Player.Wait(1);
 		Assert.Equal(1f, GameObject.Find("PopupError").transform.localScale.x);
 		Assert.Equal(0, GameRecord.instance.m_gemMoney);
 
+		MyInfo.instance.m_val[(int)MyInfo.ARG_VALUE.AV_ID] += "r";		// its account made, under a nickname of its own
 		Tools.GetClientMgr().DoJoin();
 		Player.Wait(0.1f);
 		Player.Command("click PopupError/m_goBtnOK");
