@@ -43,8 +43,9 @@ public static class Program
 
 		Scene("Lobby", "Main Camera", typeof(LobbyMgr), typeof(LobbySoundManager));
 		Scene("Lobby", "CellContainer");
-		Scene("Lobby", "MusicList", typeof(MusicListMgr));
+		Scene("Lobby", "MusicList", typeof(MusicListMgr), typeof(UIScrollList));
 		Scene("Lobby", "MusicList/BtnRandom", typeof(UIButton));
+		Scene("Lobby", "PopupKeySelect", typeof(PopupKeySelect));
 		Scene("Lobby", "Welcome", typeof(WelcomeMgr));
 		Scene("Lobby", "AD", typeof(ADMgr));
 		Scene("Lobby", "Info", typeof(InfoMgr));
@@ -55,15 +56,20 @@ public static class Program
 		Scene("Lobby", "Shop/GemList", typeof(GemListMgr));
 		Scene("Lobby", "Shop/CreditList", typeof(CreditListMgr));
 		Scene("Lobby", "IABAndroidEventListener", typeof(IABAndroidEventListener));
+		Scene("Lobby", "PopupBuyCashConfirm", typeof(PopupBuyCashConfirm));
+		Scene("Lobby", "PopupRechargeResult", typeof(PopupRechargeResult));
 
 		Scene("Loading", "Main Camera", typeof(LoadingMgr));
 
-		Scene("Game", "Main Camera", typeof(GameMgr), typeof(AudioManager));
+		Scene("Game", "Main Camera", typeof(GameMgr), typeof(AudioManager), typeof(LifeGaugeEffect), typeof(ComboGaugeEffect), typeof(UIJudge), typeof(UIMaxCombo));
 		Scene("Game", "EventHandler", typeof(EventHandler));
 		Scene("Game", "GroupEffect");
 		Scene("Game", "GameUIMaxComboNum");
+		Prefab("Game/Prefabs/UI/PrefPopupPause", "", typeof(PopupPause));
+		Prefab("Game/Prefabs/UI/PrefPopupGameOver", "", typeof(PopupGameOver));
+		Prefab("Game/Prefabs/UI/PrefPopupQuit", "", typeof(PopupQuit));
 
-		Scene("Result", "Main Camera", typeof(ResultScript));
+		Scene("Result", "Main Camera", typeof(ResultScript), typeof(AudioManager));
 		foreach (string name in new string[] { "UINumScore", "UINumRanker", "UINumMaxCombo", "UINumJam_Miss",
 			"UINumJam_1", "UINumJam_0", "UINumGem", "UINumEventGem", "UINumBestScore" })
 		{
