@@ -10,7 +10,7 @@ public class GameTests
 
 	/// <summary>From the Lobby reached through the intro: the song, keys and level chosen, then either started as the
 	/// Lobby starts it (check-play, then Loading), or the Result scene with a record set by the test.</summary>
-	public static void Start(int musicID, int key, int level, string scene)
+	internal static void Start(int musicID, int key, int level, string scene)
 	{
 		World.ToLobby();
 		Config.instance.m_gameKey = key;
@@ -40,7 +40,7 @@ public class GameTests
 
 	/// <summary>Touches each note's lane at its beat time (a long note is held to its end), sliding to the
 	/// next lane while held and releasing before the same lane is touched again.</summary>
-	public static void Play(int key)
+	internal static void Play(int key)
 	{
 		GameMgr game = Game();
 		int lane = -1;
