@@ -46,6 +46,10 @@ public static class Program
 		Scene("Lobby", "MusicList", typeof(MusicListMgr), typeof(UIScrollList));
 		Scene("Lobby", "MusicList/BtnRandom", typeof(UIButton));
 		Scene("Lobby", "PopupKeySelect", typeof(PopupKeySelect));
+		foreach (int key in new int[] { 2, 4, 5 })
+		{
+			Scene("Lobby", "PopupKeySelect/PopupSelectKeyBtn_" + key, typeof(UIButton));
+		}
 		Scene("Lobby", "Welcome", typeof(WelcomeMgr));
 		Scene("Lobby", "AD", typeof(ADMgr));
 		Scene("Lobby", "Info", typeof(InfoMgr));

@@ -117,9 +117,6 @@ public class LobbyMgr : MonoBehaviour
 
 	public void ShowButtonEffect(GameObject go, float rateX, float rateY)
 	{
-		if (go == null)
-			return;
-
 		m_effect.ani_on(go.transform.position, rateX, rateY);
 	}
 
