@@ -21,7 +21,6 @@ public class ClientMgr : MonoBehaviour
 	public DownLoader	m_downLoader;
 	public bool			m_bConnect = false;
 
-	GameObject			m_goDownLoader;
 	MyInfo				m_myInfo;
 
 	/// <summary>
@@ -39,11 +38,10 @@ public class ClientMgr : MonoBehaviour
 	{
 		m_myInfo = MyInfo.instance;
 
-		m_goDownLoader = (GameObject)Instantiate(Resources.Load("Common/PrefDownLoader", typeof(GameObject)));
-		m_goDownLoader.name = "ClientMgrDownloader";
-		DontDestroyOnLoad(m_goDownLoader);
-		m_downLoader = (DownLoader)m_goDownLoader.GetComponent("DownLoader");
-		m_goDownLoader.transform.parent = transform;
+		GameObject goDownLoader = (GameObject)Instantiate(Resources.Load("Common/PrefDownLoader", typeof(GameObject)));
+		goDownLoader.name = "ClientMgrDownloader";
+		m_downLoader = (DownLoader)goDownLoader.GetComponent("DownLoader");
+		goDownLoader.transform.parent = transform;
 	}
 
 	void Update()
