@@ -8,23 +8,15 @@ public class GameTests
 	// Lane centres on the 1024x600 screen for 2, 4 and 5 keys (GameMgr.m_rcNoteButtons); y 100 is inside every lane.
 	static readonly float[][] LANE_X = { new float[] { 263, 762 }, new float[] { 144, 393, 631, 882 }, new float[] { 119, 320, 512, 703, 904 } };
 
-	/// <summary>From the Lobby reached through the intro: the song, keys and level chosen, then either started as the
-	/// Lobby starts it (check-play, then Loading), or the Result scene with a record set by the test.</summary>
-	internal static void Start(int musicID, int key, int level, string scene)
+	/// <summary>From the Lobby reached through the intro: the song, keys and level chosen, then started as the
+	/// Lobby starts it (check-play, then Loading).</summary>
+	static void Start(int musicID, int key, int level)
 	{
 		World.ToLobby();
 		Config.instance.m_gameKey = key;
 		Config.instance.m_gameDiffidulty = level;
-		Config.instance.m_speed = 0;
-		if (scene == "Loading")
-		{
-			Tools.StartGame(musicID);
-			Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 2));
-			return;
-		}
-		Config.instance.g_curMusicData = GameDefine.g_musicList.FindByID(musicID);
-		Application.LoadLevel(scene);
-		Player.Frame();
+		Tools.StartGame(musicID);
+		Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 2));
 	}
 
 	static GameMgr Game()
@@ -40,7 +32,7 @@ public class GameTests
 
 	/// <summary>Touches each note's lane at its beat time (a long note is held to its end), sliding to the
 	/// next lane while held and releasing before the same lane is touched again.</summary>
-	internal static void Play(int key)
+	static void Play(int key)
 	{
 		GameMgr game = Game();
 		int lane = -1;
@@ -59,7 +51,7 @@ public class GameTests
 	[Fact]
 	public void ASongNotOnTheDeviceIsDownloadedAndDecoded()
 	{
-		Start(1002, 1, 1, "Loading");
+		Start(1002, 1, 1);
 		MusicData song = Config.instance.g_curMusicData;
 		Assert.True(Player.RunUntil(() => World.Manager<GameMgr>() != null, 3));
 		Patcher patcher = Tools.GetPatcher();
@@ -93,7 +85,7 @@ public class GameTests
 	[Fact]
 	public void AWholeChartPlayedOnTimeEndsInResult()
 	{
-		Start(1001, 0, 0, "Loading");
+		Start(1001, 0, 0);
 		Play(0);
 		Assert.True(Player.RunUntil(() => World.Manager<ResultScript>() != null, 5));
 		GameRecord r = GameRecord.instance;
@@ -109,7 +101,7 @@ public class GameTests
 	[Fact]
 	public void OffTimeTouchesAndPassedNotesMissAndTheShakeStartsTheJamCombo()
 	{
-		Start(1001, 0, 0, "Loading");
+		Start(1001, 0, 0);
 		GameMgr game = Game();
 		GameRecord r = GameRecord.instance;
 		At(game, 2.1f);
@@ -146,7 +138,7 @@ public class GameTests
 	[Fact]
 	public void LifeAtZeroEndsInGameOverThenRetryAndRetire()
 	{
-		Start(1001, 0, 0, "Loading");
+		Start(1001, 0, 0);
 		GameMgr game = Game();
 		Assert.True(Player.RunUntil(() => GameObject.Find("PrefPopupGameOver(Clone)") != null, 10));
 		Assert.Equal(0, GameRecord.instance.m_life);
@@ -166,7 +158,7 @@ public class GameTests
 	[Fact]
 	public void PauseAreaBackKeyAndSuspendPauseTheSong()
 	{
-		Start(1001, 0, 0, "Loading");
+		Start(1001, 0, 0);
 		GameMgr game = Game();
 		At(game, 3);
 		Player.Command("touch 960 550");		// the pause area

@@ -6,26 +6,15 @@ using Xunit;
 /// <summary>The Intro scene: sign-in, patch, device check, account, log in, on to the Lobby.</summary>
 public class IntroTests
 {
-	static bool Shown(string path)
-	{
-		GameObject g = GameObject.Find(path);
-		return g != null && g.transform.localScale.x != 0;
-	}
-
-	static void IntroReady()
-	{
-		Assert.True(Player.RunUntil(() => World.Manager<HSPIntroMgr>() != null && World.Manager<HSPIntroMgr>().m_bInit, 10));
-	}
-
 	/// <summary>PopupError shows message n; then the command `first`, if any, and its OK is tapped.</summary>
 	static void ErrorThenOK(int n, string first = null)
 	{
-		Assert.True(Player.RunUntil(() => Shown("PopupError"), 5));
+		Assert.True(Player.RunUntil(() => World.Shown("PopupError"), 5));
 		PopupError error = Tools.GetPopupError();
 		Assert.Equal(error.m_txtTitles[n], error.m_uiTitle.Text);
 		Player.Command(first);
 		Player.Command("click PopupError/m_goBtnOK");
-		Assert.False(Shown("PopupError"));
+		Assert.False(World.Shown("PopupError"));
 	}
 
 	static void FindPwd(string email)
@@ -46,7 +35,7 @@ public class IntroTests
 		string member = Environment.GetEnvironmentVariable("HSP_MEMBER_NO");
 		World.Begin("Splash");
 		Environment.SetEnvironmentVariable("HSP_MEMBER_NO", member);
-		IntroReady();
+		World.IntroReady();
 		MyInfo.instance.InitData();
 		Player.Command("send Main Camera StartIntro");
 		Assert.True(Player.RunUntil(() => World.Manager<LobbyMgr>() != null || GameObject.Find("PopupSelectAccount") != null, 20));
@@ -66,7 +55,7 @@ public class IntroTests
 
 		World.Begin("Splash");
 		World.ToSelectAccount();
-		World.CreateNick(nick.ToUpper().ToLower());
+		World.CreateNick(nick);
 		ErrorThenOK(1);
 		Assert.True(Player.RunUntil(() => GameObject.Find("PopupCreateCharacter") != null, 1));
 		Assert.Empty(Player.Errors);
@@ -121,7 +110,7 @@ public class IntroTests
 	public void AFailedRequestShowsTheErrorAndOKRetriesIt()
 	{
 		World.Begin("Intro");
-		IntroReady();
+		World.IntroReady();
 		Player.Command("offline");
 		Player.Command("send Main Camera StartIntro");
 		ErrorThenOK(3, "online");

@@ -122,7 +122,7 @@ public class LobbyTests
 		Assert.Empty(Player.Errors);
 
 		// a restarted program reads its settings from the saved file
-		typeof(Config).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		World.ForgetSettings();
 		Application.LoadLevel("Lobby");
 		Player.Wait(0.5f);
 		Assert.Equal(new[] { 0, 1, 0, GameDefine.MAX_SPEED_STEP - 1 }, new[] { "m_goOptionSound", "m_goOptionVib", "m_goOptionShake" }

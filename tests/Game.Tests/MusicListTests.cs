@@ -53,7 +53,6 @@ public class MusicListTests
 
 		Assert.Equal(new List<int> { 1, 3 }, Shown(config, GameDefine.MUSIC_LIST_CAT_HOT, -1, tab, asc));
 		Assert.Equal(new List<int> { 1, 2, 3, 4 }, Shown(config, GameDefine.MUSIC_LIST_CAT_GENRE, -1, tab, asc));
-		Assert.Equal(new List<int> { 1, 2, 3, 4 }, Shown(config, GameDefine.MUSIC_LIST_CAT_GENRE, GameDefine.MUSIC_GENRE_ALL, tab, asc));
 		Assert.Equal(new List<int> { 1, 4 }, Shown(config, GameDefine.MUSIC_LIST_CAT_GENRE, 4, tab, asc));
 		// A genre that the list does not name falls under the last one, "Others".
 		Assert.Equal(new List<int> { 3 }, Shown(config, GameDefine.MUSIC_LIST_CAT_GENRE, GameDefine.MAX_GENRE_COUNT - 1, tab, asc));

@@ -14,11 +14,6 @@ public class ShopTests
 		return MyInfo.instance;
 	}
 
-	static bool Shown(string path)
-	{
-		return GameObject.Find(path) != null && GameObject.Find(path).transform.localScale.x > 0;
-	}
-
 	[Fact]
 	public void ASongBoughtWithGemsTurnsOwnedAndTooFewGemsAreRefused()
 	{
@@ -27,7 +22,7 @@ public class ShopTests
 		Player.Command("send Main Camera/m_popupBuyItem BuyItem");
 		Player.Wait(1);
 		Assert.Null(GameDefine.g_myItemList.FindByID(1003));
-		Assert.True(Shown("Main Camera/m_popupMoveToShop"));
+		Assert.True(World.Shown("Main Camera/m_popupMoveToShop"));
 		Assert.Equal(1000, me.m_gem);
 
 		Player.Command("send Main Camera/m_popupMoveToShop OnCancel");
@@ -47,7 +42,7 @@ public class ShopTests
 		MyInfo me = Shop("SetmodeGem");
 		Player.Command("click Shop/GemList/m_goList/PrefGemItem(Clone)#2/m_btnBuy");
 		Player.Wait(1);
-		Assert.True(Shown("Main Camera/m_popupMoveToShop"));
+		Assert.True(World.Shown("Main Camera/m_popupMoveToShop"));
 		Assert.Equal(3000, me.m_cash);
 
 		Player.Command("send Main Camera/m_popupMoveToShop OnCancel");
@@ -55,7 +50,7 @@ public class ShopTests
 		Player.Wait(1);
 		Assert.Equal(0, me.m_cash);
 		Assert.Equal(31000, me.m_gem);
-		Assert.True(Shown("PopupRechargeResult"));
+		Assert.True(World.Shown("PopupRechargeResult"));
 		Assert.Empty(Player.Errors);
 	}
 
@@ -69,7 +64,7 @@ public class ShopTests
 			Player.Command("send PopupBuyCashConfirm OnBuy");
 			Player.Wait(1);
 			Assert.Equal(3000, me.m_cash);
-			Assert.False(Shown("PopupRechargeResult"));
+			Assert.False(World.Shown("PopupRechargeResult"));
 			Assert.NotNull(GameObject.Find("Main Camera/m_popupNotice"));
 
 			Player.Command("send Main Camera/m_popupNotice Close");
@@ -78,7 +73,7 @@ public class ShopTests
 			Player.Command("send PopupBuyCashConfirm OnBuy");
 			Player.Wait(1);
 			Assert.Equal(6000, me.m_cash);
-			Assert.True(Shown("PopupRechargeResult"));
+			Assert.True(World.Shown("PopupRechargeResult"));
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -28,7 +28,7 @@ static class World
 		Player.Paced = false;
 		Player.Errors.Clear();
 		Tools.InitTools();
-		typeof(Config).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh program: its own data path and settings
+		ForgetSettings(); // a fresh program: its own data path and settings
 		Player.Begin(scene);
 		return s_member;
 	}
@@ -49,7 +49,7 @@ static class World
 	/// <summary>In the Intro: the start button, then the patch, up to the device check's account choice.</summary>
 	public static void ToSelectAccount()
 	{
-		Assert.True(Player.RunUntil(() => Manager<HSPIntroMgr>() != null && Manager<HSPIntroMgr>().m_bInit, 10));
+		IntroReady();
 		Player.Command("send Main Camera StartIntro");
 		Assert.True(Player.RunUntil(() => GameObject.Find("PopupSelectAccount") != null, 20));
 	}
@@ -76,6 +76,25 @@ static class World
 		}
 		Player.Command("send KeyBoard/btnKey_VK_" + Keyboard.VK_RETURN + " OnClick");
 		Player.Frame();
+	}
+
+	/// <summary>As a restarted program: Config is made again and reads the saved settings.</summary>
+	public static void ForgetSettings()
+	{
+		typeof(Config).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+	}
+
+	/// <summary>The Intro scene has woken its manager.</summary>
+	public static void IntroReady()
+	{
+		Assert.True(Player.RunUntil(() => Manager<HSPIntroMgr>() != null && Manager<HSPIntroMgr>().m_bInit, 10));
+	}
+
+	/// <summary>A popup is up: its object active and not scaled to nothing.</summary>
+	public static bool Shown(string path)
+	{
+		GameObject g = GameObject.Find(path);
+		return g != null && g.transform.localScale.x != 0;
 	}
 
 	/// <summary>The scene's manager on "Main Camera", or null when another scene is loaded.</summary>
