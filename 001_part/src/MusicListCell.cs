@@ -30,11 +30,8 @@ public class MusicListCell : MonoBehaviour
 		m_txtGenre.Text = data.m_musicGenre;
 		m_txtLevel.Text = "Lv." + data.m_difficulty[0, config.m_gameKey, config.m_gameDiffidulty];
 
-		// The thumbnails were loaded by the patcher at the intro; a song without one keeps the blank.
-		if (data.m_listTexture != null)
-		{
-			Tools.LoadListImage(m_spriteThumbnail.gameObject, data.m_musicID);
-		}
+		// The thumbnails were loaded by the patcher at the intro; a song without one shows none.
+		Tools.LoadListImage(m_spriteThumbnail.gameObject, data.m_musicID);
 	}
 
 	public void OnClick()
