@@ -453,8 +453,6 @@ namespace UnityEngine
 				else if (co.m_ready()) Step(co);
 			}
 			s_coroutines.RemoveAll(co => co.m_done);
-			foreach (Component c in LiveComponents())
-				if (c.m_started) Call(c, "LateUpdate");
 			foreach (KeyValuePair<Object, float> kv in s_destroy.ToList())
 				if (kv.Value <= s_time + 0.0001f) { s_destroy.Remove(kv); DestroyNow(kv.Key); }
 			if (s_loadLevel != null) { string name = s_loadLevel; s_loadLevel = null; LoadNow(name); }
