@@ -89,8 +89,7 @@ namespace UnityEngine
 			return World.Add(this, t, false);
 		}
 
-		public void SendMessage(string method) { World.Send(this, method, null, false, true); }
-		public void SendMessage(string method, object value) { World.Send(this, method, value, true, true); }
+		public void SendMessage(string method, object value) { World.Send(this, method, value, true); }
 
 		public static GameObject Find(string name) { return World.Find(name); }
 	}

@@ -57,8 +57,7 @@ namespace UnityEngine
 					GameObject g = GameObject.Find(path) ?? (w[0] == "send" ? World.FindAny(path) : null);
 					if (g == null) { Out.WriteLine(w[0] + ": no active object '" + path + "'"); return; }
 					// the scene's wiring holds the object itself, so it reaches a hidden popup too
-					if (w[0] == "send" && !World.Live(g)) { foreach (Component c in g.m_comps.ToList()) World.Call(c, w[w.Length - 1]); return; }
-					if (w[0] == "send") { World.Send(g, w[w.Length - 1], null, false, true); return; }
+					if (w[0] == "send") { World.Send(g, w[w.Length - 1], null, false); return; }
 					ITapTarget[] targets = g.m_comps.OfType<ITapTarget>().ToArray();
 					if (targets.Length == 0) Out.WriteLine("click: nothing to tap on '" + path + "'");
 					foreach (ITapTarget t in targets)

@@ -66,23 +66,19 @@ namespace UnityEngine
 			}
 			catch (Exception e) { Report(e); return null; }
 		}
-		internal static void Send(GameObject g, string name, object value, bool hasArg, bool require)
+		// to each component with the method, with or without the argument as it takes; an inactive object too (`send` reaches a hidden popup)
+		internal static void Send(GameObject g, string name, object value, bool hasArg)
 		{
 			bool any = false;
-			if (Live(g))
-				foreach (Component c in g.m_comps.ToList())
-				{
-					if (c.m_destroyed) continue;
-					if (FindMethod(c.GetType(), name, hasArg) != null) Call(c, name, hasArg, value);
-					else if (FindMethod(c.GetType(), name, !hasArg) != null)
-					{
-						Type p = !hasArg ? FindMethod(c.GetType(), name, true).GetParameters()[0].ParameterType : null;
-						Call(c, name, !hasArg, p != null && p.IsValueType ? Activator.CreateInstance(p) : null);
-					}
-					else continue;
-					any = true;
-				}
-			if (!any && require) Warn("SendMessage " + name + " has no receiver! (" + g.name + ")");
+			foreach (Component c in g.m_comps.ToList())
+			{
+				if (c.m_destroyed) continue;
+				bool one = FindMethod(c.GetType(), name, hasArg) != null ? hasArg : !hasArg;
+				if (FindMethod(c.GetType(), name, one) == null) continue;
+				Call(c, name, one, value); // a one-argument method sent none gets null: reflection passes a value type's default
+				any = true;
+			}
+			if (!any) Warn("SendMessage " + name + " has no receiver! (" + g.name + ")");
 		}
 
 		// ---- components: created in batches; a batch's fields are wired (rule 1), then its components wake
