@@ -4,9 +4,10 @@ using UnityEngine;
 
 public static class IABAndroid
 {
-	// For tests only: when a test sets it, a purchase (here and on the store bridge) answers paid with this value.
+	// For tests only: when a test sets it, the next purchase (here or on the store bridge) answers paid with this value, once.
 	// Null, the default, answers cancelled. Nothing in the game or the start sets it.
 	public static string TestPurchaseResult;
+	internal static string TakePaid() { string paid = TestPurchaseResult; TestPurchaseResult = null; return paid; }
 
 	public static void init(string publicKey) { }
 
@@ -16,7 +17,8 @@ public static class IABAndroid
 		GameObject go = GameObject.Find("IABAndroidEventListener");
 		IABAndroidEventListener listener = go == null ? null : go.GetComponent<IABAndroidEventListener>();
 		if (listener == null) return;
-		if (TestPurchaseResult != null) listener.Raise(listener.m_success, TestPurchaseResult);
+		string paid = TakePaid();
+		if (paid != null) listener.Raise(listener.m_success, paid);
 		else listener.Raise(listener.m_cancel, productId);
 	}
 }

@@ -130,7 +130,7 @@ public static class HspPluginActivity
 	public static bool hspPayment_CheckUndeliveredProduct() { return true; }
 }
 
-// The store's billing bridge: every request answers cancelled (flagProcess -1) unless a test set IABAndroid.TestPurchaseResult.
+// The store's billing bridge: every request answers cancelled (flagProcess -1) unless a test set IABAndroid.TestPurchaseResult (it pays one request).
 [JavaClass("com.daltaria.activity.TBridge")]
 public class TBridge
 {
@@ -151,7 +151,7 @@ public class TBridge
 
 	bool Answer()
 	{
-		string paid = IABAndroid.TestPurchaseResult;
+		string paid = IABAndroid.TakePaid();
 		flagProcess = paid != null ? 1 : -1;
 		recvMethodValue = paid ?? "";
 		return true;
