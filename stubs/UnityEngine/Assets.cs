@@ -190,7 +190,7 @@ namespace UnityEngine
 				if (Player.Prefabs.TryGetValue(path, out children))
 					foreach (KeyValuePair<string, Type[]> kv in children)
 					{
-						GameObject c = kv.Key == "" ? g : World.MakePath(g.transform, kv.Key, false).gameObject;
+						GameObject c = kv.Key == "" ? g : World.FindChild(g.transform, kv.Key, true).gameObject;
 						foreach (Type t in kv.Value) World.Add(c, t, false);
 					}
 			}

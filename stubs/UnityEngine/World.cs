@@ -158,7 +158,7 @@ namespace UnityEngine
 				Component c = chain.FirstOrDefault(x => t.IsInstanceOfType(x)) ?? s_waking.LastOrDefault(x => t.IsInstanceOfType(x)) ?? Local(t, out many) ?? (many ? null : Unique(t));
 				if (c != null) return c;
 			}
-			Transform named = owner.m_tr.m_children.FirstOrDefault(x => x.name == name && !x.m_destroyed);
+			Transform named = Named(owner.m_tr, name);
 			if (named != null)
 			{
 				if (t == typeof(GameObject)) return named.gameObject;
@@ -203,19 +203,14 @@ namespace UnityEngine
 			g.m_tr.SetParent(parent);
 			return g;
 		}
-		internal static Transform MakePath(Transform root, string path, bool placeholder)
-		{
-			foreach (string part in path.Split('/'))
-				root = root.m_children.FirstOrDefault(x => x.name == part && !x.m_destroyed) ?? Child(root, part, placeholder).m_tr;
-			return root;
-		}
-		// rule 4: a placeholder gives a placeholder child of any name asked
-		internal static Transform FindChild(Transform t, string path)
+		static Transform Named(Transform t, string name) { return t.m_children.FirstOrDefault(x => x.name == name && !x.m_destroyed); }
+		// rule 4: a placeholder gives a placeholder child of any name asked; make: a missing part is made, not a placeholder (a prefab's listed children)
+		internal static Transform FindChild(Transform t, string path, bool make = false)
 		{
 			foreach (string part in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				Transform c = t.m_children.FirstOrDefault(x => x.name == part && !x.m_destroyed);
-				if (c == null && t.gameObject.m_placeholder) c = Child(t, part, true).m_tr;
+				Transform c = Named(t, part);
+				if (c == null && (make || t.gameObject.m_placeholder)) c = Child(t, part, !make).m_tr;
 				if (c == null) return null;
 				t = c;
 			}
