@@ -182,19 +182,14 @@ namespace UnityEngine
 		{
 			GameObject g;
 			if (s_prefabs.TryGetValue(path, out g) && !Object.IsNull(g)) return g;
-			World.s_asset = true;
-			try
-			{
-				g = new GameObject(Path.GetFileName(path)) { m_placeholder = true };
-				Dictionary<string, Type[]> children;
-				if (Player.Prefabs.TryGetValue(path, out children))
-					foreach (KeyValuePair<string, Type[]> kv in children)
-					{
-						GameObject c = kv.Key == "" ? g : World.FindChild(g.transform, kv.Key, true).gameObject;
-						foreach (Type t in kv.Value) World.Add(c, t, false);
-					}
-			}
-			finally { World.s_asset = false; }
+			g = new GameObject(Path.GetFileName(path), false) { m_placeholder = true };
+			Dictionary<string, Type[]> children;
+			if (Player.Prefabs.TryGetValue(path, out children))
+				foreach (KeyValuePair<string, Type[]> kv in children)
+				{
+					GameObject c = kv.Key == "" ? g : World.FindChild(g.transform, kv.Key, true).gameObject;
+					foreach (Type t in kv.Value) World.Add(c, t, false);
+				}
 			return s_prefabs[path] = g;
 		}
 		internal static void Reset() { s_prefabs.Clear(); }

@@ -42,7 +42,7 @@ namespace UnityEngine
 		internal bool m_active = true, m_keep, m_inWorld, m_placeholder;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, !World.s_asset) { }
+		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool inWorld)
 		{
 			this.name = name;

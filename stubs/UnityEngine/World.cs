@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> s_destroy = new List<KeyValuePair<Object, float>>();
 		static List<KeyValuePair<Component, bool>> s_batch = new List<KeyValuePair<Component, bool>>();
 		static int s_batchDepth;
-		internal static bool s_asset, s_quit;
+		internal static bool s_quit;
 		internal static int s_frame;
 		internal static float s_time;
 		internal static string s_loadLevel, s_levelName = "";
@@ -26,7 +26,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in s_objects) { g.m_destroyed = true; foreach (Component c in g.m_comps) c.m_destroyed = true; }
 			s_objects.Clear(); s_coroutines.Clear(); s_destroy.Clear(); s_batch.Clear();
-			s_batchDepth = 0; s_asset = s_quit = false; s_frame = 0; s_time = 0; s_loadLevel = null; s_levelName = "";
+			s_batchDepth = 0; s_quit = false; s_frame = 0; s_time = 0; s_loadLevel = null; s_levelName = "";
 			Web.s_pending.Clear(); Web.s_offline = false;
 			Resources.Reset();
 			Input.Reset();
