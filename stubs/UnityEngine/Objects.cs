@@ -166,7 +166,7 @@ namespace UnityEngine
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+		internal IEnumerator m_routine;
 		internal MonoBehaviour m_owner;
 		internal Func<bool> m_ready;
 		internal bool m_done;

@@ -393,31 +393,23 @@ namespace UnityEngine
 		{
 			if (routine == null) return null;
 			if (!Live(owner.gameObject)) { Warn("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
-			Coroutine co = new Coroutine { m_owner = owner };
-			co.m_stack.Push(routine);
+			Coroutine co = new Coroutine { m_owner = owner, m_routine = routine };
 			s_coroutines.Add(co);
 			Step(co);
 			return co;
 		}
+		// the game yields null, WaitForSeconds or a WWW (never a routine or a coroutine)
 		static void Step(Coroutine co)
 		{
-			while (co.m_stack.Count > 0)
-			{
-				IEnumerator top = co.m_stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Report(e); break; }
-				if (!more) { co.m_stack.Pop(); continue; }
-				object y = top.Current;
-				if (y is IEnumerator) { co.m_stack.Push((IEnumerator)y); continue; }
-				int frame = s_frame;
-				float until = y is WaitForSeconds ? s_time + ((WaitForSeconds)y).m_seconds : 0;
-				WWW www = y as WWW;
-				Coroutine other = y as Coroutine;
-				co.m_ready = www != null ? (() => www.isDone) : other != null ? (() => other.m_done) : y is WaitForSeconds ? (() => s_time >= until) : (Func<bool>)(() => s_frame > frame);
-				return;
-			}
-			co.m_done = true;
+			bool more;
+			try { more = co.m_routine.MoveNext(); }
+			catch (Exception e) { Report(e); more = false; }
+			if (!more) { co.m_done = true; return; }
+			object y = co.m_routine.Current;
+			int frame = s_frame;
+			float until = y is WaitForSeconds ? s_time + ((WaitForSeconds)y).m_seconds : 0;
+			WWW www = y as WWW;
+			co.m_ready = www != null ? (() => www.isDone) : y is WaitForSeconds ? (() => s_time >= until) : (Func<bool>)(() => s_frame > frame);
 		}
 
 		// ---- a frame
