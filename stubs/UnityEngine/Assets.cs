@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -29,7 +28,7 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { m_width = width; m_height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		// Reads the size from a PNG or JPEG header; nothing is decoded.
+		// Reads the size from a PNG header (the served images are PNG); nothing is decoded.
 		public bool LoadImage(byte[] data)
 		{
 			if (data == null || data.Length < 24) return false;
@@ -38,13 +37,6 @@ namespace UnityEngine
 				m_width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
 				m_height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
 				return true;
-			}
-			for (int i = 2; data[0] == 0xFF && data[1] == 0xD8 && i + 9 < data.Length; )
-			{
-				if (data[i] != 0xFF) return false;
-				int m = data[i + 1], len = data[i + 2] << 8 | data[i + 3];
-				if (m >= 0xC0 && m <= 0xC3) { m_height = data[i + 5] << 8 | data[i + 6]; m_width = data[i + 7] << 8 | data[i + 8]; return true; }
-				i += 2 + len;
 			}
 			return false;
 		}
@@ -67,13 +59,12 @@ namespace UnityEngine
 			if (b != null) c.m_length = Mp3Length(b);
 			return c;
 		}
-		// Playing time of an MP3: the sum of its frames' durations.
+		// Playing time of an MP3 (the served ones carry no ID3 tag): the sum of its frames' durations.
 		static float Mp3Length(byte[] b)
 		{
 			int[] rates1 = { 0, 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320 }, rates2 = { 0, 8, 16, 24, 32, 40, 48, 56, 64, 80, 96, 112, 128, 144, 160 };
 			int[] freqs = { 44100, 48000, 32000 };
 			int i = 0;
-			if (b.Length > 10 && b[0] == 'I' && b[1] == 'D' && b[2] == '3') i = 10 + (b[6] << 21 | b[7] << 14 | b[8] << 7 | b[9]);
 			double seconds = 0;
 			while (i + 4 <= b.Length)
 			{
@@ -153,28 +144,11 @@ namespace UnityEngine
 		{
 			if (type == typeof(GameObject)) return Prefab(path);
 			string name = Path.GetFileName(path);
-			byte[] data = File(path);
-			if (type == typeof(TextAsset)) return new TextAsset { name = name, m_bytes = data ?? new byte[0] };
-			if (type == typeof(AudioClip)) return AudioClip.FromBytes(name, data);
+			if (type == typeof(TextAsset)) return new TextAsset { name = name };
+			if (type == typeof(AudioClip)) return new AudioClip { name = name };
 			if (type == typeof(Material)) return new Material { name = name, mainTexture = new Texture2D(0, 0) { name = name } };
-			if (typeof(Texture).IsAssignableFrom(type))
-			{
-				Texture2D t = new Texture2D(0, 0) { name = name };
-				if (data != null) t.LoadImage(data);
-				return t;
-			}
+			if (typeof(Texture).IsAssignableFrom(type)) return new Texture2D(0, 0) { name = name };
 			return null;
-		}
-
-		// A file under env RESOURCES_PATH with the path and any extension, if there is one.
-		static byte[] File(string path)
-		{
-			string root = Environment.GetEnvironmentVariable("RESOURCES_PATH");
-			if (string.IsNullOrEmpty(root)) return null;
-			string dir = Path.GetDirectoryName(Path.Combine(root, path));
-			if (!Directory.Exists(dir)) return null;
-			string f = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(x => x).FirstOrDefault();
-			return f == null ? null : System.IO.File.ReadAllBytes(f);
 		}
 
 		// A placeholder prefab: a template outside the world holding nothing but the children listed in Player.Prefabs.
