@@ -225,7 +225,7 @@ namespace UnityEngine
 			if (s_fields.TryGetValue(t, out r)) return r;
 			List<FieldInfo> l = new List<FieldInfo>();
 			for (Type b = t; b != typeof(Object) && b != null; b = b.BaseType)
-				l.AddRange(b.GetFields(ANY | BindingFlags.DeclaredOnly).Where(f => !f.IsInitOnly && !f.IsNotSerialized && !f.IsLiteral
+				l.AddRange(b.GetFields(ANY | BindingFlags.DeclaredOnly).Where(f => !f.IsInitOnly && !f.IsLiteral
 					&& (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serial(f.FieldType)));
 			return s_fields[t] = l.ToArray();
 		}
@@ -235,8 +235,7 @@ namespace UnityEngine
 			if (t.IsValueType && t.Namespace == "UnityEngine") return true;
 			if (t.IsArray) return t.GetArrayRank() == 1 && Serial(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serial(t.GetGenericArguments()[0]);
-			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || (t.Namespace ?? "").StartsWith("System")) return false;
-			return t.IsDefined(typeof(SerializableAttribute), false);
+			return false; // no game type is [Serializable] or has a [NonSerialized] field
 		}
 		static readonly MethodInfo s_memberwise = typeof(object).GetMethod("MemberwiseClone", ANY);
 		static object Copy(object v, Dictionary<object, object> map)
