@@ -111,13 +111,13 @@ namespace UnityEngine
 		bool m_playing;
 		float m_offset, m_since;
 		public bool isPlaying { get { Tick(); return m_playing; } }
-		public float time { get { Tick(); return m_playing ? m_offset + (Time.time - m_since) * pitch : m_offset; } }
+		public float time { get { Tick(); return m_playing ? Played : m_offset; } }
+		float Played { get { return m_offset + (Time.time - m_since) * pitch; } }
 		void Tick()
 		{
 			if (!m_playing) return;
 			float len = (object)clip == null ? 0 : clip.length;
-			float t = m_offset + (Time.time - m_since) * pitch;
-			if (t < len) return;
+			if (Played < len) return;
 			m_playing = false;
 			m_offset = 0;
 		}
