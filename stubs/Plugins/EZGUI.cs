@@ -1,7 +1,6 @@
 // Stands in for the EZ GUI plugin: the sprite, text, button, toggle and scroll-list members the game calls; nothing is drawn.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public struct POINTER_INFO
@@ -72,14 +71,8 @@ public class AutoSpriteControlBase : AutoSpriteBase, ITapTarget, IShownText
 		OnTap();
 		MonoBehaviour target = scriptWithMethodToInvoke;
 		if (target == null || string.IsNullOrEmpty(methodToInvoke)) return;
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			MethodInfo m = t.GetMethod(methodToInvoke, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-			if (m == null) continue;
-			((Action)Delegate.CreateDelegate(typeof(Action), target, m))();
-			return;
-		}
-		Debug.Log(name + ": no method " + methodToInvoke + " on " + target.GetType().Name);
+		if (World.FindMethod(target.GetType(), methodToInvoke, false) != null) World.Call(target, methodToInvoke);
+		else Debug.Log(name + ": no method " + methodToInvoke + " on " + target.GetType().Name);
 	}
 
 	protected virtual void OnTap() { }
