@@ -15,12 +15,10 @@ public class SpriteRoot : MonoBehaviour
 	public ANCHOR_METHOD anchor;
 	public float width, height;
 	public Vector2 pixelDimensions, lowerLeftPixel;
-	public Color color = new Color(1, 1, 1, 1);
 	bool m_hidden;
 
 	public void Hide(bool hide) { m_hidden = hide; }
 	public bool IsHidden() { return m_hidden; }
-	public void SetColor(Color c) { color = c; }
 	public void SetSize(float w, float h) { width = w; height = h; }
 	public void Setup(float w, float h, Vector2 lowerLeft, Vector2 dimensions) { SetSize(w, h); lowerLeftPixel = lowerLeft; pixelDimensions = dimensions; }
 	// Shows only the left part of the sprite; nothing is drawn here, so it changes nothing.
@@ -31,7 +29,7 @@ public class SimpleSprite : SpriteRoot { }
 
 public class AutoSpriteBase : SpriteRoot
 {
-	// The animation and frame last asked for (read back by tests).
+	// The animation and frame last asked for (tests read the frame back).
 	public int AnimIndex { get; private set; }
 	public int AnimFrame { get; private set; }
 
@@ -63,7 +61,7 @@ public class AutoSpriteControlBase : AutoSpriteBase, ITapTarget, IShownText
 	public string Text { get; set; } = "";
 	bool m_enabled = true;
 
-	public virtual bool controlIsEnabled { get { return m_enabled; } set { m_enabled = value; } }
+	public bool controlIsEnabled { get { return m_enabled; } set { m_enabled = value; } }
 
 	public void Tap()
 	{
@@ -86,8 +84,7 @@ public class UIButton : AutoSpriteControlBase
 	public CONTROL_STATE controlState { get { return m_state; } }
 
 	// The disabled state and controlIsEnabled go together.
-	public void SetControlState(CONTROL_STATE s) { m_state = s; base.controlIsEnabled = s != CONTROL_STATE.DISABLED; }
-	public override bool controlIsEnabled { get { return base.controlIsEnabled; } set { SetControlState(value ? CONTROL_STATE.NORMAL : CONTROL_STATE.DISABLED); } }
+	public void SetControlState(CONTROL_STATE s) { m_state = s; controlIsEnabled = s != CONTROL_STATE.DISABLED; }
 }
 
 public class UIStateToggleBtn : AutoSpriteControlBase
@@ -116,7 +113,7 @@ public class UIScrollList : MonoBehaviour
 	public float ScrollPosition { get { return m_pos; } }
 
 	public UIListItem GetItem(int i) { return m_items[i]; }
-	public void ScrollListTo(float pos) { m_pos = Mathf.Clamp01(pos); }
+	public void ScrollListTo(float pos) { m_pos = Math.Clamp(pos, 0f, 1f); }
 
 	// Instantiates the prefab as a child of the list and inserts it (at the end when index is past it).
 	public UIListItem CreateItem(GameObject prefab) { return CreateItem(prefab, m_items.Count); }

@@ -18,18 +18,16 @@ public static class IABAndroid
 		IABAndroidEventListener listener = go == null ? null : go.GetComponent<IABAndroidEventListener>();
 		if (listener == null) return;
 		string paid = TakePaid();
-		if (paid != null) listener.Raise(listener.m_success, paid);
-		else listener.Raise(listener.m_cancel, productId);
+		Action<string> receiver = paid != null ? listener.m_success : listener.m_cancel;
+		if (receiver != null) receiver(paid ?? productId);
 	}
 }
 
 public class IABAndroidEventListener : MonoBehaviour
 {
-	internal Action<string> m_success, m_error, m_cancel;
+	internal Action<string> m_success, m_cancel;
 
 	public void setReceiver_success(Action<string> receiver) { m_success = receiver; }
-	public void setReceiver_error(Action<string> receiver) { m_error = receiver; }
+	public void setReceiver_error(Action<string> receiver) { } // never called: a purchase answers paid or cancelled
 	public void setReceiver_cancel(Action<string> receiver) { m_cancel = receiver; }
-
-	internal void Raise(Action<string> receiver, string value) { if (receiver != null) receiver(value); }
 }

@@ -22,8 +22,7 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) : this(className)
 		{
 			args = args ?? new object[0];
-			ConstructorInfo c = m_type.GetConstructors(BindingFlags.Instance | ANY).FirstOrDefault(x => x.GetParameters().Length == args.Length);
-			m_instance = c != null ? c.Invoke(args) : Activator.CreateInstance(m_type, true);
+			m_instance = m_type.GetConstructors(BindingFlags.Instance | ANY).First(x => x.GetParameters().Length == args.Length).Invoke(args);
 		}
 		internal AndroidJavaObject(string className)
 		{
@@ -45,8 +44,6 @@ namespace UnityEngine
 			BindingFlags f = (isStatic ? BindingFlags.Static : BindingFlags.Instance) | ANY;
 			FieldInfo fi = m_type.GetField(name, f);
 			if (fi != null) return fi.GetValue(isStatic ? null : m_instance);
-			PropertyInfo p = m_type.GetProperty(name, f);
-			if (p != null) return p.GetValue(isStatic ? null : m_instance);
 			throw new Exception("java.lang.NoSuchFieldError: " + m_type.Name + "." + name);
 		}
 		static T As<T>(object o) { return o == null ? default(T) : o is T ? (T)o : (T)Convert.ChangeType(o, typeof(T)); }

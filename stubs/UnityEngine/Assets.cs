@@ -11,7 +11,6 @@ namespace UnityEngine
 		public Color color = new Color(1, 1, 1, 1);
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
-		public Material() { }
 		public void SetTextureOffset(string property, Vector2 offset) { mainTextureOffset = offset; }
 	}
 

@@ -52,15 +52,12 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Clamp(float v, float lo, float hi) { return v < lo ? lo : v > hi ? hi : v; }
-		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 	}
 
 	public static class Random
 	{
 		static System.Random s_rnd = new System.Random(0);
-		static int s_seed;
-		public static int seed { get { return s_seed; } set { s_seed = value; s_rnd = new System.Random(value); } }
+		public static int seed { set { s_rnd = new System.Random(value); } }
 		public static float value { get { return (float)s_rnd.NextDouble(); } }
 	}
 }
