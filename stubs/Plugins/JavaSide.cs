@@ -66,7 +66,7 @@ public static class HspPluginActivity
 	public static int hspGetUserState() { return !s_started ? 0 : s_loggedIn ? 1 : 3; }
 	public static int hspGetLaunchingState() { int n; return int.TryParse(Env("HSP_LAUNCHING_STATE", "0"), out n) ? n : 0; }
 	public static bool hspIsCracked() { return false; }
-	public static string hspGetDeviceUniqueId() { return "device-0001"; }
+	public static string hspGetDeviceUniqueId() { return iPhoneSettings.uniqueIdentifier; }
 
 	// GAMESVR is host:port (the game prefixes "http://").
 	public static string hspGetLaunchingServerInfo(string key)
