@@ -121,15 +121,16 @@ class Pages
 		return m_accounts.Values.FirstOrDefault(match);
 	}
 
-	bool NickTaken(string nick, Account self)
+	/// <summary>Whether another account, or an old one not moved yet, holds the nickname (any case) or the e-mail (a null one is not asked).</summary>
+	bool Taken(Account self, string nick, string email)
 	{
-		return m_accounts.Values.Any(a => a != self && string.Equals(a.Nick, nick, StringComparison.OrdinalIgnoreCase))
-			|| m_catalogue.OldAccounts.Any(o => !o.Moved && string.Equals(o.Nick, nick, StringComparison.OrdinalIgnoreCase));
+		Func<string, string, bool> holds = (n, e) => string.Equals(n, nick, StringComparison.OrdinalIgnoreCase) || email != null && e == email;
+		return m_accounts.Values.Any(a => a != self && holds(a.Nick, a.Email)) || m_catalogue.OldAccounts.Any(o => !o.Moved && holds(o.Nick, o.Email));
 	}
 
-	Account Create(string nick)
+	Account Create(string nick, string email = "", string pwd = "")
 	{
-		Account a = new Account { MemberNo = S("memberNo"), Udid = S("udid"), Nick = nick };
+		Account a = new Account { MemberNo = S("memberNo"), Udid = S("udid"), Nick = nick, Email = email, Password = pwd };
 		m_accounts[a.MemberNo] = a;
 		return a;
 	}
@@ -157,11 +158,9 @@ class Pages
 		string nick = S("nick");
 		if (Me() != null || nick.Length == 0)
 			return Fail(3, REFUSED);
-		if (NickTaken(nick, null))
+		if (Taken(null, nick, null))
 			return Fail(3, NICK_TAKEN);
-		Account a = Create(nick);
-		a.Email = S("email");
-		a.Password = S("pwd");
+		Create(nick, S("email"), S("pwd"));
 		return L(0, 0);
 	}
 
@@ -174,7 +173,7 @@ class Pages
 			string nick;
 			do
 				nick = "Guest" + (++m_serial);
-			while (NickTaken(nick, null));
+			while (Taken(null, nick, null));
 			a = Create(nick);
 		}
 		return L(0, a.Nick, "");
@@ -187,9 +186,7 @@ class Pages
 		if (old == null || Me() != null)
 			return L(-1);
 		old.Moved = true;
-		Account a = Create(old.Nick);
-		a.Password = old.Password;
-		a.Email = old.Email;
+		Create(old.Nick, old.Email, old.Password);
 		return L("true");
 	}
 
@@ -204,19 +201,22 @@ class Pages
 	// shop items: [2] count, [3..] item each
 	List<string> ItemList()
 	{
-		List<Song> songs = m_catalogue.Songs.Where(s => s.ItemMethod != 0).ToList();
-		List<string> f = L(songs.Count);
-		f.AddRange(songs.Select(m_catalogue.ItemEntry));
-		return f;
+		return Counted(m_catalogue.Songs.Where(s => s.ItemMethod != 0).Select(m_catalogue.ItemEntry));
 	}
 
 	// owned items: [2] count, [3..] "itemID##musicID"
 	List<string> MyItemList()
 	{
 		Account a = Me();
-		List<Song> songs = a == null ? new List<Song>() : m_catalogue.Songs.Where(s => a.Owned.Contains(s.Id)).ToList();
-		List<string> f = L(songs.Count);
-		f.AddRange(songs.Select(s => s.ItemId + "##" + s.Id));
+		return Counted(m_catalogue.Songs.Where(s => a != null && a.Owned.Contains(s.Id)).Select(s => s.ItemId + "##" + s.Id));
+	}
+
+	/// <summary>A list reply: [2] count, [3..] the entries.</summary>
+	static List<string> Counted(IEnumerable<string> entries)
+	{
+		List<string> f = L(0);
+		f.AddRange(entries);
+		f[0] = (f.Count - 1).ToString();
 		return f;
 	}
 
@@ -287,7 +287,7 @@ class Pages
 	List<string> Recharge()
 	{
 		KeyValuePair<string, int> r;
-		bool paid = S("result") == "1" || S("result").ToLowerInvariant() == "true";
+		bool paid = S("result") == "1";
 		bool known = m_recharges.TryGetValue(S("tid"), out r) && r.Key == S("memberNo");
 		if (known)
 			m_recharges.Remove(S("tid"));
@@ -320,10 +320,7 @@ class Pages
 		string chart = Chart();
 		List<Account> ranking = Ranked(chart);
 		int count = Math.Min(Math.Max(I("count"), 0), ranking.Count);
-		List<string> f = L(count);
-		for (int i = 0; i < count; i++)
-			f.Add(Place(ranking, i, chart));
-		return f;
+		return Counted(Enumerable.Range(0, count).Select(i => Place(ranking, i, chart)));
 	}
 
 	string Chart()
@@ -358,9 +355,9 @@ class Pages
 		string email = S("email"), nick = S("nick");
 		if (a == null || email.Length == 0 || nick.Length == 0 || S("pwd").Length == 0)
 			return L(REFUSED);
-		if (m_accounts.Values.Any(x => x != a && x.Email == email) || m_catalogue.OldAccounts.Any(o => !o.Moved && o.Email == email))
+		if (Taken(a, null, email))
 			return L(EMAIL_TAKEN);
-		if (NickTaken(nick, a))
+		if (Taken(a, nick, null))
 			return L(NICK_TAKEN);
 		a.Nick = nick;
 		a.Email = email;

@@ -38,8 +38,6 @@ app.Run(async context =>
 	}
 
 	Dictionary<string, string> form = new Dictionary<string, string>();
-	foreach (KeyValuePair<string, Microsoft.Extensions.Primitives.StringValues> q in context.Request.Query)
-		form[q.Key] = q.Value.ToString();
 	if (context.Request.HasFormContentType)
 		foreach (KeyValuePair<string, Microsoft.Extensions.Primitives.StringValues> f in await context.Request.ReadFormAsync())
 			form[f.Key] = f.Value.ToString();
