@@ -335,13 +335,13 @@ namespace UnityEngine
 			foreach (Transform c in g.m_tr.m_children.ToList()) Collect(c.gameObject, t, inactive, r);
 		}
 
-		// ---- types by name across the loaded assemblies and those they reference
+		// ---- types by name across the loaded assemblies and those they reference, gathered once: the first call comes from a
+		// running scene, so the start or the test assembly is loaded and the walk loads all it reaches (the game, the plugins)
 		static Type[] s_types;
-		static int s_asmCount;
 		internal static Type[] AllTypes()
 		{
+			if (s_types != null) return s_types;
 			Assembly[] loaded = AppDomain.CurrentDomain.GetAssemblies();
-			if (s_types != null && loaded.Length == s_asmCount) return s_types;
 			Queue<Assembly> todo = new Queue<Assembly>(loaded);
 			HashSet<string> seen = new HashSet<string>(loaded.Select(a => a.GetName().Name));
 			while (todo.Count > 0)
@@ -349,7 +349,6 @@ namespace UnityEngine
 					if (seen.Add(n.Name) && !n.Name.StartsWith("System") && !n.Name.StartsWith("Microsoft") && n.Name != "netstandard" && n.Name != "mscorlib")
 						try { todo.Enqueue(Assembly.Load(n)); } catch { }
 			loaded = AppDomain.CurrentDomain.GetAssemblies();
-			s_asmCount = loaded.Length;
 			return s_types = loaded.Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); } }).ToArray();
 		}
 		static readonly Dictionary<string, Type> s_byName = new Dictionary<string, Type>();
