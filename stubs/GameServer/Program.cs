@@ -10,13 +10,15 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 
 WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
+// --urls and --data come from the command line alone: the builder's configuration also holds every environment variable.
+IConfiguration commandLine = new ConfigurationBuilder().AddCommandLine(args).Build();
 // Whatever host --urls names, only its port is taken: the stand-in never listens beyond this machine.
-string urls = builder.Configuration["urls"] ?? "http://127.0.0.1:5080";
+string urls = commandLine["urls"] ?? "http://127.0.0.1:5080";
 int port = new Uri(urls.Split(';')[0].Replace("://*", "://localhost").Replace("://+", "://localhost")).Port;
 builder.WebHost.UseUrls("http://127.0.0.1:" + port);
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
 
-Catalogue catalogue = new Catalogue(builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data"));
+Catalogue catalogue = new Catalogue(commandLine["data"] ?? Path.Combine(AppContext.BaseDirectory, "data"));
 Pages pages = new Pages(catalogue);
 WebApplication app = builder.Build();
 
