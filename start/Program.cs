@@ -51,6 +51,7 @@ public static class Program
 			Scene("Lobby", "PopupKeySelect/PopupSelectKeyBtn_" + key, typeof(UIButton));
 		}
 		Scene("Lobby", "Welcome", typeof(WelcomeMgr));
+		Scene("Lobby", "Welcome/Text", typeof(SpriteText));
 		Scene("Lobby", "AD", typeof(ADMgr));
 		Scene("Lobby", "Info", typeof(InfoMgr));
 		Scene("Lobby", "MyInfo", typeof(MyInfoMgr));
@@ -66,6 +67,7 @@ public static class Program
 		Scene("Lobby", "IABAndroidEventListener", typeof(IABAndroidEventListener));
 		Scene("Lobby", "PopupBuyCashConfirm", typeof(PopupBuyCashConfirm));
 		Scene("Lobby", "PopupRechargeResult", typeof(PopupRechargeResult));
+		Scene("Lobby", "PopupLobbyNotice", typeof(PopupLobbyNotice));
 
 		Scene("Loading", "Main Camera", typeof(LoadingMgr));
 

@@ -103,6 +103,32 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void TheWelcomeGreetsTheNewNicknameAndTheNoticeHoldsTheLobbysTaps()
+	{
+		World.ToLobby();
+		Player.Frame();
+		Assert.Equal("nick" + System.Environment.GetEnvironmentVariable("HSP_MEMBER_NO") + " 님 환영합니다.",
+			GameObject.Find("Welcome/Text").GetComponent<SpriteText>().Text);
+
+		Player.Command("send PopupKeySelect Show");
+		Player.Command("send PopupKeySelect OnSelect4");
+		Player.Wait(1);
+		Assert.Null(GameObject.Find("PopupLobbyNotice"));
+		Player.Command("send PopupLobbyNotice ShowPopup");
+		Assert.NotNull(GameDefine.g_textureNotice);
+		Assert.Same(GameDefine.g_textureNotice, GameObject.Find("PopupLobbyNotice/m_notice").renderer.material.mainTexture);
+		Player.Command("send MusicList OnRandomPlay");
+		Player.Wait(1);
+		Assert.NotNull(World.Manager<LobbyMgr>());
+
+		Player.Command("send PopupLobbyNotice ClosePopup");
+		Assert.Null(GameObject.Find("PopupLobbyNotice"));
+		Player.Command("send MusicList OnRandomPlay");
+		Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 2));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
 	public void OptionsSurviveARestartAndDownloadAllFetchesTheMissingSongs()
 	{
 		Open();
