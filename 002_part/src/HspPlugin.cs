@@ -116,9 +116,8 @@ public class HspPlugin
 		{
 			return false;
 		}
-		// double.Parse uses the current culture, so a reply such as "12.5" depends on the device's
-		// decimal separator.
-		doubleValue = double.Parse(source.Substring(0, index));
+		// The reply writes "12.5" whatever the device's decimal separator.
+		doubleValue = double.Parse(source.Substring(0, index), System.Globalization.CultureInfo.InvariantCulture);
 		source = source.Remove(0, index + 1);
 		return true;
 	}
