@@ -31,13 +31,13 @@ public class DeviceMemberList
 	}
 	
 	/// <summary>
-	/// The packet holds entries joined by "^", each entry being "id:flag". An empty packet still
-	/// yields one entry.
+	/// The packet holds entries joined by "^", each entry being "id:flag". An empty packet yields
+	/// no entry.
 	/// </summary>
 	public void Set(string strPacket)
 	{
 		m_list.Clear();
-		string[] e = strPacket.Split(SPLITTER_0,System.StringSplitOptions.None);
+		string[] e = strPacket.Split(SPLITTER_0,System.StringSplitOptions.RemoveEmptyEntries);
 		for(int i = 0; i < e.Length ; i++)
 			Add(e[i]);
 	}

@@ -310,7 +310,7 @@ public class IntroMgr : MonoBehaviour
             DoLogin();
             break;
 
-        case -1:
+        default:
             ShowError(7);
             SetState(INTRO_STATE.IS_NONE);
             break;
@@ -812,7 +812,7 @@ public class IntroMgr : MonoBehaviour
 
     /// <summary>
     /// Retry replays the step recorded in m_lastState; request states go back to the step that
-    /// shows the popup, transfer resends by re-polling, and unlisted states do nothing.
+    /// shows the popup, transfer sends its request again, and unlisted states do nothing.
     /// </summary>
     public void Retry()
     {
@@ -848,7 +848,7 @@ public class IntroMgr : MonoBehaviour
             break;
 
         case INTRO_STATE.IS_CHECK_TRANSFER:
-            SetState(INTRO_STATE.IS_CHECK_TRANSFER);
+            DoTransfer();
             break;
         }
     }

@@ -56,7 +56,7 @@ public class ListImageMgr : MonoBehaviour {
 			yield return new WaitForSeconds(WAIT_TIME);
 		}
 
-		totCount = GameDefine.g_musicListCell.Length;
+		totCount = GameDefine.g_musicListCell == null ? 0 : GameDefine.g_musicListCell.Length;
 		for(int seq = 0; seq < totCount; seq++)
 		{
 			GameObject obj = GameDefine.g_musicListCell[seq];
@@ -85,7 +85,7 @@ public class ListImageMgr : MonoBehaviour {
 			obj.m_listTexture = null;
 		}
 		
-		totCount = GameDefine.g_musicListCell.Length;
+		totCount = GameDefine.g_musicListCell == null ? 0 : GameDefine.g_musicListCell.Length;
 		for(int seq = 0; seq < totCount; seq++)
 		{
 			GameObject obj = GameDefine.g_musicListCell[seq];
@@ -136,21 +136,22 @@ public class ListImageMgr : MonoBehaviour {
 			}
 			
 			obj.m_listTexture = Tools.GetTextureFromEncodedByte(www.bytes);
+			www.Dispose();
 
 			DontDestroyOnLoad(obj.m_listTexture);
-			
-			yield return null;
-			
-			// After the last image, the flag is cleared so Load is skipped, and ImageLoaderMgr on
-			// "Main Camera" is told the loading is done.
-			if(!LoadNextListImage())
+		}
+		
+		yield return null;
+		
+		// After the last image, the flag is cleared so Load is skipped, and ImageLoaderMgr on
+		// "Main Camera" is told the loading is done.
+		if(!LoadNextListImage())
+		{
+			m_bNeedToLoad = false;
+			ImageLoaderMgr objImageLoaderMgr = (ImageLoaderMgr)GameObject.Find("Main Camera").GetComponent("ImageLoaderMgr");
+			if(objImageLoaderMgr != null)
 			{
-				m_bNeedToLoad = false;
-				ImageLoaderMgr objImageLoaderMgr = (ImageLoaderMgr)GameObject.Find("Main Camera").GetComponent("ImageLoaderMgr");
-				if(objImageLoaderMgr != null)
-				{
-					objImageLoaderMgr.OnImageLoadFinished();
-				}
+				objImageLoaderMgr.OnImageLoadFinished();
 			}
 		}
 	}

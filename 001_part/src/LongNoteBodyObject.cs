@@ -92,8 +92,8 @@ public class LongNoteBodyObject:UnityEngine.MonoBehaviour {
 			height = 0.0f;
 			rate = 0.0f;
 		}
-		// Skips the sprite rebuild while the visible length is unchanged.
-		if(m_fLastHeightRate == rate) { return; }
+		// Skips the sprite rebuild while the visible length and the head's place are unchanged.
+		if(m_fLastHeightRate == rate && m_transform.position.y == startY) { return; }
 		m_fLastHeightRate = rate;
 		
 		UnityEngine.Vector2 scale = new UnityEngine.Vector2(m_originDimension.x, m_originDimension.y * rate);

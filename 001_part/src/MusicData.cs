@@ -13,7 +13,7 @@ public class MusicData {
 	public int m_curVerMusic;
 	public int m_musicType;
 
-	public string[ , , ] m_noteFile = new string[1, (int)GameDefine.MAX_GAME_LEVEL, (int)GameDefine.MAX_GAME_KEY];
+	public string[ , , ] m_noteFile = new string[1, (int)GameDefine.MAX_GAME_KEY, (int)GameDefine.MAX_GAME_LEVEL];
 	public string m_listFile;
 	public int m_verList;
 	public int m_curVerList;
@@ -24,10 +24,10 @@ public class MusicData {
 
 	public bool m_bListReady = false;
 	
-	public int [ , , ] m_verNote = new int[1, (int)GameDefine.MAX_GAME_LEVEL, (int)GameDefine.MAX_GAME_KEY];
-	public int [, , ] m_curVerNote = new int[1, (int)GameDefine.MAX_GAME_LEVEL, (int)GameDefine.MAX_GAME_KEY];
-	public int [, , ] m_difficulty = new int[1, (int)GameDefine.MAX_GAME_LEVEL, (int)GameDefine.MAX_GAME_KEY];
-	public int [, , ] m_favorite = new int[1, (int)GameDefine.MAX_GAME_LEVEL, (int)GameDefine.MAX_GAME_KEY];
+	public int [ , , ] m_verNote = new int[1, (int)GameDefine.MAX_GAME_KEY, (int)GameDefine.MAX_GAME_LEVEL];
+	public int [, , ] m_curVerNote = new int[1, (int)GameDefine.MAX_GAME_KEY, (int)GameDefine.MAX_GAME_LEVEL];
+	public int [, , ] m_difficulty = new int[1, (int)GameDefine.MAX_GAME_KEY, (int)GameDefine.MAX_GAME_LEVEL];
+	public int [, , ] m_favorite = new int[1, (int)GameDefine.MAX_GAME_KEY, (int)GameDefine.MAX_GAME_LEVEL];
 	
 	public int m_isNew;
 	public int m_storageType = GameDefine.ST_LOCAL;

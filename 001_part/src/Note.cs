@@ -179,7 +179,7 @@ public class Note {
 		m_beatSeq = Tools.GetIntVal(splitStr[3]);
 		m_endTuneSeq = Tools.GetIntVal(splitStr[4]);
 		m_endBeatSeq = Tools.GetIntVal(splitStr[5]);
-		m_fSpeed = (float)Convert.ToDouble(splitStr[6]);
+		m_fSpeed = (float)Convert.ToDouble(splitStr[6], System.Globalization.CultureInfo.InvariantCulture);
 		
 		m_effectSound = Tools.GetIntVal(splitStr[7]);
 		
@@ -619,8 +619,8 @@ public class NoteList
 	}
 	
 	/// <summary>
-	/// Copies the fields field by field; m_fLongNoteBeat is shared with the source array, not
-	/// copied.
+	/// Copies the fields field by field; m_fLongNoteBeat, the analog list and the rail lengths are
+	/// shared with the source, not copied.
 	/// </summary>
 	public void Add(Note obj) {
 		Note noteObj = new Note();
@@ -645,7 +645,11 @@ public class NoteList
 		noteObj.m_vCurPos = obj.m_vCurPos;
 		
 		noteObj.m_railLength = obj.m_railLength;
+		noteObj.m_railLengthEach = obj.m_railLengthEach;
 		noteObj.m_fStartScaleRate = obj.m_fStartScaleRate;
+		
+		noteObj.m_analogCount = obj.m_analogCount;
+		noteObj.m_analogList = obj.m_analogList;
 		
 		noteObj.m_bCreateGO = obj.m_bCreateGO;
 		noteObj.m_fLongNoteBeat = obj.m_fLongNoteBeat;
@@ -894,7 +898,7 @@ public class Tune  {
 		m_Beat[1] = Tools.GetIntVal(splitStr[3]);
 		m_Detail = Tools.GetIntVal(splitStr[4]);
 		m_bFree = Tools.GetIntVal(splitStr[5]);
-		m_fSpeed = (float)Convert.ToDouble(splitStr[6]);
+		m_fSpeed = (float)Convert.ToDouble(splitStr[6], System.Globalization.CultureInfo.InvariantCulture);
 	}
 }
 

@@ -266,9 +266,10 @@ public class PopupChangePwd : MonoBehaviour
 		m_txtPWD.SetToggleState(0);
 		m_txtPWDConf.SetToggleState(0);
 		
-        // Discards the typed values through InitData before the overlay check, so they are cleared
-        // even when the popup stays open.
-        m_myInfo.InitData();
+        // Discards the typed passwords and restores the saved values before the overlay check, so
+        // they are reset even when the popup stays open.
+        m_myInfo.InitPwd();
+        RestoreMyInfo();
 
 		if(m_dlgTerms != null)
         {

@@ -32,7 +32,7 @@ public class PopupDeviceMemberList : MonoBehaviour
         m_introMgr = mgr;
         m_client = Tools.GetClientMgr();
         // Old rows are removed before the new request so repeated opens don't stack entries.
-        m_list.ClearList( false );
+        m_list.ClearList( true );
         m_client.GetDeviceMemberList( new DownLoader.delResult( OnResult ) );
 
         m_introMgr.ShowLoading(true);

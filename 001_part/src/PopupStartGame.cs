@@ -40,7 +40,7 @@ public class PopupStartGame : MonoBehaviour {
 
 		m_myInfo = MyInfo.instance;
 		// Method and price are indexed by difficulty. Method 1 charges gems and 2 charges cash.
-		// Any other method leaves the stored deltas as they were.
+		// Any other method charges nothing here.
 		int idx			= m_config.m_gameDiffidulty;
 		int payMethod 	= md.m_payMetod[idx];
 		int price		= md.m_price[idx];
@@ -56,6 +56,10 @@ public class PopupStartGame : MonoBehaviour {
 			curVal					= m_myInfo.m_cash;
 			m_config.m_deltaGem		= 0;
 			m_config.m_deltaCash	= -price;
+			break;
+		default:
+			m_config.m_deltaGem		= 0;
+			m_config.m_deltaCash	= 0;
 			break;
 		}
 

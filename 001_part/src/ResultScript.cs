@@ -348,6 +348,7 @@ public class ResultScript : MonoBehaviour
 		{
 			m_bOnNetwork = false;
 			ShowNetworkError();
+			Tools.Activate(m_popupWaiting.transform, false);
 			return;
 		}
 		m_record.m_gemMoney	= Tools.GetIntVal(strArr[3]);

@@ -96,7 +96,7 @@ public class SplashMgr : MonoBehaviour {
 		// The pause lasts half of ANI_TIME, one second.
 		if(fRate > 0.5f) {
 			m_startTime = Time.time;
-			Tools.Activate(m_goLogoMOMO.transform, false);
+			Tools.Activate(m_goLogoMOMO.transform, true);
 			
 			m_state = S_STATE.S_STATE_MOMO;
 			return;

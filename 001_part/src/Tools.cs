@@ -133,7 +133,7 @@ public class Tools
 
         float fRet;
 
-        if (float.TryParse(strVal, out fRet))
+        if (float.TryParse(strVal, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out fRet))
         {
             return System.Convert.ToInt32(fRet);
         }

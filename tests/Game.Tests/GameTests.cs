@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -99,6 +100,25 @@ public class GameTests
 	}
 
 	[Fact]
+	public void AChartIsReadTheSameOnADeviceWithADecimalComma()
+	{
+		World.ToLobby();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Config.instance.m_gameKey = 0;
+			Tools.StartGame(1001);
+			// the first note and its tune have the speed "1.0"
+			Assert.Equal(3.6f, Game().m_objMusic.m_noteList.GetAt(0).m_fAniTime, 3);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
 	public void OffTimeTouchesAndPassedNotesMissAndTheShakeStartsTheJamCombo()
 	{
 		Start(1001, 0, 0);
@@ -118,6 +138,8 @@ public class GameTests
 		Assert.Equal(50, r.m_score);
 
 		At(game, 6);							// the long note on lane 1, 6.0 to 7.0, released at 6.45
+		LongNoteBodyObject body = GameObject.Find("NoteLongBodyObject_0_1").GetComponent<LongNoteBodyObject>();
+		Assert.Equal(body.m_startY, body.transform.position.y);	// its body moves with its head
 		Player.Command("touch 762 100");
 		At(game, 6.45f);
 		Player.Command("release");

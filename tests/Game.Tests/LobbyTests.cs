@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -83,6 +84,12 @@ public class LobbyTests
 
 		Config.instance.m_gameDiffidulty = GameDefine.GL_NORMAL;
 		Tools.StartGame(1002);
+		Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 2));
+		Assert.Equal(31000 - 100, me.m_gem);
+
+		Application.LoadLevel("ImageLoader");		// back to the Lobby, then a free song: no price is taken
+		Assert.True(Player.RunUntil(() => World.Manager<LobbyMgr>() != null, 5));
+		Tools.StartGame(1001);
 		Assert.True(Player.RunUntil(() => World.Manager<LoadingMgr>() != null, 2));
 		Assert.Equal(31000 - 100, me.m_gem);
 	}
@@ -185,8 +192,19 @@ public class LobbyTests
 		Player.Command("send MyInfo/m_goUI[0] OnChangePwd");
 		Assert.Contains("변경되었습니다", Notice(me, change, "7", "secret2", "2", "secret3", "6", "secret3"));
 
+		Player.Command("send MyInfo/m_goUI[0] OnChangePwd");
+		string nick = me.m_val[1];
+		Player.Command("send MyInfo/m_popupPwd OnCancel");
+		Assert.Equal(nick, me.m_val[1]);
+
+		string saved = Tools.GetDefaultLocalPath() + "/MOMOINFO.INF";
+		Assert.True(File.Exists(saved));
 		Player.Command("send Main Camera OnLogOut");
 		Player.Command("send Main Camera/m_popupLogout OnOK");
 		Assert.True(Player.RunUntil(() => World.Manager<HSPIntroMgr>() != null, 1));
+		World.IntroReady();
+		Player.Command("send Main Camera StartIntro");
+		Assert.True(Player.RunUntil(() => World.Manager<LobbyMgr>() != null, 20));
+		Assert.False(File.Exists(saved));		// the login forgets the saved account
 	}
 }

@@ -67,6 +67,7 @@ public class ResultTests
 		ResultScript result = Result(4321, false);		// the server knows no account: it refuses
 		Player.Wait(1);
 		Assert.Equal(1f, GameObject.Find("PopupError").transform.localScale.x);
+		Assert.Null(GameObject.Find("Main Camera/m_popupWaiting"));
 		Assert.Equal(0, GameRecord.instance.m_gemMoney);
 
 		MyInfo.instance.m_val[(int)MyInfo.ARG_VALUE.AV_ID] += "r";		// its account made, under a nickname of its own

@@ -9,7 +9,9 @@ public class SplashTests
 		World.Begin("Splash");
 
 		// Two seconds of waiting, two of the first logo, one of pause and two of the second logo.
-		Player.Wait(6.9f);
+		Player.Wait(5.5f);
+		Assert.NotNull(GameObject.Find("Main Camera/m_goLogoMOMO"));
+		Player.Wait(1.4f);
 		Assert.NotNull(World.Manager<SplashMgr>());
 		Assert.Null(World.Manager<HSPIntroMgr>());
 

@@ -28,7 +28,8 @@ static class World
 		Player.Paced = false;
 		Player.Errors.Clear();
 		Tools.InitTools();
-		ForgetSettings(); // a fresh program: its own data path and settings
+		ForgetSettings(); // a fresh program: its own data path, settings and saved account
+		typeof(MyInfo).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Player.Begin(scene);
 		return s_member;
 	}
