@@ -171,6 +171,7 @@ public class LoadingMgr : MonoBehaviour
 			if(fileData != null)
 				fileData.m_bPatched = true;
 			
+			m_downLoader.m_wwwPatch[seq].Dispose();
 			m_downLoader.m_wwwPatch[seq] = null;
 			return;
 		}
@@ -240,7 +241,7 @@ public class LoadingMgr : MonoBehaviour
     #region Call Setting Tip Curretly
 	void SetTip()
 	{
-		TIP_SEQ = (int)(UnityEngine.Random.value *(MAX_TIP_COUNT-1));
+		TIP_SEQ = UnityEngine.Random.Range(0, MAX_TIP_COUNT);
 		m_tipSprite = (PackedSprite)m_txtTip.GetComponent("PackedSprite");
 		m_tipSprite.PlayAnim(TIP_SEQ, 0);
 	}
@@ -305,6 +306,7 @@ public class LoadingMgr : MonoBehaviour
 			DontDestroyOnLoad(GameDefine.g_textureGameBG);
 			m_goBG.renderer.material.mainTexture = GameDefine.g_textureGameBG;
 			
+			m_www.Dispose();
 			m_www = null;
 			break;
 		}

@@ -25,8 +25,12 @@ public class MusicItemListMgr : MonoBehaviour {
 	}
 	
 	void CheckUpdateList() {
-		// On a download error the flag stays set, so polling goes on each frame without ending.
-		if(m_downLoader.m_www.error != null) return;
+		// On a download error polling ends and the list already held is shown.
+		if(m_downLoader.m_www.error != null) {
+			m_bDownloadList = false;
+			UpdateMusicList();
+			return;
+		}
 		if(!m_downLoader.m_www.isDone) return;
 		m_bDownloadList = false;
 		

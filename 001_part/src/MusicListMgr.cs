@@ -178,8 +178,7 @@ public class MusicListMgr : MonoBehaviour
 		
 		m_bWorking = false;
 		m_lobbyMgr.CloseWait();
-		// Sorting is locked from UpdateList until here, so a tab press during the fill only flips
-		// the sort direction and does not restart the list.
+		// Sorting is locked from UpdateList until here, so a tab press during the fill is ignored.
 		m_bCanSort = true;
 		yield return null;
 	}
@@ -222,10 +221,12 @@ public class MusicListMgr : MonoBehaviour
 	
 	private void SetMode(int mode)
 	{
-		if(m_bCanSort)
+		if(!m_bCanSort)
 		{
-			m_tabMode = mode;
+			return;
 		}
+		
+		m_tabMode = mode;
 		
 		// Pressing the active tab again flips the direction between 0 and 1; a different tab
 		// always starts at direction 0.

@@ -64,10 +64,10 @@ public class MusicRandomList {
 		int ms = (int)(Time.time*10000);
 		Random.seed = ms;
 		
-		// Swaps each position with a random one in the range 0 to m_maxCount - 2.
+		// Swaps each position with a random one from it to the last.
 		for(int i = 0; i < m_maxCount; i++)
 		{
-			int rand = (int)(Random.value * (m_maxCount - 1));
+			int rand = Random.Range(i, m_maxCount);
 			int tmp = (int)m_list[i];
 			m_list[i] = m_list[rand];
 			m_list[rand] = tmp;

@@ -17,6 +17,7 @@ public class MyMusicList : MonoBehaviour {
 		SimpleSprite bg 	= m_goNoMusic.GetComponent<SimpleSprite>();
 		// The no-music background shows until the coroutine decides.
 		bg.Hide(false);
+		StopAllCoroutines();
 		StartCoroutine(UpdateList());
 	}
 

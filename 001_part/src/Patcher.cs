@@ -268,6 +268,7 @@ public class Patcher : MonoBehaviour
 			SetState(PATCH_STATE.PS_NONE);
 			if (file != null)
 				file.m_bPatched = true;
+			m_downLoader.m_wwwPatch[i].Dispose();
 			m_downLoader.m_wwwPatch[i] = null;
 					
 			return;
@@ -343,6 +344,7 @@ public class Patcher : MonoBehaviour
 			SetState(PATCH_STATE.PS_NONE);
 			if (file != null)
 				file.m_bPatched = true;
+			m_downLoader.m_wwwPatch[i].Dispose();
 			m_downLoader.m_wwwPatch[i] = null;
 					
 			return;
@@ -356,10 +358,11 @@ public class Patcher : MonoBehaviour
 					string	path = Tools.GetDefaultLocalPath() + file.m_strFileName;
 					Tools.CheckDirectory(path);
 						
-					FileStream	stream = Tools.SafeOpenFile(path);
-					stream.Write(m_downLoader.m_wwwPatch[i].bytes, 0, m_downLoader.m_wwwPatch[i].bytes.Length);
-					stream.Flush();
-					stream.Close();
+					using (FileStream	stream = Tools.SafeOpenFile(path))
+					{
+						stream.Write(m_downLoader.m_wwwPatch[i].bytes, 0, m_downLoader.m_wwwPatch[i].bytes.Length);
+						stream.Flush();
+					}
 				}
 
 				file.m_bPatched = true;
@@ -552,10 +555,11 @@ public class Patcher : MonoBehaviour
 			{
 				string		strLocalPath = Tools.GetDefaultLocalPath() + m_objMusicFileUpdate.m_musicFile;
 
-				FileStream	stream = Tools.SafeOpenFile(strLocalPath);
-				stream.Write(m_downLoader.m_wwwPatch[0].bytes, 0, m_downLoader.m_wwwPatch[0].bytes.Length);
-				stream.Flush();
-				stream.Close();
+				using (FileStream	stream = Tools.SafeOpenFile(strLocalPath))
+				{
+					stream.Write(m_downLoader.m_wwwPatch[0].bytes, 0, m_downLoader.m_wwwPatch[0].bytes.Length);
+					stream.Flush();
+				}
 			}
 			
 			m_bDownloadMusic = true;

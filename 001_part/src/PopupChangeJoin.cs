@@ -93,12 +93,14 @@ public class PopupChangeJoin : MonoBehaviour
 		m_txtPWD.SetToggleState(0);
         m_txtID.SetToggleState(0);
         m_txtNick.SetToggleState(0);
+        m_txtPWDConf.SetToggleState(0);
 		
 		// Clears the stored password fields so a previous entry cannot satisfy Isvalid on reopen.
 		m_myInfo.InitPwd();
         m_txtID.Text = "mail@email.com";
         m_txtNick.Text = "영문 숫자 4~16자";
         m_txtPWD.Text = "영문 숫자 6~16자";
+        m_txtPWDConf.Text = string.Empty;
 
 		Tools.Activate(this.transform, true);
     }

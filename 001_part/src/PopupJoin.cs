@@ -78,6 +78,7 @@ public class PopupJoin : MonoBehaviour
 		m_txtPWD.SetToggleState(0);
 		m_txtID.SetToggleState(0);
 		m_txtNick.SetToggleState(0);
+		m_txtPWDConf.SetToggleState(0);
 
 		// Clears the password so it is never prefilled; email and nickname keep their last values.
 		m_myInfo.InitPwd();
@@ -102,6 +103,7 @@ public class PopupJoin : MonoBehaviour
 		}
 
 		m_txtPWD.Text = "영문 숫자 6~16자";
+		m_txtPWDConf.Text = string.Empty;
 
 		Tools.Activate(transform, true);
 	}

@@ -59,5 +59,6 @@ namespace UnityEngine
 		static System.Random s_rnd = new System.Random(0);
 		public static int seed { set { s_rnd = new System.Random(value); } }
 		public static float value { get { return (float)s_rnd.NextDouble(); } }
+		public static int Range(int min, int max) { return s_rnd.Next(min, max); }
 	}
 }

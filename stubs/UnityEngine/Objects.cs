@@ -154,6 +154,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
+		public void StopAllCoroutines() { foreach (Coroutine co in World.s_coroutines) if (co.m_owner == this) co.m_done = true; }
 	}
 
 	public class YieldInstruction { }
