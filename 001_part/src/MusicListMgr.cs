@@ -253,10 +253,7 @@ public class MusicListMgr : MonoBehaviour
 			}
 		}
 		
-		if(m_bCanSort)
-		{
-			UpdateList();
-		}
+		UpdateList();
 	}
 	
 	public void	OnRandomPlay()
