@@ -138,7 +138,7 @@ public class GameMgr : MonoBehaviour {
 	
 	public GameObject[] m_goForColorChange = new GameObject[6];
 	
-	private const int MAX_CHANGABLE_COLOR_OBJECT = 6;
+	private const int MAX_CHANGEABLE_COLOR_OBJECT = 6;
 	
 	public float m_curFrameTime;
 	
@@ -167,7 +167,7 @@ public class GameMgr : MonoBehaviour {
 			m_musicSpeed = 1f;
 		}
 		
-		for(int x = 0; x < MAX_CHANGABLE_COLOR_OBJECT; x++)
+		for(int x = 0; x < MAX_CHANGEABLE_COLOR_OBJECT; x++)
 		{
 			if (m_goForColorChange[x] == null)
 				continue;
@@ -403,10 +403,10 @@ public class GameMgr : MonoBehaviour {
 				pTempObject = (GameObject)GameObject.Instantiate(objPref);
 				pTempObject.transform.parent = m_goNoteGroup.transform;
 				pTempObject.name = "NoteObject_" + maxKeySeq + "_" + keySeq;
-				NoteObject pTemp = (NoteObject)pTempObject.AddComponent("NoteObject");
+				NoteObject pNoteObject = (NoteObject)pTempObject.AddComponent("NoteObject");
 				PackedSprite pSprite = pTempObject.GetComponent<PackedSprite>();
 				
-				pTemp.Init(m_noteNormalPool[keySeq], pSprite, maxKeySeq, keySeq);
+				pNoteObject.Init(m_noteNormalPool[keySeq], pSprite, maxKeySeq, keySeq);
 				m_noteNormalPool[keySeq].Add(pTempObject);
 
  				AddLoadCount();
@@ -432,11 +432,11 @@ public class GameMgr : MonoBehaviour {
 				pTempObject = (GameObject)GameObject.Instantiate(objPref);
 				pTempObject.transform.parent = m_goNoteGroup.transform;
 				pTempObject.name = "NoteLongHeadObject_" + maxKeySeq + "_" + keySeq;
-				NoteObject pTemp = (NoteObject)pTempObject.AddComponent("NoteObject");
+				NoteObject pNoteObject = (NoteObject)pTempObject.AddComponent("NoteObject");
 				
 				PackedSprite pSprite = pTempObject.GetComponent<PackedSprite>();
 				
-				pTemp.Init(m_noteLongHeadPool[keySeq], pSprite, maxKeySeq, keySeq);
+				pNoteObject.Init(m_noteLongHeadPool[keySeq], pSprite, maxKeySeq, keySeq);
 				m_noteLongHeadPool[keySeq].Add(pTempObject);
 
 				AddLoadCount();
@@ -554,7 +554,7 @@ public class GameMgr : MonoBehaviour {
 	
 	private void SetUI()
 	{
-		GameObject obj = GameObject.Find("Main Camera");
+		GameObject goCamera = GameObject.Find("Main Camera");
 		
 		string strPath = "Game/Texture/UI/bg_layer_" + m_objMusic.m_maxKey + "key";
 		m_BG_Layer.renderer.material.mainTexture = (Texture2D)Resources.Load(strPath, typeof(Texture2D));
@@ -564,15 +564,15 @@ public class GameMgr : MonoBehaviour {
 		SimpleSprite[] s = new SimpleSprite[2];
 		s[0] = (SimpleSprite)m_uiLifeGauge[0].GetComponent("SimpleSprite");
 		s[1] = (SimpleSprite)m_uiLifeGauge[1].GetComponent("SimpleSprite");
-		m_lifeGauge = (LifeGaugeEffect)obj.GetComponent("LifeGaugeEffect");
+		m_lifeGauge = (LifeGaugeEffect)goCamera.GetComponent("LifeGaugeEffect");
 		m_lifeGauge.Init(s[0], s[1], m_maxLife, p);
 		
 		
-		m_comboGauge = (ComboGaugeEffect)obj.GetComponent("ComboGaugeEffect");
+		m_comboGauge = (ComboGaugeEffect)goCamera.GetComponent("ComboGaugeEffect");
 		m_comboGauge.Init(m_comboInfo, p);
 		
-		m_uiJudge = (UIJudge)obj.GetComponent("UIJudge");
-		m_uiMaxCombo = (UIMaxCombo)obj.GetComponent("UIMaxCombo");
+		m_uiJudge = (UIJudge)goCamera.GetComponent("UIJudge");
+		m_uiMaxCombo = (UIMaxCombo)goCamera.GetComponent("UIMaxCombo");
 		m_uiMaxCombo.Init(GameObject.Find("GameUIMaxComboNum"), m_objMusic.m_noteList.GetCount());
 		
 		for(int x = 0; x < MAX_NOTE_BUTTON_COUNT; x++)
@@ -646,31 +646,31 @@ public class GameMgr : MonoBehaviour {
 	
 	private void PrepareRectEquation()
 	{
-		float tempFloat = 0f;
+		float slope = 0f;
 		
 		for(int x = 0; x <= m_objMusic.m_maxKey; x++)
 		{
 			// Each border point and m_ptStart define a line y = a·x + b, stored as [a, b].
 			// Example: border (37,523) and start (512,-100) give a ≈ -1.312 and b ≈ 571.5. There
 			// are maxKey+1 borders, hence the inclusive loop.
-			tempFloat = (m_ptBorder[x].y - m_ptStart.y)/(m_ptBorder[x].x - m_ptStart.x);
-			m_constRectEquation[x,0] = tempFloat;
-			m_constRectEquation[x,1] = m_ptStart.y - tempFloat*m_ptStart.x;
+			slope = (m_ptBorder[x].y - m_ptStart.y)/(m_ptBorder[x].x - m_ptStart.x);
+			m_constRectEquation[x,0] = slope;
+			m_constRectEquation[x,1] = m_ptStart.y - slope*m_ptStart.x;
 		}
 	}
 	
 	public void DrawScore()
 	{
 		bool bCheck = false;
-		int num = 0;
+		int digit = 0;
 		
 		// Digits are drawn from the highest place down. Leading zeros stay hidden until the first
 		// nonzero digit, and the ones digit is always drawn, so a score of 0 shows "0".
 		for(int x = (MAX_SCORE_CIPHER-1); x >= 0; x--)
 		{
-			num = Tools.GetCipherNum(m_record.m_score, x);
+			digit = Tools.GetCipherNum(m_record.m_score, x);
 			
-			if (num != 0 || x == 0)
+			if (digit != 0 || x == 0)
 				bCheck = true;
 			
 			if (!bCheck)
@@ -679,7 +679,7 @@ public class GameMgr : MonoBehaviour {
 				continue;
 			}
 			
-			m_numScoreGroup[x].SetFrame(0, num);
+			m_numScoreGroup[x].SetFrame(0, digit);
 		}
 	}
 	
@@ -870,9 +870,9 @@ public class GameMgr : MonoBehaviour {
 		// The scan resumes where the last spawned note left off and breaks at the first note not
 		// yet due. This relies on the note list being ordered by show start time; an out-of-order
 		// note would be spawned late.
-		for(int keySeq = m_noteProcessStartSeq; keySeq < maxCount; keySeq++)
+		for(int noteSeq = m_noteProcessStartSeq; noteSeq < maxCount; noteSeq++)
 		{
-			pNote = m_objMusic.m_noteList.m_list[keySeq];
+			pNote = m_objMusic.m_noteList.m_list[noteSeq];
 			
 			if (pNote == null)
 				continue;
@@ -890,7 +890,7 @@ public class GameMgr : MonoBehaviour {
 				pNote.m_bCreateGO = true;
 				// The next frame starts scanning after this note, so spawned notes are never
 				// rechecked here.
-				m_noteProcessStartSeq = keySeq+1;
+				m_noteProcessStartSeq = noteSeq+1;
 				switch (pNote.m_noteType)
 				{
 				case NOTE_TYPE_NORMAL:		// 노트 일반
@@ -928,9 +928,9 @@ public class GameMgr : MonoBehaviour {
 		}
 		
 		// Every spawned note is advanced each frame, whatever its position in the scan above.
-		for(int keySeq = 0; keySeq < maxCount; keySeq++)
+		for(int noteSeq = 0; noteSeq < maxCount; noteSeq++)
 		{
-			pNote = m_objMusic.m_noteList.m_list[keySeq];
+			pNote = m_objMusic.m_noteList.m_list[noteSeq];
 			
 			if (pNote == null)
 				continue;
@@ -1601,7 +1601,7 @@ public class GameMgr : MonoBehaviour {
 	
 	public int ChangeSpeed(int val)
 	{
-		float tempSpeed = NOTE_SPEED;
+		float oldSpeed = NOTE_SPEED;
 		
 		if (val >0)
 		{
@@ -1625,7 +1625,7 @@ public class GameMgr : MonoBehaviour {
 		
 		// Show times are recomputed only when the step actually changed. At either end of the
 		// range the step is clamped and nothing changes.
-		if (tempSpeed != NOTE_SPEED)
+		if (oldSpeed != NOTE_SPEED)
 		{
 			RecalcSpeed();
 		}
