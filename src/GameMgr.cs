@@ -101,7 +101,7 @@ public class GameMgr : MonoBehaviour {
 	
 	public GameObject[] m_numCombo = new GameObject[4];
 	
-	public SpriteGroup[] m_numScoreGroup = new SpriteGroup[8];
+	public SpriteGroup[] m_numScoreGroup = new SpriteGroup[MAX_SCORE_CIPHER];
 	
 	private UIMaxCombo m_uiMaxCombo;
 	public UIJudge m_uiJudge;
@@ -121,7 +121,7 @@ public class GameMgr : MonoBehaviour {
 	public Vector2 m_ptStart = new Vector2(512,-100);
 	public float[ , ] m_constRectEquation = new float[MAX_NOTE_BUTTON_COUNT+1,2];
 	
-	private float[] SPEED_VAL = new float[8];
+	private float[] SPEED_VAL = new float[GameDefine.MAX_SPEED_STEP];
 	
 	
 	private bool m_isInGame;
@@ -136,7 +136,7 @@ public class GameMgr : MonoBehaviour {
 	public GameObject m_goUIMgr;
 	public GameObject m_uiLoading;
 	
-	public GameObject[] m_goForColorChange = new GameObject[6];
+	public GameObject[] m_goForColorChange = new GameObject[MAX_CHANGEABLE_COLOR_OBJECT];
 	
 	private const int MAX_CHANGEABLE_COLOR_OBJECT = 6;
 	
@@ -271,7 +271,7 @@ public class GameMgr : MonoBehaviour {
 		
 		MyInfo myInfo = MyInfo.instance;
 		
-		m_config.GAME_ID = Tools.GetGameID( myInfo.m_val[1], System.DateTime.Now.ToString() );
+		m_config.GAME_ID = Tools.GetGameID( myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_NICK], System.DateTime.Now.ToString() );
 		
 		m_rcBtnStop = new Rect(927, 17,78, 78);
 	}
@@ -318,7 +318,7 @@ public class GameMgr : MonoBehaviour {
 		
 		// 음원 파일 로딩
 		string strFile;
-		if (m_musicData.m_storageType == 1)
+		if (m_musicData.m_storageType == GameDefine.ST_LOCAL)
 		{	// 내장 리소스
 			strFile = "Game/GameData/Audio/" + m_musicData.m_musicFile;
 			m_audioClip = Resources.Load(strFile) as AudioClip;
@@ -718,7 +718,7 @@ public class GameMgr : MonoBehaviour {
 		{
 			// The audio starts once 0.5 s of scaled frame time has passed. This constant must stay
 			// equal to the 0.5 used in the music time formula and in AdjustTime.
-			if (m_frameTime > 0.5)		// 0.5초 정도 framtime이 흐른 후 음표 프레임 게임 시작
+			if (m_frameTime > MUSIC_START_GAP)		// 0.5초 정도 framtime이 흐른 후 음표 프레임 게임 시작
 			{
 				audio.Play();
  				m_bNeedStart = false;
@@ -736,7 +736,7 @@ public class GameMgr : MonoBehaviour {
 		{
 			// Music time is the chart position in seconds. It lags frame time by the 0.5 s lead-in
 			// and by the platform gap (zero except on iPhone and Android).
-			m_fMusicTime = m_frameTime - 0.5f - m_fGap;
+			m_fMusicTime = m_frameTime - MUSIC_START_GAP - m_fGap;
 			
 			CheckPressedButton();	// 롱 노트 때문에 호출
 			CheckPassedNoteButtonList();
@@ -1056,7 +1056,7 @@ public class GameMgr : MonoBehaviour {
 		// subtracted when music time is derived, so after a pause music time equals audio.time
 		// minus the platform gap. Example: audio.time 12.3 on desktop gives frame time 12.8 and
 		// music time 12.3.
-		m_frameTime = audio.time + 0.5f;
+		m_frameTime = audio.time + MUSIC_START_GAP;
 		m_frameLastTime = Time.time;
 	}
 	
@@ -1107,7 +1107,7 @@ public class GameMgr : MonoBehaviour {
 	public int GetAddPoint(int judge, int noteType)
 	{
 		// 못 맞춤
-		if (judge == 0)
+		if (judge == GameDefine.JUDGE_MISS)
 			return 0;
 		
 		int addPoint = 0;
@@ -1118,11 +1118,11 @@ public class GameMgr : MonoBehaviour {
 			{
 				switch (judge)
 				{
-				case 1:	// 잼 1
+				case GameDefine.JUDGE_JUDGE_0:	// 잼 1
 					addPoint = 100;
 					break;
 				
-				case 2:	// 잼 2
+				case GameDefine.JUDGE_JUDGE_1:	// 잼 2
 					addPoint = 50;
 					break;
 				}
@@ -1151,11 +1151,11 @@ public class GameMgr : MonoBehaviour {
 	public void Judge(int judge, int noteType, bool bNeedLifeAdd = true)
 	{
 		// A judge of -1 means no result and changes nothing.
-		if (judge == -1)
+		if (judge == GameDefine.JUDGE_NONE)
 			return;
 		
 		// 실패
-		if (judge == 0)
+		if (judge == GameDefine.JUDGE_MISS)
 		{
 			m_record.m_MissCount++;
 			// The combo reached before the miss is kept in m_curCombo before the count is reset.
@@ -1172,7 +1172,7 @@ public class GameMgr : MonoBehaviour {
 		}
 		
 		// 1점짜리
-		if (judge == 1)
+		if (judge == GameDefine.JUDGE_JUDGE_0)
 		{
 			m_record.m_Jam_0Count++;
 			m_curCombo = 0;
@@ -1187,7 +1187,7 @@ public class GameMgr : MonoBehaviour {
 		}
 		
 		// 1/2점짜리
-		if (judge == 2)
+		if (judge == GameDefine.JUDGE_JUDGE_1)
 		{
 			m_record.m_Jam_1Count++;
 			m_curCombo = 0;
@@ -1371,7 +1371,7 @@ public class GameMgr : MonoBehaviour {
 			// Releasing more than JUDGE_TIME_LONG before the hold's end turns it into a miss, even
 			// after a good head hit. Example: the end is at 10.0 and the release at 9.8, so
 			// tempTime is -0.2 and the note misses.
-			if ((tempNote.m_judgeType != 0) && (JUDGE_TIME_LONG < -tempTime))
+			if ((tempNote.m_judgeType != GameDefine.JUDGE_MISS) && (JUDGE_TIME_LONG < -tempTime))
 			{
 				// 끝부분 판정 시점 너무 빠를 시 초기 판정이 좋았드라도 MISS 처리함.
 				tempNote.Judge(0);
@@ -1607,9 +1607,9 @@ public class GameMgr : MonoBehaviour {
 		{
 			m_speedStep++;
 			// The step is kept within 0 to 7, the eight entries of SPEED_VAL.
-			if (m_speedStep >= 8)
+			if (m_speedStep >= GameDefine.MAX_SPEED_STEP)
 			{
-				m_speedStep = 7;
+				m_speedStep = GameDefine.MAX_SPEED_STEP - 1;
 			}
 		}
 		
