@@ -372,7 +372,7 @@ public class GameMgr : MonoBehaviour {
 			maxKeySeq = 1;
 			break;
 		case 5:
-			POOL_SIZE = MAX_FRAME_RATE;
+			POOL_SIZE = 30;
 			maxKeySeq = 2;
 			break;
 		}
@@ -543,7 +543,7 @@ public class GameMgr : MonoBehaviour {
 	
 	private void InitSound()
 	{
-		m_audioMgr = ((GameObject)GameObject.Find("Main Camera")).GetComponent("AudioManager") as AudioManager;
+		m_audioMgr = GameObject.Find("Main Camera").GetComponent("AudioManager") as AudioManager;
 	}
 	
 	public void PlaySound(AudioManager.GameSound soundID)
@@ -1427,8 +1427,6 @@ public class GameMgr : MonoBehaviour {
 
 	public void CheckPassedNoteButtonList()
 	{
-		int hasRawNote = 0;
-		
 		// 롱, 숏 모든 노트에 대해서 버튼 판정 덩어리의 맨 앞부분 체크
 		for(int keySeq = 0; keySeq < m_objMusic.m_maxKey; keySeq++)
 		{
