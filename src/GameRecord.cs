@@ -81,9 +81,9 @@ public class GameRecord
 
 	public void SaveRecord() {
 		// One file per music ID holds all nine best scores, one encrypted line each, key-major.
-		string tempFile = Tools.GetDefaultLocalPath() + "/" + m_strID + "_" + RECORD_FILE_NAME;
+		string recordFile = Tools.GetDefaultLocalPath() + "/" + m_strID + "_" + RECORD_FILE_NAME;
 
-		StreamWriter sw = new StreamWriter(tempFile);
+		StreamWriter sw = new StreamWriter(recordFile);
 		
 		for (int j = 0; j < 3; j++) {
 			for (int i = 0; i < 3; i++) {
@@ -103,14 +103,14 @@ public class GameRecord
 			}
 		}
 
-		string tempFile = Tools.GetDefaultLocalPath() + "/" + m_strID + "_" + RECORD_FILE_NAME;
-		if (File.Exists(tempFile) == false) {
+		string recordFile = Tools.GetDefaultLocalPath() + "/" + m_strID + "_" + RECORD_FILE_NAME;
+		if (File.Exists(recordFile) == false) {
 			return;
 		}
 		
 		// Any read or decrypt failure resets every score to 0, so a damaged file reads as no
 		// record.
-		StreamReader sr = new StreamReader(tempFile);
+		StreamReader sr = new StreamReader(recordFile);
 
 		try {
 			for (int j = 0; j < 3; j++) {
@@ -158,12 +158,12 @@ public class GameRecord
 			}
 
 			switch (pNote.m_judgeType) {
-			case 1 : {
+			case GameDefine.JUDGE_JUDGE_0 : {
 				totalRecord += 100;
 				m_Jam_0Count++;
 				break;
 			}
-			case 2 : {
+			case GameDefine.JUDGE_JUDGE_1 : {
 				totalRecord += 50;
 				m_Jam_1Count++;
 				break;
@@ -184,41 +184,41 @@ public class GameRecord
 		
 		// Integer average per note; e.g. 9 full hits and 1 half hit out of 10 give 950/10 = 95,
 		// rank 5.
-		int tempRecord = totalRecord / maxNote;
+		int avgRecord = totalRecord / maxNote;
 		
 		// Rank 0 needs all full hits; each point below 100 adds one rank down to 10 at 90, and
 		// under 90 is 11.
-		if (tempRecord >= 100) {
+		if (avgRecord >= 100) {
 			m_rank = 0;
 		}
-		else if (tempRecord >= 99) {
+		else if (avgRecord >= 99) {
 			m_rank = 1;
 		}
-		else if (tempRecord >= 98) {
+		else if (avgRecord >= 98) {
 			m_rank = 2;
 		}
-		else if (tempRecord >= 97) {
+		else if (avgRecord >= 97) {
 			m_rank = 3;
 		}
-		else if (tempRecord >= 96) {
+		else if (avgRecord >= 96) {
 			m_rank = 4;
 		}
-		else if (tempRecord >= 95) {
+		else if (avgRecord >= 95) {
 			m_rank = 5;
 		}
-		else if (tempRecord >= 94) {
+		else if (avgRecord >= 94) {
 			m_rank = 6;
 		}
-		else if (tempRecord >= 93) {
+		else if (avgRecord >= 93) {
 			m_rank = 7;
 		}
-		else if (tempRecord >= 92) {
+		else if (avgRecord >= 92) {
 			m_rank = 8;
 		}
-		else if (tempRecord >= 91) {
+		else if (avgRecord >= 91) {
 			m_rank = 9;
 		}
-		else if (tempRecord >= 90) {
+		else if (avgRecord >= 90) {
 			m_rank = 10;
 		}
 		else {
