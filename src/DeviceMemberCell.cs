@@ -13,10 +13,10 @@ public class DeviceMemberCell : MonoBehaviour
 	/// SetControl must run first, because it finds the nick text and binds the click before they
 	/// are used.
 	/// </summary>
-	public void Set(DeviceMember obj, PopupDeviceMemberList parent, int idx)
+	public void Set(DeviceMember member, PopupDeviceMemberList parent, int idx)
 	{
 		SetControl();
-		m_obj = obj;
+		m_obj = member;
 		m_parent = parent;
 		m_index = idx;
 		
@@ -29,7 +29,7 @@ public class DeviceMemberCell : MonoBehaviour
 		{
 			m_txtNick.SetColor(new Color(1,1,1,1f));
 		}
-		m_txtNick.Text = obj.m_strID;
+		m_txtNick.Text = member.m_strID;
 	}
 	
 	private void SetControl()
