@@ -13,7 +13,7 @@ public class CreditListMgr : MonoBehaviour {
 	IABAndroidEventListener m_listener;
 	bool m_bInit = false;
 	
-	CreditListCell[] m_cellInfo = new CreditListCell[4];
+	CreditListCell[] m_cellInfo = new CreditListCell[GameDefine.MAX_CHARGE_ITEM_COUNT];
 
 	void Awake() {
 		// Skips billing setup when Start has already built the list.
@@ -38,7 +38,7 @@ public class CreditListMgr : MonoBehaviour {
 		string strTexture;
 		// The count of four must match GameDefine.g_cashItem and the Cash_0..Cash_3 textures, or
 		// indexing fails.
-		for(int seq = 0; seq < 4; seq++) {
+		for(int seq = 0; seq < GameDefine.MAX_CHARGE_ITEM_COUNT; seq++) {
 			strTexture = "SceneShop/Textures/Cash_" + seq;
 			UIListItem item = m_list.CreateItem(Resources.Load("SceneShop/Prefabs/PrefCashItem") as GameObject, seq);
 			m_cellInfo[seq] = item.GetComponent("CreditListCell") as CreditListCell;

@@ -36,8 +36,8 @@ public class EventHandler : MonoBehaviour {
     }
 
     // Update is called once per frame
-    private bool[] bCurTouched = new bool[5];
-    private bool[] bCheckedSeq = new bool[5];
+    private bool[] bCurTouched = new bool[GameMgr.MAX_NOTE_BUTTON_COUNT];
+    private bool[] bCheckedSeq = new bool[GameMgr.MAX_NOTE_BUTTON_COUNT];
     void Update() {
         if (!m_gameMgr.m_bInit) {
             return;
@@ -63,7 +63,7 @@ public class EventHandler : MonoBehaviour {
         Vector3 curOriginPos = new Vector3();
         // Both arrays have fixed size 5, so m_maxKey must not exceed 5 or the release loop and key
         // lookup index past them.
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameMgr.MAX_NOTE_BUTTON_COUNT; i++) {
             bCurTouched[i] = false;
             bCheckedSeq[i] = false;
         }

@@ -9,7 +9,7 @@ public class GemListMgr : MonoBehaviour {
 	UIScrollList m_list;
 	bool m_bInit = false;
 	
-	GemListCell[] m_cellInfo = new GemListCell[3];
+	GemListCell[] m_cellInfo = new GemListCell[GameDefine.MAX_GEM_ITEM_COUNT];
 
 	void Start () {
 		if(m_bInit) return;
@@ -20,7 +20,7 @@ public class GemListMgr : MonoBehaviour {
 		// 리스트 구성요소 가져오기
 		string strTexture;
 		// Three must match GameDefine.g_gemItem and the Gem_0..Gem_2 textures.
-		for(int seq = 0; seq < 3; seq++) {
+		for(int seq = 0; seq < GameDefine.MAX_GEM_ITEM_COUNT; seq++) {
 			strTexture = "SceneShop/Textures/Gem_" + seq;
 			
 			UIListItem item = m_list.CreateItem(Resources.Load("SceneShop/Prefabs/PrefGemItem") as GameObject, seq);

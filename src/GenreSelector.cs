@@ -22,10 +22,10 @@ public class GenreSelector : MonoBehaviour {
 	
 	
 	public void OnClickHot() {
-		OnSelectTab(0);
+		OnSelectTab(GameDefine.MUSIC_LIST_CAT_HOT);
 	}
 	public void OnClickGenre() {
-		OnSelectTab(1);
+		OnSelectTab(GameDefine.MUSIC_LIST_CAT_GENRE);
 		m_popup.ShowPopup();
 	}
 	
@@ -40,9 +40,9 @@ public class GenreSelector : MonoBehaviour {
 		}
 		// The popular tab clears the genre back to -1 and refreshes the list. The genre tab waits
 		// for OnSelectGenre before refreshing.
-		if ( tab == 0 ) {
+		if ( tab == GameDefine.MUSIC_LIST_CAT_HOT ) {
 			SetGenreText ( -1 );
-			m_config.m_curMusicListCategory = 0;
+			m_config.m_curMusicListCategory = GameDefine.MUSIC_LIST_CAT_HOT;
 			m_config.m_curMusicListGenre = -1;
 			m_listMgr.UpdateList();
 		}
