@@ -45,12 +45,12 @@ public class ADMgr : MonoBehaviour {
 	void Ani() {
 		if ( !m_bAni )
 			return;
-		float f = Time.time;
-		if ( m_aniStartTime > f )
+		float now = Time.time;
+		if ( m_aniStartTime > now )
 			return;
 		// Once the 0.25 s window has passed, the banner snaps to POS_END so a long frame cannot
 		// leave it short of the end.
-		if ( m_aniStartTime + ANI_TIME < f ) {
+		if ( m_aniStartTime + ANI_TIME < now ) {
 			m_bAni = false;
 			transform.localPosition = POS_END;
 			return;
@@ -58,9 +58,8 @@ public class ADMgr : MonoBehaviour {
 		
 		// This is a linear blend; for example, 0.125 s into the slide gives 0.5 and an x of about
 		// -4.945.
-		float aniDelta = (f-m_aniStartTime)/ANI_TIME;
-		Vector3 s = POS_START * (1-aniDelta)  + POS_END * (aniDelta);
-		transform.localPosition = s;
+		float aniDelta = (now-m_aniStartTime)/ANI_TIME;
+		transform.localPosition = POS_START * (1-aniDelta)  + POS_END * (aniDelta);
 	}
 	
 	

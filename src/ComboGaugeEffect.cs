@@ -135,9 +135,7 @@ public class ComboGaugeEffect : MonoBehaviour {
 			fRate = 1;
 		}
 
-		float offset = 0.25f - 0.51f * fRate;
-
-		return offset;
+		return 0.25f - 0.51f * fRate;
 	}
 
 	public void ShowComboMulti(int multi)
@@ -161,15 +159,15 @@ public class ComboGaugeEffect : MonoBehaviour {
 		}
 
 		// Uses Time.time, unlike the other animations, so it does not follow music time.
-		float curTime = (Time.time - m_comboAniStartTime) / COMBO_MULTI_ANI_TIME;
-		if (curTime > 1.0f) {
+		float curRatio = (Time.time - m_comboAniStartTime) / COMBO_MULTI_ANI_TIME;
+		if (curRatio > 1.0f) {
 			m_bShowComboAni = false;
 			m_uiJamComboMulti.transform.localScale = new Vector3 (0, 0, 0);
 			return;
-		} else if (curTime < 0.1f) {
+		} else if (curRatio < 0.1f) {
 			// Over the first 10% of the second, x shrinks from 6 to 1 and y grows from 0 to 1. At
 			// 0.1 both reach exactly 1.
-			m_uiJamComboMulti.transform.localScale = new Vector3 (6.0f - 50.0f*curTime, 10.0f*curTime, 1);
+			m_uiJamComboMulti.transform.localScale = new Vector3 (6.0f - 50.0f*curRatio, 10.0f*curRatio, 1);
 		} else {
 			m_uiJamComboMulti.transform.localScale = new Vector3 (1, 1, 1);
 		}

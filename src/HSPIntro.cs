@@ -18,8 +18,7 @@ public class HSPIntro : MonoBehaviour
         if (!m_bNeedUpdate)
             return;
         
-        float endTime = Time.time;
-        float time = endTime - m_startTime;
+        float time = Time.time - m_startTime;
 
         if (time > SHOW_TIME)
         {
