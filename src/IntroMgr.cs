@@ -240,15 +240,15 @@ public class IntroMgr : MonoBehaviour
             break;                              
 
         case INTRO_STATE.IS_CHECK_LOGIN:
-            CheckLoginPrecess();
+            CheckLoginProcess();
             break;
 
         case INTRO_STATE.IS_JOIN:
-            JoinPrecess();
+            JoinProcess();
             break;
 
         case INTRO_STATE.IS_CHECK_JOIN:
-            CheckJoinPrecess();
+            CheckJoinProcess();
             break;
 
         case INTRO_STATE.IS_LOGIN:
@@ -584,7 +584,7 @@ public class IntroMgr : MonoBehaviour
         ShowLoading();
     }
 
-    void CheckLoginPrecess()
+    void CheckLoginProcess()
     {
         if( m_downLoader.m_www.error != null )
         {
@@ -664,7 +664,7 @@ public class IntroMgr : MonoBehaviour
         }
     }
 
-    void JoinPrecess()
+    void JoinProcess()
     {
         SetState(INTRO_STATE.IS_NONE);
         m_popupJoin.Show();
@@ -677,7 +677,7 @@ public class IntroMgr : MonoBehaviour
         ShowLoading();
     }
 
-    void CheckJoinPrecess()
+    void CheckJoinProcess()
     {
         if( m_downLoader.m_www.error != null )
         {
