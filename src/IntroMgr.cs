@@ -296,10 +296,10 @@ public class IntroMgr : MonoBehaviour
 
         if( !m_downLoader.m_www.isDone ) return;
         ShowLoading(false);
-        string text = m_downLoader.m_www.text;
+        string strPacket = m_downLoader.m_www.text;
         // Only words[2] is read here; case 0 marks the account as a normal (join type 0) login and
         // logs in with it.
-        string[] words = text.Split( GameDefine.WEB_SPLITTER_0, System.StringSplitOptions.None );
+        string[] words = strPacket.Split( GameDefine.WEB_SPLITTER_0, System.StringSplitOptions.None );
 
         int ret = Tools.GetIntVal(words[2]);
         switch(ret)
@@ -466,8 +466,8 @@ public class IntroMgr : MonoBehaviour
         if( !m_downLoader.m_www.isDone ) return;
 
         ShowLoading(false);
-        string text = m_downLoader.m_www.text;
-		if (Tools.CheckValidPacket(text) == false)
+        string strPacket = m_downLoader.m_www.text;
+		if (Tools.CheckValidPacket(strPacket) == false)
 		{
 			//************************************************************
 			// 여기에 들어오면 인증 문제일 수 있다. 
@@ -480,7 +480,7 @@ public class IntroMgr : MonoBehaviour
 			//************************************************************
 		}
 
-        GameDefine.g_myItemList.SetMyItemList(text);
+        GameDefine.g_myItemList.SetMyItemList(strPacket);
 
         NextScene();
     }
@@ -499,8 +499,8 @@ public class IntroMgr : MonoBehaviour
         if( !m_downLoader.m_www.isDone ) return;
 
         ShowLoading(false);
-        string text = m_downLoader.m_www.text;
-		if (Tools.CheckValidPacket(text) == false)
+        string strPacket = m_downLoader.m_www.text;
+		if (Tools.CheckValidPacket(strPacket) == false)
 		{
 			//************************************************************
 			// 여기에 들어오면 인증 문제일 수 있다. 
@@ -513,7 +513,7 @@ public class IntroMgr : MonoBehaviour
 			//************************************************************
 		}
 
-		GameDefine.g_musicItemList.SetList( text );
+		GameDefine.g_musicItemList.SetList( strPacket );
 
         // The own-item list request is started here but its reply is not polled in this scene.
         m_client.DoUpdateMyItemList(true);
@@ -534,8 +534,8 @@ public class IntroMgr : MonoBehaviour
 		if( !m_downLoader.m_www.isDone ) return;
 
         ShowLoading(false);
-		string text = m_downLoader.m_www.text;
-		if (Tools.CheckValidPacket(text) == false)
+		string strPacket = m_downLoader.m_www.text;
+		if (Tools.CheckValidPacket(strPacket) == false)
 		{
 			//************************************************************
 			// 여기에 들어오면 인증 문제일 수 있다. 
@@ -548,7 +548,7 @@ public class IntroMgr : MonoBehaviour
 			//************************************************************
 		}
 
-		string[] words =  text.Split( GameDefine.WEB_SPLITTER_0, System.StringSplitOptions.None );
+		string[] words =  strPacket.Split( GameDefine.WEB_SPLITTER_0, System.StringSplitOptions.None );
 
 		int result = Tools.GetIntVal( words[2] );			// 로그인 성공 여부.
 		int iCash1	= Tools.GetIntVal( words[3] );				// 보유캐쉬.
