@@ -17,10 +17,10 @@ public class ImageLoader : MonoBehaviour {
 	/// </summary>
 	public void LoadListImage(GameObject go, int musicID)
 	{
-		MusicData obj = GameDefine.g_musicList.FindByID(musicID);
+		MusicData musicData = GameDefine.g_musicList.FindByID(musicID);
 		go.renderer.material.mainTexture = null;
 
-		go.renderer.material.mainTexture = obj.m_listTexture;
+		go.renderer.material.mainTexture = musicData.m_listTexture;
 		go.transform.localScale = new Vector3(1f, 1f, 1f);
 	}
 	
@@ -35,11 +35,11 @@ public class ImageLoader : MonoBehaviour {
 	/// </summary>
 	IEnumerator threadLoadList(GameObject go, int musicID)
 	{
-		MusicData obj = GameDefine.g_musicList.FindByID(musicID);
-		if(obj == null) yield return null;
-		else if(obj.m_storageType == 1)
+		MusicData musicData = GameDefine.g_musicList.FindByID(musicID);
+		if(musicData == null) yield return null;
+		else if(musicData.m_storageType == 1)
 		{
-			Texture2D tex = (Texture2D)Resources.Load("SceneLobby/Textures/SelectMusic/List/" + obj.m_listFile, typeof(Texture2D));
+			Texture2D tex = (Texture2D)Resources.Load("SceneLobby/Textures/SelectMusic/List/" + musicData.m_listFile, typeof(Texture2D));
 			go.renderer.material.mainTexture = tex;
 
 			go.transform.localScale = new Vector3(1f, 1f, 1f);	// 크기가 틀어질 수 있으니 무조건 리셋 한다.
@@ -47,7 +47,7 @@ public class ImageLoader : MonoBehaviour {
 		}
 		else
 		{
-			string strFile = Tools.GetLocalPath(obj.m_listFile);
+			string strFile = Tools.GetLocalPath(musicData.m_listFile);
 			// The URL form that WWW takes needs forward slashes.
 			strFile = strFile.Replace("\\", "/");
 			WWW www = new WWW(strFile);
@@ -60,9 +60,9 @@ public class ImageLoader : MonoBehaviour {
 			
 			Texture2D tex = Tools.GetTextureFromEncodedByte(www.bytes);
 			// Caches the texture on the song so LoadListImage can reuse it later.
-			obj.m_listTexture = tex;
+			musicData.m_listTexture = tex;
 			
-			go.renderer.material.mainTexture = obj.m_listTexture;
+			go.renderer.material.mainTexture = musicData.m_listTexture;
 			go.transform.localScale = new Vector3(1f, 1f, 1f);	// 크기가 틀어질 수 있으니 무조건 리셋 한다.
 
 			yield return null;
@@ -79,18 +79,18 @@ public class ImageLoader : MonoBehaviour {
 	/// </summary>
 	IEnumerator threadLoadBG(GameObject go, int musicID)
 	{
-		MusicData obj = GameDefine.g_musicList.FindByID(musicID);
-		if(obj == null) yield return null;
-		else if(obj.m_storageType == 1)
+		MusicData musicData = GameDefine.g_musicList.FindByID(musicID);
+		if(musicData == null) yield return null;
+		else if(musicData.m_storageType == 1)
 		{
-			Texture2D tex = (Texture2D)Resources.Load(obj.m_bgFile, typeof(Texture2D));
+			Texture2D tex = (Texture2D)Resources.Load(musicData.m_bgFile, typeof(Texture2D));
 			go.renderer.material.mainTexture = tex;
 			yield return null;
 		}
 		else
 		{
 
-			string strFile = Tools.GetLocalPath(obj.m_bgFile);
+			string strFile = Tools.GetLocalPath(musicData.m_bgFile);
 			strFile = strFile.Replace("\\", "/");
 			WWW www = new WWW(strFile);
 			
