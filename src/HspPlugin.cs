@@ -379,8 +379,8 @@ public class HspPlugin
 					return;
 				}
 				
-				int temp = 0;
-				if(!GetIntValue(ref temp, ref rankingInfoListString))
+				int periodValue = 0;
+				if(!GetIntValue(ref periodValue, ref rankingInfoListString))
 				{
 					return;
 				}
@@ -388,7 +388,7 @@ public class HspPlugin
 				{
 					// The cast does not validate the value. A period outside 0 to 3 is stored as
 					// an undefined RankingPeriod value.
-					rankingInfoList[i].rankingPeriod = (RankingPeriod)temp;
+					rankingInfoList[i].rankingPeriod = (RankingPeriod)periodValue;
 				}
 				
 				if(!GetStringValue(ref rankingInfoList[i].rankingName, ref rankingInfoListString))
@@ -572,8 +572,8 @@ public class HspPlugin
 					return;
 				}
 
-				int temp = 0;
-				if(!GetIntValue(ref temp, ref userInfoListString))
+				int relationsValue = 0;
+				if(!GetIntValue(ref relationsValue, ref userInfoListString))
 				{
 					return;
 				}
@@ -581,7 +581,7 @@ public class HspPlugin
 				{
 					// The value is cast unchecked. Zero or an unknown code becomes an undefined
 					// RelationsType, since FRIEND starts at 1.
-					userInfoList[i].relationsType = (RelationsType)temp;
+					userInfoList[i].relationsType = (RelationsType)relationsValue;
 				}
 
 				if(!GetBoolValue(ref userInfoList[i].online, ref userInfoListString))
@@ -744,15 +744,15 @@ public class HspPlugin
 				return;
 			}
 
-			int temp = 0;
-			if(!GetIntValue(ref temp, ref userProfileString))
+			int relationsValue = 0;
+			if(!GetIntValue(ref relationsValue, ref userProfileString))
 			{					
 				return;
 			}
 			else
 			{
 				// The cast is unchecked, as in UserInfoList.
-				relationsType = (RelationsType)temp;
+				relationsType = (RelationsType)relationsValue;
 			}
 			
 			if(!GetStringValue(ref gameName, ref userProfileString))
