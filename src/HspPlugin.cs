@@ -62,8 +62,7 @@ public class HspPlugin
 				// FindObjectOfType returns null when no HspPluginController is in the scene, and
 				// the cast then throws on Awake. The getter relies on Awake storing the controller
 				// into _controller, because this method never assigns it.
-				object obj = Object.FindObjectOfType(typeof(HspPluginController));
-				((HspPluginController)obj).Awake();
+				((HspPluginController)Object.FindObjectOfType(typeof(HspPluginController))).Awake();
 			}
 
 			return _controller;
