@@ -618,8 +618,7 @@ public class HspPluginController : MonoBehaviour
     public HspPlugin.UserState GetUserState()
     {
         Debug.Log("GetUserState");
-        HspPlugin.UserState userState = new HspPlugin.UserState((HspPlugin.HSPState)NomadGetUserState(), (HspPlugin.LaunchingState)NomadGetLaunchingState());
-        return userState;
+        return new HspPlugin.UserState((HspPlugin.HSPState)NomadGetUserState(), (HspPlugin.LaunchingState)NomadGetLaunchingState());
     }
 
     public bool IsCracked()
@@ -786,8 +785,7 @@ public class HspPluginController : MonoBehaviour
     public HspPlugin.PromotionInfo GetPromotionInfo()
     {
         Debug.Log("GetPromotionInfo");
-        HspPlugin.PromotionInfo info = new HspPlugin.PromotionInfo(NomadGetPromotionInfo());
-        return info;
+        return new HspPlugin.PromotionInfo(NomadGetPromotionInfo());
     }
 
     public bool RequestSingleGameRewardCompleted()
