@@ -8,7 +8,7 @@ public class Keyboard : MonoBehaviour
 {
 	public GameObject[] m_btnGroup = new GameObject[2];
 		
-	private KeyboardKey[] m_btnAlphnet = new KeyboardKey[26];
+	private KeyboardKey[] m_btnAlphabet = new KeyboardKey[26];
 	private KeyboardKey[] m_btnNumber = new KeyboardKey[10];
 	/// <summary>
 	/// Special keys are indexed by the VK_ constants, which also match the scene names btnKey_VK_0
@@ -81,7 +81,7 @@ public class Keyboard : MonoBehaviour
 		InitValue();
 		InitUI();
 		Show(false);
-		SetMode(0);
+		SetMode(KM_ALPHABET);
 	}
 	
 	public bool IsInputValid() {
@@ -91,7 +91,7 @@ public class Keyboard : MonoBehaviour
 	public void SetMode(int mode) {
 		m_mode = mode;
 		
-		for(int i=0;i<2;i++) {
+		for(int i=0;i<MAX_KEY_MODE;i++) {
 			if(m_mode==i) {
 				Tools.Activate(m_btnGroup[i].transform,true);
 				
@@ -106,16 +106,16 @@ public class Keyboard : MonoBehaviour
 				,MyInfo.ARG_VALUE infoIdx
 				,int		maxLength
 				,int 		showMaxLength
-				,int 		minLenth = 0
+				,int 		minLength = 0
 				,int		inputType = 0
-				,string		defalutString = ""
+				,string		defaultString = ""
 				,float		xPos = 0
 				,delReturn  del = null) {
 		
 		// Input is reset and then replaced by the default string, so each field starts from its
 		// passed value, or empty.
 		InitValue();
-		SetMode(0);
+		SetMode(KM_ALPHABET);
 		
 		m_parent        = parent;
 		
@@ -125,13 +125,13 @@ public class Keyboard : MonoBehaviour
 		
 		m_maxShowLength = showMaxLength;
 		
-		m_minLength		= minLenth;
+		m_minLength		= minLength;
 		
 		m_idx			= infoIdx;
 
 		m_inputType		= inputType;
 
-		m_inputValue  	= defalutString;
+		m_inputValue  	= defaultString;
 		
 		m_delReturn		= del;
 		
@@ -268,13 +268,13 @@ public class Keyboard : MonoBehaviour
 			UIButton btn = (UIButton)goBtn.GetComponent("UIButton");
 			btn.whenToInvoke = POINTER_INFO.INPUT_EVENT.RELEASE;
 			
-			m_btnAlphnet[i] = (KeyboardKey)goBtn.GetComponent("KeyboardKey");
+			m_btnAlphabet[i] = (KeyboardKey)goBtn.GetComponent("KeyboardKey");
 			
-			m_btnAlphnet[i].SetLocalPosition(new Vector3((-2.16f)+gap+v.x*0.48f,
+			m_btnAlphabet[i].SetLocalPosition(new Vector3((-2.16f)+gap+v.x*0.48f,
 														 0.5389445f-v.y*0.35f,-0.1f));
 			
-			m_btnAlphnet[i].Set(this);
-			m_btnAlphnet[i].SetValue(strKey, strShiftedValue, -1);
+			m_btnAlphabet[i].Set(this);
+			m_btnAlphabet[i].SetValue(strKey, strShiftedValue, -1);
 		}
 		
 		for(int i=0;i<MAX_VK;i++) {
@@ -329,8 +329,8 @@ public class Keyboard : MonoBehaviour
 		case VK_DOT: 	m_inputValue = m_inputValue + ".";		break;
 		case VK_RETURN: OnReturn(); 							break;
 		case VK_BACK_SPACE: OnBackSpace(); 							break;
-		case VK_MODE_ALPHABET: SetMode(0); 												break;
-		case VK_MODE_NUM: 		SetMode(1); 												break;
+		case VK_MODE_ALPHABET: SetMode(KM_ALPHABET); 												break;
+		case VK_MODE_NUM: 		SetMode(KM_NUM); 												break;
 		// Shift returns early so the following OnShiftOff does not undo the toggle it just set.
 		case VK_SHIFT:
 			OnShift(); return;
