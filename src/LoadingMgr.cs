@@ -73,7 +73,7 @@ public class LoadingMgr : MonoBehaviour
 		// back ground, must be checked first
 		MusicData musicData = m_config.g_curMusicData;
 		
-		if(musicData.m_storageType == 1)
+		if(musicData.m_storageType == GameDefine.ST_LOCAL)
 		{
 			SetState(LDS_LOAD_BG);
 			return;
@@ -96,9 +96,9 @@ public class LoadingMgr : MonoBehaviour
 		}	
 		
 		//Note file
-		for(int k=0;k<3;k++)
+		for(int k=0;k<GameDefine.MAX_GAME_LEVEL;k++)
 		{
-			for(int j=0;j<3;j++)
+			for(int j=0;j<GameDefine.MAX_GAME_KEY;j++)
 			{
 				// add when note files are missing or outdated
 				strFile = Tools.GetDefaultLocalPath()+musicData.m_noteFile[0,j,k];
@@ -109,11 +109,8 @@ public class LoadingMgr : MonoBehaviour
 			}
 		}
 		
-		int count;
-		count = m_fileList.GetCount();
-
         #region ÁÖ¼®Call ´Ù¿î
-        m_downLoader.ReadyForPatch(count);
+        m_downLoader.ReadyForPatch(m_fileList.GetCount());
         StartPatch();
         #endregion
     }
@@ -134,9 +131,7 @@ public class LoadingMgr : MonoBehaviour
 		
 		FileData fileData = m_fileList.GetAt(seq);
 
-        string strURL;
-        strURL = "http://download.example/Android" + fileData.m_strFileName;
-        m_downLoader.Download(strURL, null, seq);
+        m_downLoader.Download("http://download.example/Android" + fileData.m_strFileName, null, seq);
 
 		return true;
 	}
@@ -154,8 +149,6 @@ public class LoadingMgr : MonoBehaviour
 	
 	void CheckUpdateFiles()
 	{
-		int count = m_fileList.GetCount();
-
         // Likely to download
         int seq = m_downLoader.m_curPatchSeq;
 		FileData fileData = m_fileList.GetAt(seq);
@@ -290,15 +283,13 @@ public class LoadingMgr : MonoBehaviour
 		
 		switch(m_config.g_curMusicData.m_storageType)
 		{
-		case 1:
+		case GameDefine.ST_LOCAL:
 			GameDefine.g_textureGameBG = (Texture2D)Resources.Load(m_config.g_curMusicData.m_bgFile, typeof(Texture2D));
 			DontDestroyOnLoad(GameDefine.g_textureGameBG);
 			m_goBG.renderer.material.mainTexture = GameDefine.g_textureGameBG;
 			break;
-		case 0:
-			string strFile;
-			strFile = Tools.GetLocalPath(m_config.g_curMusicData.m_bgFile);
-			m_www = new WWW(strFile);
+		case GameDefine.ST_SERVER:
+			m_www = new WWW(Tools.GetLocalPath(m_config.g_curMusicData.m_bgFile));
 			while(!m_www.isDone)
 				yield return new WaitForSeconds(0.01f);
 			
