@@ -116,7 +116,7 @@ public class ListImageMgr : MonoBehaviour {
 	{
 		MusicData obj = GameDefine.g_musicList.GetAt(musicSeq);
 		if(obj == null) yield return null;
-		else if(obj.m_storageType == 1)
+		else if(obj.m_storageType == GameDefine.ST_LOCAL)
 		{
 			obj.m_listTexture = (Texture2D)Resources.Load("SceneLobby/Textures/SelectMusic/List/" + obj.m_listFile, typeof(Texture2D));
 			// Keeps the texture alive across scene changes, since the song list outlives any
