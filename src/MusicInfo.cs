@@ -53,11 +53,11 @@ public class MusicInfo : MonoBehaviour {
 		StringReader reader;
 		// Storage type 1 reads a bundled resource; any other value reads a decrypted local note
 		// file.
-		if(m_musicData.m_storageType == 1) {
+		if(m_musicData.m_storageType == GameDefine.ST_LOCAL) {
 			m_strFileName = "Game/GameData/Note/"+ m_musicData.m_musicID +"/"+ m_musicData.m_noteFile[0, m_config.m_gameKey, m_config.m_gameDiffidulty];
-			TextAsset strFile = (TextAsset)Resources.Load(m_strFileName, typeof(TextAsset));
+			TextAsset noteAsset = (TextAsset)Resources.Load(m_strFileName, typeof(TextAsset));
 			
-			reader = new StringReader(strFile.text);
+			reader = new StringReader(noteAsset.text);
 		}
 		else {
 			// The note file table is indexed by the configured key layout and difficulty, so both
