@@ -85,28 +85,28 @@ public class MusicDetail : MonoBehaviour
 		
 		int score = record.GetBestScore(m_key, m_level);
 
-		bool bPrefixZero = false;
+		bool bShowDigit = false;
 		
 		// Runs from the highest place down; once a nonzero digit appears, every lower digit is
 		// shown, and the ones place always is. A score of 0 shows a single "0", and 4070 shows
 		// four digits.
 		for(int i = 5; i >= 0; i--)
 		{
-			int num = Tools.GetCipherNum(score, i);
+			int digit = Tools.GetCipherNum(score, i);
 			
-			if(num != 0 || i == 0)
+			if(digit != 0 || i == 0)
 			{
-				bPrefixZero = true;
+				bShowDigit = true;
 			}
 			
-			m_myBestScore[i].Hide(!bPrefixZero);
+			m_myBestScore[i].Hide(!bShowDigit);
 			
-			if(!bPrefixZero)
+			if(!bShowDigit)
 			{
 				continue;
 			}
 			
-			m_myBestScore[i].PlayAnim(2, num);
+			m_myBestScore[i].PlayAnim(2, digit);
 		}
 	}
 	
@@ -129,16 +129,14 @@ public class MusicDetail : MonoBehaviour
 		{
 		// Free songs, and paid songs already in the item list, use the normal layout; only unowned
 		// paid songs show the charge panel.
-		case 0:
+		case GameDefine.CT_FREE:
 			{
 				m_detailMode = 0;
 				break;
 			}
-		case 1:
+		case GameDefine.CT_CHARGE:
 			{
-				MusicItemList list = GameDefine.g_myItemList;
-				
-				if(list.FindByID(data.m_musicID) == null)
+				if(GameDefine.g_myItemList.FindByID(data.m_musicID) == null)
 				{
 					m_detailMode = 1;
 				}
@@ -210,7 +208,7 @@ public class MusicDetail : MonoBehaviour
 		MusicItem item = GameDefine.g_musicItemList.FindByID(m_musicID);
 		
 		int maxCipher = 0;
-		int num = 0;
+		int digit = 0;
 		int payMethod = item.m_chargeType;
 		int seq = 0;
 		
@@ -227,8 +225,8 @@ public class MusicDetail : MonoBehaviour
 			
 			for(int i = 0; i < MAX_PRICE_CIPHER; i++)
 			{
-				num = Tools.GetCipherNum(item.m_originPrice, i);
-				m_numOriginPrice[i].PlayAnim(payMethod, num);
+				digit = Tools.GetCipherNum(item.m_originPrice, i);
+				m_numOriginPrice[i].PlayAnim(payMethod, digit);
 				
 				if(maxCipher >= i)
 				{
@@ -261,12 +259,12 @@ public class MusicDetail : MonoBehaviour
 		for(int i = 0; i < MAX_PRICE_CIPHER; i++)
 		{
 			// get display cipher number
-			num = Tools.GetCipherNum(item.m_price, maxCipher - i);
+			digit = Tools.GetCipherNum(item.m_price, maxCipher - i);
 			
 			// get font seq
 			seq = MAX_PRICE_CIPHER - i - 1;
 			
-			m_numPrice[seq].PlayAnim(payMethod, num);
+			m_numPrice[seq].PlayAnim(payMethod, digit);
 			
 			if(maxCipher >= i)
 			{
@@ -291,10 +289,10 @@ public class MusicDetail : MonoBehaviour
 		
 		for(int i = 0; i < length; i++)
 		{
-			string[] idx = pktVal[3 + i].Split(GameDefine.WEB_SPLITTER_1, System.StringSplitOptions.None);
+			string[] rankVal = pktVal[3 + i].Split(GameDefine.WEB_SPLITTER_1, System.StringSplitOptions.None);
 			
-			m_txtRankID[i].Text = idx[1];
-			m_txtRankPoint[i].Text = Tools.FormatNumber(Tools.GetIntVal(idx[2]));
+			m_txtRankID[i].Text = rankVal[1];
+			m_txtRankPoint[i].Text = Tools.FormatNumber(Tools.GetIntVal(rankVal[2]));
 		}
 	}
 	
