@@ -69,7 +69,7 @@ public class MusicItemListCell : MonoBehaviour {
 		m_bg.Set(data);
 		
 		int nMaxCipher = 0;
-		int nStartCipher = 0;
+		int nDigit = 0;
 		
 		// All price digits are hidden first so a reused cell shows none of its earlier price.
 		for(int seq = 0; seq < MAX_CIPHER; seq++) {
@@ -83,13 +83,13 @@ public class MusicItemListCell : MonoBehaviour {
 			// Digits are right-aligned: with MAX_CIPHER 7 and nMaxCipher 2, seq 0..2 use slots
 			// 4..6.
 			nSeq = MAX_CIPHER - nMaxCipher + seq - 1;
-			nStartCipher = Tools.GetCipherNum(m_item.m_price, seq);
-			m_numPrice[nSeq].PlayAnim(m_item.m_chargeType, nStartCipher);
+			nDigit = Tools.GetCipherNum(m_item.m_price, seq);
+			m_numPrice[nSeq].PlayAnim(m_item.m_chargeType, nDigit);
 			m_numPrice[nSeq].Hide(false);
 		}
 		
 		// The unit sprite frame is the last decimal digit of the charge type, so 12 plays frame 2.
-		int nUnitSeq = (int)(obj.m_chargeType % 10);
+		int nUnitSeq = obj.m_chargeType % 10;
 		m_spriteUnit.PlayAnim(nUnitSeq);
 		
 		// Original price is drawn only when the current price is lower; otherwise marker and
@@ -100,9 +100,9 @@ public class MusicItemListCell : MonoBehaviour {
 			
 			nMaxCipher = Tools.GetMaxCipher(obj.m_originPrice);
 			for(int seq = 0; seq < MAX_CIPHER; seq++) {
-				nStartCipher = Tools.GetCipherNum(obj.m_originPrice, seq);
+				nDigit = Tools.GetCipherNum(obj.m_originPrice, seq);
 				
-				m_numOriginPrice[seq].PlayAnim(nUnitSeq, nStartCipher);
+				m_numOriginPrice[seq].PlayAnim(nUnitSeq, nDigit);
 				// Slots above the highest digit index are hidden, so digits fill from slot 0.
 				if(nMaxCipher >= seq) {
 					m_numOriginPrice[seq].Hide(false);
