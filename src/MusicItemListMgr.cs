@@ -85,7 +85,7 @@ public class MusicItemListMgr : MonoBehaviour {
 			
 			cellObj.Set(obj);
 			//한프레임씩 건너띄게끔
-			yield return new WaitForSeconds(0.01f);
+			yield return new WaitForSeconds(GameDefine.WAIT_TIME_CELL_0_01);
 		}
 		
 		// Shows the no-music marker only when every track was skipped or none came back.
