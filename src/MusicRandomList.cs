@@ -61,8 +61,7 @@ public class MusicRandomList {
 		m_maxCount = m_list.Count;
 	
 		// Reseeds Unity's global random generator from the running time.
-		int ms = (int)(Time.time*10000);
-		Random.seed = ms;
+		Random.seed = (int)(Time.time*10000);
 		
 		// Swaps each position with a random one from it to the last.
 		for(int i = 0; i < m_maxCount; i++)
