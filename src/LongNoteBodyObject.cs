@@ -13,8 +13,8 @@ public class LongNoteBodyObject:UnityEngine.MonoBehaviour {
 	public float m_startY;
 	public float m_endY;
 	float m_z;
-	const float MAX_Y = -3.0f;
-	const float MIN_Y = 3.0f;
+	const float MIN_Y = -3.0f;
+	const float MAX_Y = 3.0f;
 	GameObjectPool m_pool;
 	bool m_bInit = false;
 	UnityEngine.Transform	m_transform;
@@ -57,13 +57,13 @@ public class LongNoteBodyObject:UnityEngine.MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Clamps y into [-3, 3]; MIN_Y is the upper bound despite the name, e.g. 4.2 becomes 3.
+	/// Clamps y into [-3, 3], e.g. 4.2 becomes 3.
 	/// </summary>
 	public float CheckLimit(float y){
 		float r = y;
 		
-		if(r > MIN_Y){ r = MIN_Y; }
-		if(r < MAX_Y){ r = MAX_Y; }
+		if(r > MAX_Y){ r = MAX_Y; }
+		if(r < MIN_Y){ r = MIN_Y; }
 		
 		return r;
 	}
@@ -86,7 +86,7 @@ public class LongNoteBodyObject:UnityEngine.MonoBehaviour {
 		m_endY = endY;
 		float height = endY - startY;
 		float rate = height / m_originHeight;
-		float yy = m_objNote.m_vStart.y - startY;
+		float scrolledY = m_objNote.m_vStart.y - startY;
 		// A tail at or below the head gives no body instead of a flipped sprite.
 		if(height <= 0.0f) {
 			height = 0.0f;
@@ -99,7 +99,7 @@ public class LongNoteBodyObject:UnityEngine.MonoBehaviour {
 		UnityEngine.Vector2 scale = new UnityEngine.Vector2(m_originDimension.x, m_originDimension.y * rate);
 		// Texture offset follows how far the head has scrolled from its start, so the body appears
 		// cut at the line rather than squashed.
-		UnityEngine.Vector2 pixel = new UnityEngine.Vector2(m_originLowerLeftPixel.x, (m_originDimension.y * yy) / m_originHeight);
+		UnityEngine.Vector2 pixel = new UnityEngine.Vector2(m_originLowerLeftPixel.x, (m_originDimension.y * scrolledY) / m_originHeight);
 		m_sprite.Setup(m_originWidth, height, pixel, scale);
 		
 		UnityEngine.Vector3 v = new UnityEngine.Vector3(m_originTrans.x, startY, m_z);
