@@ -185,7 +185,7 @@ public class Note {
 		
 		m_bCreateGO = false;
 
-		if (m_noteType == 2) {
+		if (m_noteType == GameMgr.NOTE_TYPE_ANALOG) {
 			m_analogCount = Tools.GetIntVal(splitStr[8]);
 			m_analogList.Init();
 			for (int i = 0; i < m_analogCount; i++) {
@@ -221,25 +221,25 @@ public class Note {
 		m_fCurRateStart = (fTime - m_fShowStartTime) / m_fAniTime;
 
 		// A held long note keeps its head pinned on the hit line.
-		if (m_bPressing == true && m_noteType == 1) {
+		if (m_bPressing == true && m_noteType == GameMgr.NOTE_TYPE_LONG) {
 			m_fCurRateStart = 1.0f;
 		}
 
 		// Maps progress 0..1 onto 0..75 degrees; tan grows slowly at first, so notes speed up as
 		// they approach.
-		float fTempRate = (float)(1.3089969389957472 * m_fCurRateStart);
-		if (fTempRate < 0.0f) {
-			fTempRate = 0.0f;
+		float fAngle = (float)(1.3089969389957472 * m_fCurRateStart);
+		if (fAngle < 0.0f) {
+			fAngle = 0.0f;
 		}
 		
 		// Clamped below 90 degrees because tan diverges there.
-		if (fTempRate >= Math.PI * 0.5) {
-			fTempRate = (float)(Math.PI * 0.5 - 0.01);
+		if (fAngle >= Math.PI * 0.5) {
+			fAngle = (float)(Math.PI * 0.5 - 0.01);
 		}
 		
 		// Dividing by RATE_CONSTANT gives 1 at the hit line; e.g. progress 0.5 gives
 		// tan(37.5°)/tan(75°) ≈ 0.21.
-		m_fCurRateStart = (float)Math.Tan(fTempRate) / RATE_CONSTANT;
+		m_fCurRateStart = (float)Math.Tan(fAngle) / RATE_CONSTANT;
 		
 		if (m_fCurRateStart > 1000.0f) {
 			m_fCurRateStart = 1000.0f;
@@ -260,29 +260,29 @@ public class Note {
 		m_vCurPos.z = m_gameMgr.NOTE_NORMAL_LAYER;
 		
 		switch (m_noteType) {
-		case 1 : {
+		case GameMgr.NOTE_TYPE_LONG : {
 			
 			m_fCurRateEnd = 0.0f;
 			// The tail follows the same curve, shifted to reach the hit line at m_fBeatEndTime.
 			m_fCurRateEnd = (fTime - (m_fBeatEndTime - m_fAniTime)) / m_fAniTime;
 			
-			if (m_bPressing == true && m_noteType == 1) {
+			if (m_bPressing == true && m_noteType == GameMgr.NOTE_TYPE_LONG) {
 				// While held, the tail stops at the hit line instead of passing it.
 				if (m_fCurRateEnd > 1.0f) {
 				        m_fCurRateEnd = 1.0f;
 				}
 			}
 			
-			fTempRate = (float)(1.3089969389957472 * m_fCurRateEnd);
-			if (fTempRate < 0.0f) {
-				fTempRate = 0.0f;
+			fAngle = (float)(1.3089969389957472 * m_fCurRateEnd);
+			if (fAngle < 0.0f) {
+				fAngle = 0.0f;
 			}
 
-			if (fTempRate >= Math.PI * 0.5) {
-				fTempRate = (float)(Math.PI * 0.5 - 0.01);
+			if (fAngle >= Math.PI * 0.5) {
+				fAngle = (float)(Math.PI * 0.5 - 0.01);
 			}
 			
-			m_fCurRateEnd = (float)Math.Tan(fTempRate) / RATE_CONSTANT;
+			m_fCurRateEnd = (float)Math.Tan(fAngle) / RATE_CONSTANT;
 			
 			if (m_fCurRateStart > 1000.0f) {
 				m_fCurRateStart = 1000.0f;
@@ -302,18 +302,18 @@ public class Note {
 
 			m_vCurEndPos.z = m_gameMgr.NOTE_NORMAL_LAYER;
 			
-			if (m_bPressing == true && m_noteType == 1) {
-				bool bAllZero = false;
+			if (m_bPressing == true && m_noteType == GameMgr.NOTE_TYPE_LONG) {
+				bool bAnyPositive = false;
 				// The tail stays visible while any m_fLongNoteBeat entry is positive and is hidden
 				// once all of them are zero or less.
 				for (int i = 0; i < 256; i++) {
 					if (m_fLongNoteBeat[i] > 0.0f) {
-						bAllZero = true;
+						bAnyPositive = true;
 						break;
 					}
 				}
 				
-				if (bAllZero == true) {
+				if (bAnyPositive == true) {
 					m_bHideTail = false;
 				}
 				else {
@@ -327,7 +327,7 @@ public class Note {
 			break;
 		}
 			
-		case 2 : {
+		case GameMgr.NOTE_TYPE_ANALOG : {
 			
 			int maxAnalogNote = m_analogList.GetCount();
 			m_analogPointList.Clear();
@@ -603,7 +603,7 @@ public class NoteList
 			return null;
 		}
 		
-		return ((Note)(m_list[seq]));
+		return m_list[seq];
 	}
 	
 	public Note GetFirst() {
@@ -611,7 +611,7 @@ public class NoteList
 			return null;
 		}
 		
-		return ((Note)(m_list[0]));
+		return m_list[0];
 	}
 	
 	public void Add(ref Note obj) {
@@ -703,7 +703,7 @@ public class NoteList
 	
 	public Note FindFromEndInfo(int tuneSeq, int keySeq, int beatSeq) {
 		for (int i = 0; i < m_list.Count; i++) {
-			Note obj = ((Note)(m_list[i]));
+			Note obj = m_list[i];
 			if (obj.m_endTuneSeq == tuneSeq && obj.m_keySeq == keySeq && obj.m_endBeatSeq == beatSeq) {
 				return obj;
 			}
@@ -714,7 +714,7 @@ public class NoteList
 	
 	Note Find(int tuneSeq, int keySeq, int beatSeq) {
 		for (int i = 0; i < m_list.Count; i++) {
-			Note obj = ((Note)(m_list[i]));
+			Note obj = m_list[i];
 			if (obj.m_tuneSeq == tuneSeq && obj.m_keySeq == keySeq && obj.m_beatSeq == beatSeq) {
 				return obj;
 			}
@@ -782,7 +782,7 @@ public class NoteQueue
 			return null;
 		}
 		
-		return ((Note)(m_list.Peek()));
+		return m_list.Peek();
 	}
 	
 	public void Add(ref Note obj) {
