@@ -393,22 +393,22 @@ public class Note {
 	/// </summary>
 	public int FindMaxClippingSeq(float fTime) {
 		int analogCount = m_analogList.GetCount();
-		int totalCount = 0;
+		int maxSeq = 0;
 
 		for (int i = 0; i < analogCount; i++) {
 			SimpleNote note = ((SimpleNote)(m_analogList.m_list[i]));
 
 			if ((note.m_fBeatTime - note.m_fAniTime) > 0.0f) {
-				totalCount = i;
+				maxSeq = i;
 			}
 		}
 
-		totalCount = totalCount + 2;
-		if (totalCount > analogCount) {
-			totalCount = analogCount;
+		maxSeq = maxSeq + 2;
+		if (maxSeq > analogCount) {
+			maxSeq = analogCount;
 		}
 		
-		return totalCount;
+		return maxSeq;
 	}
 
 	/// <summary>
@@ -417,23 +417,23 @@ public class Note {
 	/// </summary>
 	public int FindMinClippingSeq(float fTime) {
 		int analogCount = m_analogList.GetCount();
-		int totalCount = 0;
+		int minSeq = 0;
 		
 		for (int i = 0; i < analogCount; i++) {
 			SimpleNote note = ((SimpleNote)(m_analogList.m_list[i]));
 			
 			if (note.m_fBeatTime > fTime) {
-				totalCount = i;
+				minSeq = i;
 				break;
 			}
 		}
 
-		totalCount = totalCount - 2;
-		if (totalCount < 0) {
-			totalCount = 0;
+		minSeq = minSeq - 2;
+		if (minSeq < 0) {
+			minSeq = 0;
 		}
 
-		return totalCount;
+		return minSeq;
 	}
 
 	/// <summary>
