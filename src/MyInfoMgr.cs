@@ -31,11 +31,11 @@ public class MyInfoMgr : MonoBehaviour {
 		m_btnLogout.scriptWithMethodToInvoke	= this;
 		m_btnLogout.methodToInvoke = "OnLogOut";
 
-		m_btnMode[0].scriptWithMethodToInvoke = this;
-		m_btnMode[1].scriptWithMethodToInvoke = this;
+		m_btnMode[INFO_MODE_MY_ACCOUNT].scriptWithMethodToInvoke = this;
+		m_btnMode[INFO_MODE_MY_MUSIC].scriptWithMethodToInvoke = this;
 
-		m_btnMode[0].methodToInvoke = "OnMyInfo";
-		m_btnMode[1].methodToInvoke = "OnMyMusic";
+		m_btnMode[INFO_MODE_MY_ACCOUNT].methodToInvoke = "OnMyInfo";
+		m_btnMode[INFO_MODE_MY_MUSIC].methodToInvoke = "OnMyMusic";
 
 		// The account tab opens first. Both popups are hidden afterwards.
 		OnMyInfo();
@@ -63,8 +63,7 @@ public class MyInfoMgr : MonoBehaviour {
 
 	public void OnMyInfo() {
 		SetMode(INFO_MODE_MY_ACCOUNT);
-		MyAccount ma		= m_goUI[0].GetComponent<MyAccount>();
-		ma.Set();
+		m_goUI[INFO_MODE_MY_ACCOUNT].GetComponent<MyAccount>().Set();
 	}
 
 	public void OnMyMusic() {
