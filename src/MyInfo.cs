@@ -110,7 +110,7 @@ public class MyInfo
 			return false;
 		
 		Load();		
-		if (m_val[1].Length <=0)
+		if (m_val[(int)ARG_VALUE.AV_ID].Length <=0)
 			return false;		
 		
 		return true;		
