@@ -14,9 +14,8 @@ public class MyMusicList : MonoBehaviour {
 	}
 
 	public void UpdateMusicList() {
-		SimpleSprite bg 	= m_goNoMusic.GetComponent<SimpleSprite>();
 		// The no-music background shows until the coroutine decides.
-		bg.Hide(false);
+		m_goNoMusic.GetComponent<SimpleSprite>().Hide(false);
 		StopAllCoroutines();
 		StartCoroutine(UpdateList());
 	}
@@ -31,11 +30,9 @@ public class MyMusicList : MonoBehaviour {
 		}
 
 		if(itemCount > 0) {
-			SimpleSprite bg 	= m_goNoMusic.GetComponent<SimpleSprite>();
-			bg.Hide(true);
+			m_goNoMusic.GetComponent<SimpleSprite>().Hide(true);
 		} else {										//검색된 뮤직이 없을 때
-			SimpleSprite bg 	= m_goNoMusic.GetComponent<SimpleSprite>();
-			bg.Hide(false);
+			m_goNoMusic.GetComponent<SimpleSprite>().Hide(false);
 		}
 
 
