@@ -35,16 +35,16 @@ public class PopupHSPResult : MonoBehaviour
     	{
     	// CHARACTER_FAIL has no case, so the button position and text stay as they were last set.
     	case POPUP_TYPE_MIG_FAIL:
-    		((UIButton)m_btnOK).transform.localPosition = new Vector3(0,-0.37f, -0.1f);
+    		m_btnOK.transform.localPosition = new Vector3(0,-0.37f, -0.1f);
     		m_txt.Text = string.Empty;
     		break;
     	case POPUP_TYPE_MIG_SUCCESS:
-    		((UIButton)m_btnOK).transform.localPosition = new Vector3(0,-0.67f, -0.1f);
+    		m_btnOK.transform.localPosition = new Vector3(0,-0.67f, -0.1f);
     		m_txt.transform.localPosition = new Vector3(0,0.2f, -0.1f);
     		m_txt.Text = m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_ID];
     		break;
     	case POPUP_TYPE_CHARACTER_SUCCESS:
-    		((UIButton)m_btnOK).transform.localPosition = new Vector3(0,-0.5f, -0.1f);			
+    		m_btnOK.transform.localPosition = new Vector3(0,-0.5f, -0.1f);			
     		m_txt.transform.localPosition = new Vector3(0,0.35f, -0.1f);
 			m_txt.Text = m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_ID];
     		break;
