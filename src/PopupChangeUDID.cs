@@ -58,12 +58,12 @@ public class PopupChangeUDID : MonoBehaviour
 		// Masks every character but the last, e.g. "abcdef" shows as "*****f".
 		if (nLen > 0)
 		{
-			string strPWD = string.Empty;
+			string strMask = string.Empty;
 			for (int i = 0; i < nLen - 1; ++i)
 			{
-				strPWD += "*";
+				strMask += "*";
 			}
-			strVal = strPWD + strVal.Substring(nLen-1, 1);
+			strVal = strMask + strVal.Substring(nLen-1, 1);
 		}
 
 		m_txtPWD.Text = strVal;

@@ -86,26 +86,26 @@ public class PopupOldAccount : MonoBehaviour
 		m_tabInputID.Text = m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_ID];
 		// Keeps the last 19 characters and masks all but the final one. For example, "secret1"
 		// shows as "******1".
-		string temp = m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_PW];
-		int length = temp.Length;
+		string strPWD = m_myInfo.m_val[(int)MyInfo.ARG_VALUE.AV_PW];
+		int length = strPWD.Length;
 		if(length > MAX_SHOW_LENGTH)
 		{
-			temp = temp.Substring(length - MAX_SHOW_LENGTH, MAX_SHOW_LENGTH);
+			strPWD = strPWD.Substring(length - MAX_SHOW_LENGTH, MAX_SHOW_LENGTH);
 		}
 		
-		length = temp.Length;
+		length = strPWD.Length;
 		// An empty password stays empty and is not masked.
 		if(length > 0)
 		{
-			string temp2 = string.Empty;
+			string strMask = string.Empty;
 			for (int i=0; i<length-1; i++)
 			{
-				temp2 += "*";
+				strMask += "*";
 			}
-			temp = temp2 + temp.Substring(length-1, 1);
+			strPWD = strMask + strPWD.Substring(length-1, 1);
 		}
 		
-		m_tabInputPWD.Text = temp;
+		m_tabInputPWD.Text = strPWD;
     	transform.localPosition = new Vector3(0,0,0);
 	}
 	public void Close()
