@@ -24,14 +24,14 @@ public class NoteObject:UnityEngine.MonoBehaviour {
 		m_sprite.SetSize(GameDefine.NOTE_SIZE[maxKeySeq, keySeq].x, GameDefine.NOTE_SIZE[maxKeySeq, keySeq].y);
 	}
 	
-	public void Set(Note obj, GameMgr gameMgr){
-		m_objNote = obj;
+	public void Set(Note note, GameMgr gameMgr){
+		m_objNote = note;
 		m_objNote.m_bCreateGO = true;
 		
 		m_transform = transform;
 		m_gameMgr = gameMgr;
 		
-		m_z = m_gameMgr.NOTE_LAYER_Z[obj.m_keySeq];
+		m_z = m_gameMgr.NOTE_LAYER_Z[note.m_keySeq];
 		m_fadeRate = 0.18f;
 		if(m_objNote.m_noteType == 1){
 			// Type 1 notes use a slightly shorter fade rate, 0.175 instead of 0.18.
