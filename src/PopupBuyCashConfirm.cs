@@ -22,31 +22,31 @@ public class PopupBuyCashConfirm : MonoBehaviour {
 		Vector3 vCam = GameObject.Find("Main Camera").transform.position;
 		// Centres the popup on the camera at z -5 so it draws in front of the shop.
 		transform.localPosition = new Vector3(vCam.x, vCam.y, -5.0f);
-		string strText1 = string.Empty;
-		string strText2 = string.Empty;
+		string strCash = string.Empty;
+		string strPrice = string.Empty;
 		switch(m_objCell.m_item.m_price) {
 			case 1000 :
-				strText1 = "1000";
-				strText2 = "1100";
+				strCash = "1000";
+				strPrice = "1100";
 				break;
 			case 3000 :
-				strText1 = "3500";
-				strText2 = "3300";
+				strCash = "3500";
+				strPrice = "3300";
 				break;
 			case 5000 :
-				strText1 = "6000";
-				strText2 = "5500";
+				strCash = "6000";
+				strPrice = "5500";
 				break;
 			case 10000 :
-				strText1 = "12500";
-				strText2 = "11000";
+				strCash = "12500";
+				strPrice = "11000";
 				break;
 			// Any unlisted price leaves both labels empty.
 			default :
 				break;
 		}
-		m_txtCash.Text = strText1;
-		m_txtPrice.Text = strText2;
+		m_txtCash.Text = strCash;
+		m_txtPrice.Text = strPrice;
 		
 		
 		
