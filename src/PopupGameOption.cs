@@ -138,8 +138,8 @@ public class PopupGameOption : MonoBehaviour
 			return;
 		}
 		
-		float diffTime = Time.time;	
-		float moveTime = (diffTime - m_aniStartTime) / ANI_TIME;
+		float curTime = Time.time;	
+		float moveTime = (curTime - m_aniStartTime) / ANI_TIME;
 		
 		Vector3 scale = new Vector3(0.0f, 1.0f, 1.0f);
 		
