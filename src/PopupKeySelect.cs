@@ -26,18 +26,15 @@ public class PopupKeySelect : MonoBehaviour {
 	/// rejects the choice.
 	/// </summary>
 	public void OnSelect2() {
-		GameObject obj = GameObject.Find("PopupSelectKeyBtn_2");
-		m_lobbyMgr.ShowButtonEffect (obj,1.0f,1.0f);
+		m_lobbyMgr.ShowButtonEffect (GameObject.Find("PopupSelectKeyBtn_2"),1.0f,1.0f);
 		OnSelect (0);
 	}
 	public void OnSelect4() {
-		GameObject obj = GameObject.Find("PopupSelectKeyBtn_4");
-		m_lobbyMgr.ShowButtonEffect (obj,1.0f,1.0f);
+		m_lobbyMgr.ShowButtonEffect (GameObject.Find("PopupSelectKeyBtn_4"),1.0f,1.0f);
 		OnSelect (1);
 	}
 	public void OnSelect5() {
-		GameObject obj = GameObject.Find("PopupSelectKeyBtn_5");
-		m_lobbyMgr.ShowButtonEffect (obj,1.0f,1.0f);
+		m_lobbyMgr.ShowButtonEffect (GameObject.Find("PopupSelectKeyBtn_5"),1.0f,1.0f);
 		OnSelect (2);
 	}
 	/// <summary>
