@@ -34,25 +34,25 @@ public class PopupBuyItem : MonoBehaviour
 		m_client = Tools.GetClientMgr();
 		m_downLoader = m_client.m_downLoader;
 		
-		GameObject obj;
+		GameObject goNum;
 		
 		GameObject objPrefNum = (GameObject)Resources.Load("Common/PrefNumDetailSmall", typeof(GameObject));
 		
 		for(int i = 0; i < MAX_CIPHER; i++)
 		{
-			obj = (GameObject)Instantiate(objPrefNum);
-			obj.transform.parent = transform;
+			goNum = (GameObject)Instantiate(objPrefNum);
+			goNum.transform.parent = transform;
 			// Held and needed amounts use the same right-to-left digit columns, about 0.24 apart
 			// vertically.
-			obj.transform.localPosition = new Vector3(1.09f - (0.09f * i), 0.038f, -0.1f);
+			goNum.transform.localPosition = new Vector3(1.09f - (0.09f * i), 0.038f, -0.1f);
 			
-			m_numHave[i] = (PackedSprite)obj.GetComponent("PackedSprite");
+			m_numHave[i] = (PackedSprite)goNum.GetComponent("PackedSprite");
 			
-			obj = (GameObject)Instantiate(objPrefNum);
-			obj.transform.parent = transform;
-			obj.transform.localPosition = new Vector3(1.09f - (0.09f * i), -0.2f, -0.1f);
+			goNum = (GameObject)Instantiate(objPrefNum);
+			goNum.transform.parent = transform;
+			goNum.transform.localPosition = new Vector3(1.09f - (0.09f * i), -0.2f, -0.1f);
 			
-			m_numNeed[i] = (PackedSprite)obj.GetComponent("PackedSprite");
+			m_numNeed[i] = (PackedSprite)goNum.GetComponent("PackedSprite");
 		}
 		
 		Tools.Activate(transform, false);
@@ -113,14 +113,14 @@ public class PopupBuyItem : MonoBehaviour
 	public void DrawMoney(int payMethod, int have, int need)
 	{
 		int maxCipher = 0;
-		int num = 0;
+		int digit = 0;
 		
 		maxCipher = Tools.GetMaxCipher(have);
 		
 		for(int i = 0; i < MAX_CIPHER; i++)
 		{
-			num = Tools.GetCipherNum(have, i);
-			m_numHave[i].PlayAnim(payMethod, num);
+			digit = Tools.GetCipherNum(have, i);
+			m_numHave[i].PlayAnim(payMethod, digit);
 			if(maxCipher >= i)
 			{
 				m_numHave[i].Hide(false);
@@ -135,8 +135,8 @@ public class PopupBuyItem : MonoBehaviour
 		
 		for(int i = 0; i < MAX_CIPHER; i++)
 		{
-			num = Tools.GetCipherNum(need, i);
-			m_numNeed[i].PlayAnim(payMethod, num);
+			digit = Tools.GetCipherNum(need, i);
+			m_numNeed[i].PlayAnim(payMethod, digit);
 			if(maxCipher >= i)
 			{
 				m_numNeed[i].Hide(false);

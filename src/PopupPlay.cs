@@ -35,20 +35,20 @@ public class PopupPlay : MonoBehaviour
 		m_btnOK.methodToInvoke = "OnOK"; 
 		m_btnOK.scriptWithMethodToInvoke = this;
 
-		GameObject	obj;
+		GameObject	goNum;
 		GameObject	pref	= (GameObject)Resources.Load("Common/PrefNumDetailSmall", typeof(GameObject));
 
 		for (int i=0; i<MAX_CIPHER; i++)
 		{
-			obj = (GameObject)Instantiate(pref);
-			obj.transform.parent = transform;
-			obj.transform.localPosition = new Vector3(1.09f - 0.09f * i, 0.038f, -0.1f);
-			m_numHave[i] = (PackedSprite)obj.GetComponent("PackedSprite");
+			goNum = (GameObject)Instantiate(pref);
+			goNum.transform.parent = transform;
+			goNum.transform.localPosition = new Vector3(1.09f - 0.09f * i, 0.038f, -0.1f);
+			m_numHave[i] = (PackedSprite)goNum.GetComponent("PackedSprite");
 			
-			obj = (GameObject)Instantiate(pref);
-			obj.transform.parent = transform;
-			obj.transform.localPosition = new Vector3(1.09f - 0.09f * i, -0.2f, -0.1f);
-			m_numNeed[i] = (PackedSprite)obj.GetComponent("PackedSprite");
+			goNum = (GameObject)Instantiate(pref);
+			goNum.transform.parent = transform;
+			goNum.transform.localPosition = new Vector3(1.09f - 0.09f * i, -0.2f, -0.1f);
+			m_numNeed[i] = (PackedSprite)goNum.GetComponent("PackedSprite");
 		}
 
 		
@@ -93,13 +93,13 @@ public class PopupPlay : MonoBehaviour
 			break;			
 		}
 
-		int	cipher, num;
+		int	cipher, digit;
 		
 		cipher = Tools.GetMaxCipher(have);
 		for (int i=0; i<MAX_CIPHER; i++)
 		{
-			num = Tools.GetCipherNum(have, i);
-			m_numHave[i].PlayAnim(payMethod, num);
+			digit = Tools.GetCipherNum(have, i);
+			m_numHave[i].PlayAnim(payMethod, digit);
 			if (cipher >= i)
 				m_numHave[i].Hide(false);
 			else
@@ -109,8 +109,8 @@ public class PopupPlay : MonoBehaviour
 		cipher = Tools.GetMaxCipher(price);
 		for (int i=0; i<MAX_CIPHER; i++)
 		{
-			num = Tools.GetCipherNum(price, i);
-			m_numNeed[i].PlayAnim(payMethod, num);
+			digit = Tools.GetCipherNum(price, i);
+			m_numNeed[i].PlayAnim(payMethod, digit);
 			if (cipher >= i)
 				m_numNeed[i].Hide(false);
 			else
