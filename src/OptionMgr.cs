@@ -127,9 +127,9 @@ public class OptionMgr : MonoBehaviour
 		
 		for(int seq = 0; seq < musicCount; seq++)
 		{
-			MusicData obj = list.GetAt(seq);
+			MusicData music = list.GetAt(seq);
 			
-			if(objPatcher.NeedDownloadMusic(obj))
+			if(objPatcher.NeedDownloadMusic(music))
 			{
 				needCount++;
 			}
@@ -208,14 +208,14 @@ public class OptionMgr : MonoBehaviour
 			// Waits one frame for each song so a long scan keeps the UI responsive.
 			yield return new WaitForSeconds(0.0f);
 
-			MusicData obj = list.GetAt(seq);
+			MusicData music = list.GetAt(seq);
 			
-			if(!m_objPatcher.NeedDownloadMusic(obj))
+			if(!m_objPatcher.NeedDownloadMusic(music))
 			{
 				continue;
 			}
 			
-			m_updateIdxList.Add(obj);
+			m_updateIdxList.Add(music);
 			
 			m_totalDownload++;			
 		}
