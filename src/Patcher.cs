@@ -278,8 +278,7 @@ public class Patcher : MonoBehaviour
 			if (file != null)
 			{
 				MusicData	music = GameDefine.g_musicList.FindByID(file.m_value);
-				Texture2D texture = Tools.GetTextureFromEncodedByte(m_downLoader.m_wwwPatch[i].bytes);
-				music.m_listTexture = texture;
+				music.m_listTexture = Tools.GetTextureFromEncodedByte(m_downLoader.m_wwwPatch[i].bytes);
 	
 				file.m_bPatched = true;
 				m_downLoader.m_wwwPatch[i].Dispose();
@@ -401,15 +400,15 @@ public class Patcher : MonoBehaviour
 		int	count = GameDefine.g_musicList.m_list.Count;
 		for (int i=0; i<count; i++)
 		{
-			MusicData		file;
-			file = GameDefine.g_musicList.GetAt(i);
-			if (file == null)
+			MusicData		music;
+			music = GameDefine.g_musicList.GetAt(i);
+			if (music == null)
 				continue;
 
-			if (file.m_storageType == 1)
+			if (music.m_storageType == 1)
 				continue;
-			path = Tools.GetDefaultLocalPath() + file.m_listFile;
-			file.m_curVerList = m_objCRC.GetCrcValue( path );			
+			path = Tools.GetDefaultLocalPath() + music.m_listFile;
+			music.m_curVerList = m_objCRC.GetCrcValue( path );			
 		}
 
 		m_fileList.InitList();
@@ -433,16 +432,16 @@ public class Patcher : MonoBehaviour
 
 		for (int i=0; i<count; i++)
 		{
-			MusicData		file;
-			file = GameDefine.g_musicList.GetAt(i);
-			if (file == null)
+			MusicData		music;
+			music = GameDefine.g_musicList.GetAt(i);
+			if (music == null)
 				continue;
 
-			if (file.m_storageType == 1)
+			if (music.m_storageType == 1)
 				continue;
 
-			if (file.m_curVerList != file.m_verList)
-				m_fileList.Add(file.m_listFile, 0);					
+			if (music.m_curVerList != music.m_verList)
+				m_fileList.Add(music.m_listFile, 0);					
 		}
 
 
