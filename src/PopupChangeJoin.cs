@@ -134,10 +134,10 @@ public class PopupChangeJoin : MonoBehaviour
 		// showing at most MAX_SHOW_LENGTH of them.
 		m_keyBoard.ShowKeyboard(this.transform, m_txtID, MyInfo.ARG_VALUE.AV_EMAIL, 100, MAX_SHOW_LENGTH, (int)Keyboard.TYPE.EMAIL_ADDR, 1, string.Empty, 5.1f, new Keyboard.delReturn(Return));
         // The first PackedSprite under the field becomes the marker that Update animates.
-        Component[] arr = m_txtID.transform.GetComponentsInChildren(typeof(PackedSprite), false);
-        if (arr.Length > 0)
+        Component[] checkSprite = m_txtID.transform.GetComponentsInChildren(typeof(PackedSprite), false);
+        if (checkSprite.Length > 0)
         {
-            m_inputValidCheck = (PackedSprite)arr[0];
+            m_inputValidCheck = (PackedSprite)checkSprite[0];
         }
     }
 
@@ -156,10 +156,10 @@ public class PopupChangeJoin : MonoBehaviour
 
 		m_keyBoard.ShowKeyboard(this.transform, m_txtNick, MyInfo.ARG_VALUE.AV_ID, 16, MAX_SHOW_LENGTH, (int)Keyboard.TYPE.ALL, 0, string.Empty, 5.1f, new Keyboard.delReturn(Return));
 
-        Component[] arr = m_txtNick.transform.GetComponentsInChildren(typeof(PackedSprite), false);
-        if (arr.Length > 0)
+        Component[] checkSprite = m_txtNick.transform.GetComponentsInChildren(typeof(PackedSprite), false);
+        if (checkSprite.Length > 0)
         {
-            m_inputValidCheck = (PackedSprite)arr[0];
+            m_inputValidCheck = (PackedSprite)checkSprite[0];
         }
     }
 
@@ -178,10 +178,10 @@ public class PopupChangeJoin : MonoBehaviour
 		
 		m_keyBoard.ShowKeyboard(this.transform, m_txtPWD, MyInfo.ARG_VALUE.AV_PW, 16, MAX_SHOW_LENGTH, (int)Keyboard.TYPE.ALL_LOWERCASE, 2, string.Empty, 5.1f, new Keyboard.delReturn(Return));
 
-        Component[] arr = m_txtPWD.transform.GetComponentsInChildren(typeof(PackedSprite), false);
-        if (arr.Length > 0)
+        Component[] checkSprite = m_txtPWD.transform.GetComponentsInChildren(typeof(PackedSprite), false);
+        if (checkSprite.Length > 0)
         {
-            m_inputValidCheck = (PackedSprite)arr[0];
+            m_inputValidCheck = (PackedSprite)checkSprite[0];
         }
     }
 
@@ -200,10 +200,10 @@ public class PopupChangeJoin : MonoBehaviour
 		
 		m_keyBoard.ShowKeyboard(this.transform, m_txtPWDConf, MyInfo.ARG_VALUE.AV_PW_CONF, 16, MAX_SHOW_LENGTH, (int)Keyboard.TYPE.ALL_LOWERCASE, 2, string.Empty, 5.1f, new Keyboard.delReturn(Return));
 
-        Component[] arr = m_txtPWDConf.transform.GetComponentsInChildren(typeof(PackedSprite), false);
-        if (arr.Length > 0)
+        Component[] checkSprite = m_txtPWDConf.transform.GetComponentsInChildren(typeof(PackedSprite), false);
+        if (checkSprite.Length > 0)
         {
-            m_inputValidCheck = (PackedSprite)arr[0];
+            m_inputValidCheck = (PackedSprite)checkSprite[0];
         }
     }
 	
