@@ -104,9 +104,9 @@ public class PopupBuyItem : MonoBehaviour
 		DrawMoney(payMethod, have, m_item.m_price);
 	}
 	
-	public void ShowPopup(int MusicIdx)
+	public void ShowPopup(int musicID)
 	{
-		m_item = GameDefine.g_musicItemList.FindByID(MusicIdx);
+		m_item = GameDefine.g_musicItemList.FindByID(musicID);
 		ShowPopup(m_item);
 	}
 	

@@ -14,7 +14,7 @@ public class PopupPlay : MonoBehaviour
 	public UIButton				m_btnCancel; 
 	public UIButton				m_btnOK; 
 	
-	int							m_musicIdx;	
+	int							m_musicID;	
 	MyInfo						m_myInfo;
 	MusicItem					m_item;
 	Config						m_config;
@@ -55,17 +55,17 @@ public class PopupPlay : MonoBehaviour
 		Close();
 	}
 	
-	public void ShowPopup(int MusicIdx)
+	public void ShowPopup(int musicID)
 	{
 		
-		m_musicIdx = MusicIdx;
-		m_item = GameDefine.g_musicItemList.FindByID(MusicIdx);
+		m_musicID = musicID;
+		m_item = GameDefine.g_musicItemList.FindByID(musicID);
 		Tools.Activate(transform, true);
 		Vector3	camPos = GameObject.Find( "Main Camera" ).transform.position;
 		transform.position = new Vector3( camPos.x, camPos.y , camPos.z + 10.0f );
 
 	
-		MusicData	data = GameDefine.g_musicList.FindByID(MusicIdx);
+		MusicData	data = GameDefine.g_musicList.FindByID(musicID);
 		Tools.LoadListImage(m_imgItem, data.m_musicID);
 		
 		int		difficulty, payMethod, price, have;
@@ -121,7 +121,7 @@ public class PopupPlay : MonoBehaviour
 	
 	public void OnOK()
 	{
-		MusicData	data = GameDefine.g_musicList.FindByID(m_musicIdx);
+		MusicData	data = GameDefine.g_musicList.FindByID(m_musicID);
 		m_config.g_curMusicData = data;
 
 		PopupStartGame popupStartGame = Tools.GetPopupStartGame();
