@@ -40,8 +40,8 @@ public class PopupSelectTransfer : MonoBehaviour {
 	/// The X button returns to the step-selection state rather than simply closing.
 	/// </summary>
 	public void OnCancel() {
-		IntroMgr introMrg = GameObject.Find("Main Camera").GetComponent<IntroMgr>();
-		introMrg.SetState(IntroMgr.INTRO_STATE.IS_SELECT_STEP);
+		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<IntroMgr>();
+		introMgr.SetState(IntroMgr.INTRO_STATE.IS_SELECT_STEP);
 		Close();
 	}
 	
@@ -49,14 +49,14 @@ public class PopupSelectTransfer : MonoBehaviour {
 	/// Choosing the old account starts a device-ID check; choosing new goes straight to joining.
 	/// </summary>
 	public void OnOld() {
-		IntroMgr introMrg = GameObject.Find("Main Camera").GetComponent<IntroMgr>();
-		introMrg.SetState(IntroMgr.INTRO_STATE.IS_CHECK_UDID);
+		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<IntroMgr>();
+		introMgr.SetState(IntroMgr.INTRO_STATE.IS_CHECK_UDID);
 		Close();
 	}
 	
 	public void OnNew() {
-		IntroMgr introMrg = GameObject.Find("Main Camera").GetComponent<IntroMgr>();
-		introMrg.SetState(IntroMgr.INTRO_STATE.IS_JOIN);
+		IntroMgr introMgr = GameObject.Find("Main Camera").GetComponent<IntroMgr>();
+		introMgr.SetState(IntroMgr.INTRO_STATE.IS_JOIN);
 		Close();
 	}
 }

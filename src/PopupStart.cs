@@ -86,28 +86,28 @@ public class PopupStart : MonoBehaviour
         // Price and pay method are both indexed by the current difficulty, so each song's arrays
         // need an entry for every difficulty value.
         int price = m_objMusic.m_price[gameLevel];
-        int payMehod = m_objMusic.m_payMetod[gameLevel];
+        int payMethod = m_objMusic.m_payMetod[gameLevel];
 
         // The pay method doubles as the animation index, so both rows show the matching currency
         // icon.
-        m_uiPayMehod[0].PlayAnim(payMehod);
-        m_uiPayMehod[1].PlayAnim(payMehod);
+        m_uiPayMehod[0].PlayAnim(payMethod);
+        m_uiPayMehod[1].PlayAnim(payMethod);
 
-        DrawMoney(price, payMehod);
+        DrawMoney(price, payMethod);
         
     }
 
-    void DrawMoney(int price, int payMehod)
+    void DrawMoney(int price, int payMethod)
     {
         m_myInfo = MyInfo.instance;
         // A pay method other than 1 or 2 leaves the balance at 0, which shows as a single "0".
         int curMoney = 0;
 
-        if (payMehod == 1)	// gem
+        if (payMethod == 1)	// gem
         {
             curMoney = m_myInfo.m_gem;
         }
-        else if (payMehod == 2) // cash
+        else if (payMethod == 2) // cash
         {
             curMoney = m_myInfo.m_cash;
         }

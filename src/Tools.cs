@@ -51,9 +51,9 @@ public class Tools
         System.IO.File.Delete(strFile);
     }
 
-    public static string GetGameID(string strNick, string strTIme)
+    public static string GetGameID(string strNick, string strTime)
     {
-        string ret = strNick + "_" + strTIme;
+        string ret = strNick + "_" + strTime;
         return ret;
     }
 
@@ -320,8 +320,8 @@ public class Tools
             return 0;
         }
 
-        int upCphier = (int)Math.Pow(10, cipher);
-        int up = val / upCphier;
+        int upCipher = (int)Math.Pow(10, cipher);
+        int up = val / upCipher;
         int downCipher = (int)Math.Pow(10, cipher + 1);
         int down = (val / downCipher) * 10;
 
