@@ -113,13 +113,13 @@ public class PopupStart : MonoBehaviour
         }
 
         int maxCipher = Tools.GetMaxCipher(curMoney);
-        int num = 0;
+        int digit = 0;
 
         for (int i = 0; i < MAX_CIPHER; i++)
         {
-            num = Tools.GetCipherNum(curMoney, i);
+            digit = Tools.GetCipherNum(curMoney, i);
             // Animation 2 is played at the frame given by the digit.
-            m_numPrice[0, i].PlayAnim(2, num);
+            m_numPrice[0, i].PlayAnim(2, digit);
 
             // Only positions up to the highest nonzero digit stay visible. A value of 0 gives
             // maxCipher 0, so the ones digit "0" still shows.
@@ -137,8 +137,8 @@ public class PopupStart : MonoBehaviour
 
         for (int i = 0; i < MAX_CIPHER; i++)
         {
-            num = Tools.GetCipherNum(price, i);
-            m_numPrice[1, i].PlayAnim(2, num);
+            digit = Tools.GetCipherNum(price, i);
+            m_numPrice[1, i].PlayAnim(2, digit);
 
             if (maxCipher >= i)
             {

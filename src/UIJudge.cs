@@ -87,19 +87,19 @@ public class UIJudge : MonoBehaviour {
 		Vector3 pos;
 
 		standardX = -0.1505f * cipher;
-		bool bOutOfSight = false;
+		bool bVisible = false;
 		// Walks from the highest digit down and hides leading zeros until the first non-zero
 		// digit. A combo of 0 shows no digits.
 		for(int i=(MAX_CIPHER-1); i >= 0; --i) {
-			int count = Tools.GetCipherNum( comboCount, i );
-			if(count != 0) {
-				bOutOfSight = true;
+			int digit = Tools.GetCipherNum( comboCount, i );
+			if(digit != 0) {
+				bVisible = true;
 			}
-			if(!bOutOfSight) {
+			if(!bVisible) {
 				m_spJudgeNum[i].Hide();
 			} else {
 				pos = new Vector3( standardX + margin_x, 0.265f, UI_JUDGE_Z );
-				m_judgeNumEffect[i].StartAni(judge, count);
+				m_judgeNumEffect[i].StartAni(judge, digit);
 				m_judgeNumEffect[i].SetPos( pos );
 				margin_x += 0.31f;
 			}

@@ -32,8 +32,8 @@ public class UIMaxCombo : MonoBehaviour {
 		}
 
 		for(int i=0; i < 4; ++i) {
-			int keyCount = Tools.GetCipherNum(m_curTargetCombo, i);
-			m_sprite[i].SetFrame (0, keyCount);
+			int digit = Tools.GetCipherNum(m_curTargetCombo, i);
+			m_sprite[i].SetFrame (0, digit);
 		}
 	}
 
@@ -53,8 +53,8 @@ public class UIMaxCombo : MonoBehaviour {
 		}
 
 		for(int i=0; i < 4; ++i) {
-			int keyCount = Tools.GetCipherNum(m_curCombo, i);
-			m_sprite[i].SetFrame (0, keyCount);
+			int digit = Tools.GetCipherNum(m_curCombo, i);
+			m_sprite[i].SetFrame (0, digit);
 		}
 	}
 }

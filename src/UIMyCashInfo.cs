@@ -57,11 +57,11 @@ public class UIMyCashInfo : MonoBehaviour {
 
 	void DrawCash(int val) {
 		int maxCipher 	= Tools.GetMaxCipher(val);
-		int num			= 0;
+		int digit			= 0;
 		for(int i=0; i<MAX_CIPHER; i++) {
-			num					= Tools.GetCipherNum(val,i);
+			digit					= Tools.GetCipherNum(val,i);
 			// Animation 2 holds the cash digits and 1 the gem digits.
-			m_numCash[i].PlayAnim(2,num);
+			m_numCash[i].PlayAnim(2,digit);
 			// Digits whose index is above GetMaxCipher(val) are hidden.
 			if(maxCipher >= i) {
 				m_numCash[i].Hide(false);
@@ -73,10 +73,10 @@ public class UIMyCashInfo : MonoBehaviour {
 
 	void DrawGem(int val) {
 		int maxCipher 	= Tools.GetMaxCipher(val);
-		int num			= 0;
+		int digit			= 0;
 		for(int i=0; i<MAX_CIPHER; i++) {
-			num					= Tools.GetCipherNum(val,i);
-			m_numGem[i].PlayAnim(1,num);
+			digit					= Tools.GetCipherNum(val,i);
+			m_numGem[i].PlayAnim(1,digit);
 			if(maxCipher >= i) {
 				m_numGem[i].Hide(false);
 			} else {
