@@ -333,16 +333,16 @@ public class ResultScript : MonoBehaviour
 			return;
 		}
 
-		string text = m_downLoader.m_www.text;
-		text = Tools.SafeTrim(text);
-		if (false == Tools.CheckValidPacket(text)) {
+		string reply = m_downLoader.m_www.text;
+		reply = Tools.SafeTrim(reply);
+		if (false == Tools.CheckValidPacket(reply)) {
 			ShowNetworkError();
 			m_bOnNetwork = false;
 			Tools.Activate(m_popupWaiting.transform, false);
 			return;
 		}
 
-		string[] strArr = text.Split(GameDefine.WEB_SPLITTER_0);
+		string[] strArr = reply.Split(GameDefine.WEB_SPLITTER_0);
 		int result = Tools.GetIntVal(strArr[2]);
 		if (result != 0)
 		{
@@ -363,9 +363,9 @@ public class ResultScript : MonoBehaviour
 		int nRank = Tools.GetIntVal(strArr[5]);
 		if (nRank <= 0)
 			return;
-		string[] arrStr = strArr[6].Split(GameDefine.WEB_SPLITTER_1);
-		m_rankerScore = Tools.GetIntVal(arrStr[2]);
-		m_txtRanker.Text = arrStr[1];
+		string[] rankerInfo = strArr[6].Split(GameDefine.WEB_SPLITTER_1);
+		m_rankerScore = Tools.GetIntVal(rankerInfo[2]);
+		m_txtRanker.Text = rankerInfo[1];
 
 		SetRankerScore(m_rankerScore);
 	}

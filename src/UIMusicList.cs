@@ -17,10 +17,10 @@ public class UIMusicList : MonoBehaviour {
 
         // The cached texture is looked up on the global list entry, not on the passed object. The
         // ID must exist in g_musicList.
-        MusicData tmpObjMusic = GameDefine.g_musicList.FindByID(m_objMusic.m_musicID);
+        MusicData listedMusic = GameDefine.g_musicList.FindByID(m_objMusic.m_musicID);
 
         // realtime list 로드한다.
-        if (tmpObjMusic.m_listTexture == null)
+        if (listedMusic.m_listTexture == null)
         {
             Tools.LoadRealTimeListImage(m_spriteThumbnail.gameObject, m_objMusic.m_musicID);
         }

@@ -16,8 +16,8 @@ public class WelcomeMgr : MonoBehaviour {
 	Config		m_config;
 	float		ANI_MOVE_TIME	=  1.0f;
 	float		ANI_STAY_TIME	=  2.0f;
-	float		UPPER_Z			=  1.85f;
-	float		LOWER_Z			=  1.32f;
+	float		UPPER_Y			=  1.85f;
+	float		LOWER_Y			=  1.32f;
 	
 	void Awake() {
 		m_config		= Config.instance;
@@ -73,14 +73,14 @@ public class WelcomeMgr : MonoBehaviour {
 
 	void AniDown(float curTime) {
 		float rate			= (curTime - m_startTime) / ANI_MOVE_TIME;
-		// Snaps to LOWER_Z, since the last frame's rate can pass 1.
+		// Snaps to LOWER_Y, since the last frame's rate can pass 1.
 		if(rate > 1) {
 			SetState(ANI_STATE.AS_STAY);
-			transform.localPosition = new Vector3(0,LOWER_Z,-20);
+			transform.localPosition = new Vector3(0,LOWER_Y,-20);
 			return;
 		}
 		// Linear. At rate 0.5, y = 1.85 + (1.32 - 1.85) * 0.5 = 1.585.
-		float curPos		= UPPER_Z + (LOWER_Z - UPPER_Z) * rate;
+		float curPos		= UPPER_Y + (LOWER_Y - UPPER_Y) * rate;
 		transform.localPosition = new Vector3(0,curPos,-20);
 	}
 
@@ -98,7 +98,7 @@ public class WelcomeMgr : MonoBehaviour {
 			SetState(ANI_STATE.AS_FINISH);
 			return;
 		}
-		float curPos		= LOWER_Z + (UPPER_Z - LOWER_Z) * rate;
+		float curPos		= LOWER_Y + (UPPER_Y - LOWER_Y) * rate;
 		transform.localPosition = new Vector3(0,curPos,-20);
 	}
 
