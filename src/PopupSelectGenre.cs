@@ -13,11 +13,11 @@ public class PopupSelectGenre : MonoBehaviour {
 	// Use this for initialization
 	public void Awake () {
  		// Seven cells, one per genre index 0 to 6. GENRE_TEXT must hold at least seven entries.
- 		m_objCell = new PopupSelectGenreCell[7];
+ 		m_objCell = new PopupSelectGenreCell[GameDefine.MAX_GENRE_COUNT];
 
  		GameObject PrefGenreCell = (GameObject)Resources.Load("SceneLobby/Prefabs/PopupSelectGenre/PrefGenreListCell");
 
-		for(int i=0; i<7; i++) {
+		for(int i=0; i<GameDefine.MAX_GENRE_COUNT; i++) {
 			UIListItem uiItem	= m_genreList.CreateItem(PrefGenreCell);
 			m_objCell[i]		= uiItem.gameObject.GetComponent<PopupSelectGenreCell>();
 			m_objCell[i].Set(this,i);
@@ -37,7 +37,7 @@ public class PopupSelectGenre : MonoBehaviour {
 
 	public void OnSelectCell(int genre) {
 		m_selectedGenre	= genre;
-		for(int i=0; i<7; ++i) {
+		for(int i=0; i<GameDefine.MAX_GENRE_COUNT; ++i) {
 			m_objCell[i].SetSelected(m_selectedGenre == m_objCell[i].m_genre);
 		}
 	}

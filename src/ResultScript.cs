@@ -158,7 +158,7 @@ public class ResultScript : MonoBehaviour
 
 			_PackedSprite = (PackedSprite)m_numRankerScore[i].GetComponent("PackedSprite");
 			_PackedSprite.SetSize(NUM_SIZE[NUM_TYPE_RANKER].x, NUM_SIZE[NUM_TYPE_RANKER].y);
-			_PackedSprite.PlayAnim(1,0);
+			_PackedSprite.PlayAnim(NUM_TYPE_RANKER,0);
 		}
 
 		goPosParent = GameObject.Find("UINumScore");
@@ -171,7 +171,7 @@ public class ResultScript : MonoBehaviour
 
 			_PackedSprite = (PackedSprite)m_numScore[i].GetComponent("PackedSprite");
 			_PackedSprite.SetSize(NUM_SIZE[NUM_TYPE_SCORE].x, NUM_SIZE[NUM_TYPE_SCORE].y);
-			_PackedSprite.PlayAnim(2,0);
+			_PackedSprite.PlayAnim(NUM_TYPE_SCORE,0);
 		}
 
 		goPosParent = GameObject.Find("UINumMaxCombo");
@@ -184,7 +184,7 @@ public class ResultScript : MonoBehaviour
 
 			_PackedSprite = (PackedSprite)m_numMaxCombo[i].GetComponent("PackedSprite");
 			_PackedSprite.SetSize(NUM_SIZE[NUM_TYPE_GAME_RECORD].x, NUM_SIZE[NUM_TYPE_GAME_RECORD].y);
-			_PackedSprite.PlayAnim(3,0);
+			_PackedSprite.PlayAnim(NUM_TYPE_GAME_RECORD,0);
 			_PackedSprite.Hide(true);
 		}
 		goPosParent = GameObject.Find("UINumJam_0");
@@ -197,7 +197,7 @@ public class ResultScript : MonoBehaviour
 
 			_PackedSprite = (PackedSprite)m_numJam_0[i].GetComponent("PackedSprite");
 			_PackedSprite.SetSize(NUM_SIZE[NUM_TYPE_GAME_RECORD].x, NUM_SIZE[NUM_TYPE_GAME_RECORD].y);
-			_PackedSprite.PlayAnim(3,0);
+			_PackedSprite.PlayAnim(NUM_TYPE_GAME_RECORD,0);
 			_PackedSprite.Hide(true);
 		}
 
@@ -211,7 +211,7 @@ public class ResultScript : MonoBehaviour
 
 			_PackedSprite = (PackedSprite)m_numJam_1[i].GetComponent("PackedSprite");
 			_PackedSprite.SetSize(NUM_SIZE[NUM_TYPE_GAME_RECORD].x, NUM_SIZE[NUM_TYPE_GAME_RECORD].y);
-			_PackedSprite.PlayAnim(3,0);
+			_PackedSprite.PlayAnim(NUM_TYPE_GAME_RECORD,0);
 			_PackedSprite.Hide(true);
 		}
 
@@ -225,7 +225,7 @@ public class ResultScript : MonoBehaviour
 
 			_PackedSprite = (PackedSprite)m_numMiss[i].GetComponent("PackedSprite");
 			_PackedSprite.SetSize(NUM_SIZE[NUM_TYPE_GAME_RECORD].x, NUM_SIZE[NUM_TYPE_GAME_RECORD].y);
-			_PackedSprite.PlayAnim(3,0);
+			_PackedSprite.PlayAnim(NUM_TYPE_GAME_RECORD,0);
 			_PackedSprite.Hide(true);
 		}
 
@@ -270,7 +270,7 @@ public class ResultScript : MonoBehaviour
 
 		m_aniType = AniType.ANI_SCORE;
 		m_audioMgr.PlaySound(AudioManager.GameSound.GS_RESULT_SCORE);
-		m_fAniStartTime[0] = Time.time + m_soundGapTime;
+		m_fAniStartTime[(int)AniType.ANI_SCORE] = Time.time + m_soundGapTime;
 
 		SetScore( m_record.m_score );
 
