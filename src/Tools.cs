@@ -53,8 +53,7 @@ public class Tools
 
     public static string GetGameID(string strNick, string strTime)
     {
-        string ret = strNick + "_" + strTime;
-        return ret;
+        return strNick + "_" + strTime;
     }
 
     /// <summary>
@@ -194,8 +193,7 @@ public class Tools
             obj.name = "PopupPlay";
         }
 
-        PopupPlay ret = (PopupPlay)obj.GetComponent("PopupPlay");
-        return ret;
+        return (PopupPlay)obj.GetComponent("PopupPlay");
     }
 
     /// <summary>
@@ -227,8 +225,7 @@ public class Tools
             obj.name = "PopupStartGame";
         }
 
-        PopupStartGame ret = (PopupStartGame)obj.GetComponent("PopupStartGame");
-        return ret;
+        return (PopupStartGame)obj.GetComponent("PopupStartGame");
     }
 
     public static void LoadBGImage(GameObject go, int musicID)
@@ -258,8 +255,7 @@ public class Tools
             obj = (GameObject)GameObject.Instantiate(Resources.Load("Common/PrefImageLoader", typeof(GameObject)));
         }
 
-        ImageLoader ret = (ImageLoader)obj.GetComponent("ImageLoader");
-        return ret;
+        return (ImageLoader)obj.GetComponent("ImageLoader");
     }
 
     public static PopupNotEnoughMoney GetPopupNotEnoughMoney()
@@ -272,8 +268,7 @@ public class Tools
             obj.name = "PopupNotEnoughMoney";
         }
 
-        PopupNotEnoughMoney ret = (PopupNotEnoughMoney)obj.GetComponent("PopupNotEnoughMoney");
-        return ret;
+        return (PopupNotEnoughMoney)obj.GetComponent("PopupNotEnoughMoney");
     }
 
     public static PopupError GetPopupError()
@@ -286,8 +281,7 @@ public class Tools
             obj.name = "PopupError";
         }
 
-        PopupError ret = (PopupError)obj.GetComponent("PopupError");
-        return ret;
+        return (PopupError)obj.GetComponent("PopupError");
     }
 
     public static Keyboard GetKeyBoard()
@@ -300,8 +294,7 @@ public class Tools
             obj.name = "KeyBoard";
         }
 
-        Keyboard ret = (Keyboard)obj.GetComponent("Keyboard");
-        return ret;
+        return (Keyboard)obj.GetComponent("Keyboard");
     }
 
     public static void InitTools()
@@ -379,8 +372,7 @@ public class Tools
 
     public static string GetGameResourcePath()
     {
-        string strLocalPath = GetDefaultLocalPath() + "/Game/GameData";
-        return strLocalPath;
+        return GetDefaultLocalPath() + "/Game/GameData";
     } 
 
     public static string GetLocalPath(string subPath)
@@ -407,8 +399,7 @@ public class Tools
             System.IO.File.Delete(strFile);
         }
 
-        System.IO.FileStream stream = new System.IO.FileStream(strFile, System.IO.FileMode.Create);
-        return stream;
+        return new System.IO.FileStream(strFile, System.IO.FileMode.Create);
     }
 
     public static void CheckDirectory(string strFile)
@@ -449,8 +440,7 @@ public class Tools
     {
         // The whole hierarchy is activated before the component is returned.
         Activate(GameDefine.g_goPatcher.transform, true);
-        Patcher patcher = (Patcher)GameDefine.g_goPatcher.GetComponent("Patcher");
-        return patcher;
+        return (Patcher)GameDefine.g_goPatcher.GetComponent("Patcher");
     }
 
     public static HSP GetHSP()
@@ -461,8 +451,7 @@ public class Tools
     public static ClientMgr GetClientMgr()
     {
         Activate(GameDefine.g_goClientMgr.transform, true);
-        ClientMgr clientMgr = (ClientMgr)GameDefine.g_goClientMgr.GetComponent("ClientMgr");
-        return clientMgr;
+        return (ClientMgr)GameDefine.g_goClientMgr.GetComponent("ClientMgr");
     }
 
 
