@@ -5,7 +5,7 @@ public class CreditListCell: MonoBehaviour
 {
     const int RS_NONE = -1;
     const int RS_GET_INFO = 0;
-    const int RS_RECHARGE = 1;
+    const int RS_RECHRAGE = 1;
 
     public Cashtem m_item;
     private ClientMgr m_client;
@@ -33,16 +33,16 @@ public class CreditListCell: MonoBehaviour
             case RS_GET_INFO:
                 CheckGetInfo();
                 break;
-            case RS_RECHARGE:
+            case RS_RECHRAGE:
                 CheckRecharge();
                 break;
         }
     }
 
-    public void Set(Cashtem item,Texture2D tex,IABAndroidEventListener listener)
+    public void Set(Cashtem obj,Texture2D tex,IABAndroidEventListener listner)
     {
-        m_iABListener = listener;
-        m_item = item;
+        m_iABListener = listner;
+        m_item = obj;
         
         m_BG.renderer.material.mainTexture = tex;
 
@@ -68,14 +68,14 @@ public class CreditListCell: MonoBehaviour
 			return;
 		}
 
-       string strPacket = m_downLoader.m_www.text;
-       strPacket = Tools.SafeTrim(strPacket);
-       if (false == Tools.CheckValidPacket(strPacket))
+       string text = m_downLoader.m_www.text;
+       text = Tools.SafeTrim(text);
+       if (false == Tools.CheckValidPacket(text))
        {
            SetState(RS_NONE); return;
        }
 
-	   string[] strArr = strPacket.Split(GameDefine.WEB_SPLITTER_0);
+	   string[] strArr = text.Split(GameDefine.WEB_SPLITTER_0);
        m_item.m_strTID    = strArr[2];
        m_item.m_strPID    = strArr[3];
 
@@ -98,9 +98,9 @@ public class CreditListCell: MonoBehaviour
             return;
         }
 
-        string strPacket = m_downLoader.m_www.text;
+        string text = m_downLoader.m_www.text;
 
-        if (false == Tools.CheckValidPacket(strPacket))
+        if (false == Tools.CheckValidPacket(text))
         {
             m_lobbyMgr.CloseWait();
             m_lobbyMgr.ShowNotice("충전에 실패하었습니다.");
@@ -111,7 +111,7 @@ public class CreditListCell: MonoBehaviour
         SetState(RS_NONE);
         m_lobbyMgr.CloseWait();
 
-        string[] strArr	= strPacket.Split(GameDefine.WEB_SPLITTER_0);
+        string[] strArr	= text.Split(GameDefine.WEB_SPLITTER_0);
         int	    result   = Tools.GetIntVal(strArr[2]);
         if ( 0 == result )
         {
@@ -134,7 +134,8 @@ public class CreditListCell: MonoBehaviour
                 return;
             }
 
-            m_lobbyMgr.ShowNotice("충전에 실패하었습니다.\n");
+            string text2 = "충전에 실패하었습니다.\n";            
+            m_lobbyMgr.ShowNotice(text2);
         }
     }
 
@@ -173,19 +174,19 @@ public class CreditListCell: MonoBehaviour
     {
         UnityEngine.Debug.Log("############ Success : " + value);
         m_client.DoRecharge(m_item.m_strTID, true);
-        SetState(RS_RECHARGE);
+        SetState(RS_RECHRAGE);
     }
     public void OnError(string value)
     {
         UnityEngine.Debug.Log("############ Error : " + value);
         m_client.DoRecharge(m_item.m_strTID, false);
-        SetState(RS_RECHARGE);
+        SetState(RS_RECHRAGE);
     }
     public void OnCancel(string value)
     {
         UnityEngine.Debug.Log("############ Cancel : " + value);
         m_client.DoRecharge(m_item.m_strTID, false);
-        SetState(RS_RECHARGE);
+        SetState(RS_RECHRAGE);
     }
     
 }

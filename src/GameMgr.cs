@@ -372,7 +372,7 @@ public class GameMgr : MonoBehaviour {
 			maxKeySeq = 1;
 			break;
 		case 5:
-			POOL_SIZE = 30;
+			POOL_SIZE = MAX_FRAME_RATE;
 			maxKeySeq = 2;
 			break;
 		}

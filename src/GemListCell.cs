@@ -15,7 +15,7 @@ public class GemListCell : MonoBehaviour {
 	
 	const int RS_NONE		= -1;	// 아무것도 안하는 중
 	const int RS_GET_INFO	= 0;	// 서버에 코인 정보를 요청함
-	const int RS_RECHARGE	= 1;	// 서버에 충전 요청 완료, 응답을 체크 중
+	const int RS_RECHRAGE	= 1;	// 서버에 충전 요청 완료, 응답을 체크 중
 	int m_state = RS_NONE;
 	
 	void Start () {
@@ -30,12 +30,12 @@ public class GemListCell : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		switch(m_state) {
-		case RS_RECHARGE:		CheckRecharge();		break;
+		case RS_RECHRAGE:		CheckRecharge();		break;
 		}
 	}
 	
-	public void Set(GemItem item, Texture2D tex) {
-		m_item = item;
+	public void Set(GemItem obj, Texture2D tex) {
+		m_item = obj;
 		
 		m_BG.renderer.material.mainTexture = tex;
 		
@@ -76,8 +76,8 @@ public class GemListCell : MonoBehaviour {
 		m_lobbyMgr.CloseWait();
 		string[] strSplit = strBuffer.Split(GameDefine.WEB_SPLITTER_0, System.StringSplitOptions.None);
 		//	여기서부터 읽어야 함.
-		int nResult = Tools.GetIntVal(strSplit[2]);
-		if(nResult == 0) {
+		int nType = Tools.GetIntVal(strSplit[2]);
+		if(nType == 0) {
 			int cash1 = Tools.GetIntVal(strSplit[3]);
 			int cash2 = Tools.GetIntVal(strSplit[4]);
 			int gem = Tools.GetIntVal(strSplit[5]);
@@ -97,7 +97,9 @@ public class GemListCell : MonoBehaviour {
 				m_lobbyMgr.ShowNotEnoughMoney(nError);
 			}
 			else {
-				m_lobbyMgr.ShowNotice("충전에 실패하었습니다.\n");
+				string strMsg;
+				strMsg = "충전에 실패하었습니다.\n";
+				m_lobbyMgr.ShowNotice(strMsg);
 			}
 		}
 	}
@@ -111,7 +113,7 @@ public class GemListCell : MonoBehaviour {
 		
 		m_client.DoChangeCashToGem(m_item.m_cash, m_item.m_gem);
 		// The state is set after the request is sent so the next Update begins polling its reply.
-		SetState(RS_RECHARGE);
+		SetState(RS_RECHRAGE);
 		m_lobbyMgr.ShowWait();
 	}
 }

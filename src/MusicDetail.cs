@@ -129,14 +129,16 @@ public class MusicDetail : MonoBehaviour
 		{
 		// Free songs, and paid songs already in the item list, use the normal layout; only unowned
 		// paid songs show the charge panel.
-		case GameDefine.CT_FREE:
+		case 0:
 			{
 				m_detailMode = 0;
 				break;
 			}
-		case GameDefine.CT_CHARGE:
+		case 1:
 			{
-				if(GameDefine.g_myItemList.FindByID(data.m_musicID) == null)
+				MusicItemList list = GameDefine.g_myItemList;
+				
+				if(list.FindByID(data.m_musicID) == null)
 				{
 					m_detailMode = 1;
 				}
