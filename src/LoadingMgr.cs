@@ -53,7 +53,7 @@ public class LoadingMgr : MonoBehaviour
 	const int LDS_LOAD_BG = 2;
 	const int LDS_CHECK_LOAD_BG = 3;
 
-    #region ½ºÅ×ÀÌÁö
+    #region 스테이지
 	public static float LOADING_SCENE_RATE = 0;
 
 
@@ -109,7 +109,7 @@ public class LoadingMgr : MonoBehaviour
 			}
 		}
 		
-        #region ÁÖ¼®Call ´Ù¿î
+        #region 주석Call 다운
         m_downLoader.ReadyForPatch(m_fileList.GetCount());
         StartPatch();
         #endregion
@@ -307,7 +307,7 @@ public class LoadingMgr : MonoBehaviour
 		yield return null;
 	}
 
-    #region Å°º¸µå ¼³Á¤
+    #region 키보드 설정
     void Update()
 	{
 		switch(m_state)
@@ -330,7 +330,7 @@ public class LoadingMgr : MonoBehaviour
 		m_spriteGauge.Setup(width, m_originSize.y, m_originLowerLeftPixel, dim);
 	}
 
-    #region ½ÇÁ¦ Downgauge ¼³Á¤ ·Îµù »óÈ²¼³Á¤
+    #region 실제 Downgauge 설정 로딩 상황설정
     void SetDownGauge(float rate)
 	{
 		float width = m_originSize.x * rate;
