@@ -7,7 +7,7 @@ public class CreditListCell: MonoBehaviour
     const int RS_GET_INFO = 0;
     const int RS_RECHRAGE = 1;
 
-    public Cashtem m_item;
+    public CashItem m_item;
     private ClientMgr m_client;
     private DownLoader m_downLoader;
     private MyInfo m_myInfo;
@@ -39,7 +39,7 @@ public class CreditListCell: MonoBehaviour
         }
     }
 
-    public void Set(Cashtem obj,Texture2D tex,IABAndroidEventListener listner)
+    public void Set(CashItem obj,Texture2D tex,IABAndroidEventListener listner)
     {
         m_iABListener = listner;
         m_item = obj;

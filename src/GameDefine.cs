@@ -158,7 +158,7 @@ public class GameDefine {
 	public const string PAGE_USER_CHANGE_JOIN = "/o2jam_user_change_join.jsp";
 
 	public static GemItem[] g_gemItem = new GemItem[MAX_GEM_ITEM_COUNT];
-	public static Cashtem[] g_cashItem = new Cashtem[MAX_CHARGE_ITEM_COUNT];
+	public static CashItem[] g_cashItem = new CashItem[MAX_CHARGE_ITEM_COUNT];
 
 	/// <summary>
 	/// Indexed by game mode, level and key layout.
@@ -206,7 +206,7 @@ public class GameDefine {
 
 		for (int i = 0; i < MAX_CHARGE_ITEM_COUNT; i++)
 		{
-			g_cashItem[i] = new Cashtem();
+			g_cashItem[i] = new CashItem();
 			// Cash item IDs run from 1001 to 1004 in price order.
 			g_cashItem[i].m_ID = 1001 + i;
 			switch(i)

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Cash item record; fields are filled by the caller.
 /// </summary>
-public class Cashtem
+public class CashItem
 {
 	public int		m_ID;
 	public string	m_strTID;
@@ -12,5 +12,5 @@ public class Cashtem
 	public int		m_price;
 
 	// Use this for initialization
-	public Cashtem () {	}
+	public CashItem () {	}
 }
