@@ -37,7 +37,7 @@ public class ImageLoader : MonoBehaviour {
 	{
 		MusicData musicData = GameDefine.g_musicList.FindByID(musicID);
 		if(musicData == null) yield return null;
-		else if(musicData.m_storageType == 1)
+		else if(musicData.m_storageType == GameDefine.ST_LOCAL)
 		{
 			Texture2D tex = (Texture2D)Resources.Load("SceneLobby/Textures/SelectMusic/List/" + musicData.m_listFile, typeof(Texture2D));
 			go.renderer.material.mainTexture = tex;
@@ -81,7 +81,7 @@ public class ImageLoader : MonoBehaviour {
 	{
 		MusicData musicData = GameDefine.g_musicList.FindByID(musicID);
 		if(musicData == null) yield return null;
-		else if(musicData.m_storageType == 1)
+		else if(musicData.m_storageType == GameDefine.ST_LOCAL)
 		{
 			Texture2D tex = (Texture2D)Resources.Load(musicData.m_bgFile, typeof(Texture2D));
 			go.renderer.material.mainTexture = tex;

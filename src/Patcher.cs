@@ -405,7 +405,7 @@ public class Patcher : MonoBehaviour
 			if (music == null)
 				continue;
 
-			if (music.m_storageType == 1)
+			if (music.m_storageType == GameDefine.ST_LOCAL)
 				continue;
 			path = Tools.GetDefaultLocalPath() + music.m_listFile;
 			music.m_curVerList = m_objCRC.GetCrcValue( path );			
@@ -437,7 +437,7 @@ public class Patcher : MonoBehaviour
 			if (music == null)
 				continue;
 
-			if (music.m_storageType == 1)
+			if (music.m_storageType == GameDefine.ST_LOCAL)
 				continue;
 
 			if (music.m_curVerList != music.m_verList)
@@ -499,7 +499,7 @@ public class Patcher : MonoBehaviour
 	
 	public bool NeedDownloadMusic(MusicData obj)
 	{
-		if (obj.m_storageType == 1)
+		if (obj.m_storageType == GameDefine.ST_LOCAL)
 			return false;
 					
 		string		strLocalPath = Tools.GetDefaultLocalPath() + obj.m_musicFile;
@@ -512,7 +512,7 @@ public class Patcher : MonoBehaviour
 	
 	public bool NeedDownloadMusicFast(MusicData obj)
 	{
-		if (obj.m_storageType == 1)
+		if (obj.m_storageType == GameDefine.ST_LOCAL)
 			return false;
 					
 		string		strLocalPath = Tools.GetDefaultLocalPath() + obj.m_musicFile;
