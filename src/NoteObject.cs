@@ -33,7 +33,7 @@ public class NoteObject:UnityEngine.MonoBehaviour {
 		
 		m_z = m_gameMgr.NOTE_LAYER_Z[note.m_keySeq];
 		m_fadeRate = 0.18f;
-		if(m_objNote.m_noteType == 1){
+		if(m_objNote.m_noteType == GameMgr.NOTE_TYPE_LONG){
 			// Type 1 notes use a slightly shorter fade rate, 0.175 instead of 0.18.
 			m_fadeRate = 0.175f;
 		}
